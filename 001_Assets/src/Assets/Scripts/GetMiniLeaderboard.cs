@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class GetMiniLeaderboard : MonoBehaviour
+{
+    public virtual void OnClick() => GameObject.Find("mutliChallenges_miniLeaderboard").SendMessage("Parse", UnityBuiltins.parseInt(this.gameObject.name));
+}

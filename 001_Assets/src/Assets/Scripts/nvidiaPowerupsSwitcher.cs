@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class nvidiaPowerupsSwitcher : MonoBehaviour
+{
+    public bool nvidia_event;
+    public GameObject[] cells;
+    public GameObject nvidiaSponsoredGameObject;
+
+    public virtual void Start()
+    {
+        DateTime a = new DateTime(2014, 9, 26, 17, 0, 0, 0, DateTimeKind.Utc);
+        DateTime b = new DateTime(2014, 9, 28, 16, 59, 59, 0, DateTimeKind.Utc);
+        if ((DateTime.UtcNow > a && b > DateTime.UtcNow))
+        {
+            this.nvidia_event = true;
+        }
+
+        if ((CryptoPlayerPrefs.GetInt("nvidia_event") == 667))
+        {
+            this.nvidia_event = true;
+        }
+
+        if ((this.nvidia_event))
+        {
+            NGUITools.SetActive(this.nvidiaSponsoredGameObject, true);
+            int c = 0;
+            GameObject[] d = this.cells;
+            for (int i = d.Length; c < i; c++)
+            {
+                GameObject f = d[c];
+                NGUITools.SetActive(f, false);
+            }
+        }
+
+        return;
+    }
+}

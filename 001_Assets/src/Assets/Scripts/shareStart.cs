@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class shareStart : MonoBehaviour
+{
+	public IEnumerator OnClick()
+	{
+		bool Zero = true;
+		GameObject.Find("SocialListener").SendMessage("ShareStart");
+		WWW testPing = new WWW("http://www.google.com");
+		yield return testPing;
+		if (string.IsNullOrEmpty(testPing.error) == Zero)
+		{
+			testPing = new WWW("https://www.facebook.com/");
+			yield return testPing;
+			if (string.IsNullOrEmpty(testPing.error) == Zero)
+			{
+				print("internet Connection: OK");
+			}
+
+		}
+		else
+		{
+			GameObject.Find("SocialListener").SendMessage("ShareFailed");
+		}
+
+	}
+
+	public void Main()
+	{
+	}
+}

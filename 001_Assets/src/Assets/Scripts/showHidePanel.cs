@@ -1,0 +1,24 @@
+using UnityEngine;
+[System.Serializable]
+public class showHidePanel : MonoBehaviour
+{
+	public int stan;
+	public GameObject panel;
+
+	public virtual void OnClick ()
+	{
+		if(this.stan==0)
+		{
+			(panel.GetComponent<UIPanel>() as UIPanel).enabled = true;
+			TweenAlpha.Begin(panel,0.5f,1);
+		}else{
+			TweenAlpha.Begin(panel,0.5f,0);
+		}
+	}
+
+	public virtual void Main ()
+	{
+		
+	}
+	
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class tweetInvite : MonoBehaviour
+{
+	public string message;
+
+	public void OnClick()
+	{
+		message = (message + SystemInfo.deviceUniqueIdentifier);
+		TwitterAndroid.postStatusUpdate(message);
+	}
+
+	public void Main()
+	{
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+[Serializable]
+public class gPlusPublicShare : UnityEngine.MonoBehaviour
+{
+    public gPlusPublicShare() { }
+
+    public void OnClick()
+    {
+        UnityEngine.GameObject.Find("gPlusSocialListener").SendMessage("Init");
+        UnityEngine.GameObject.Find("gPlusSocialListener").SendMessage("setSharingMode", 1);
+    }
+    public void Main()
+    {
+    }
+}

@@ -1,0 +1,569 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+
+public partial class mainSteering : MonoBehaviour
+{
+	public void Straighten()
+	{
+		Broadcast("Straighten");
+		StartCoroutine(musicCome(0));
+		this.crooked = 0;
+		this.ui_panel.SendMessage("Black");
+		ThinksquirrelSoftware.Utilities.CameraShake.Shake();
+		this.glitch();
+		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
+		this.CreateSound(this.boom_2, 1f, (1f * this.soundVolume), 0f);
+		RenderSettings.fogColor = new Color((float)0.988f, (float)0.988f, (float)0.988f);
+		this.game_camera.backgroundColor = new Color((float)0.988f, (float)0.988f, (float)0.988f);
+	}
+	
+	public void InvokeMultiEvents()
+	{
+		if (!this.isGameover && this.playing == 1)
+		{
+			Debug.Log("losowanie eventu bazujac na lgc");
+			this.StartCoroutine(this.EventAnnounce(this.event_LGC.LGC_rand(this.theseed, 39, 27, 7)));
+			this.isEventInProgress = true;
+			Debug.Log("wylosowane i pozamiatane");
+		}
+	}
+	
+	public IEnumerator realtimeStart()
+	{
+		this.score = 0;
+		this.top_speed = 0;
+		this.distance = 0;
+		this.multiTimer = 0;
+		this.near_miss_count = 0;
+		this.shieldDialogShown = 0;
+		this.clickedShield = 0;
+		this.isGameover = false;
+		this.startedBuying = 0;
+		this.clickedShield = 0;
+		if (GoogleAnalytics.instance)
+		{
+			GoogleAnalytics.instance.LogScreen("realTimeGameStarted");
+		}
+		this.slowmosGained = 0;
+		this.multiTimer = 0;
+		this.bonusesGained = 0;
+		this.isTutorial = false;
+		this.ostatnio_wylosowana = 6;
+		this.DezaktywujDzieci();
+		this.StopCoroutine("Twister");
+		((Behaviour)this.disortion).enabled = false;
+		this.isCombo = false;
+		this.HideComponents();
+		((Behaviour)this.gameover_panel).enabled = false;
+		this.CancelInvoke("InvokeEvents");
+		Vector3 jointAngles = this.joint.transform.eulerAngles;
+		jointAngles.z = 0f;
+		this.joint.transform.eulerAngles = jointAngles;
+		this.CancelInvoke("zmien_trudnosc");
+		this.CancelInvoke("RezFalling");
+		this.CancelInvoke("Rez");
+		this.CancelInvoke("Rez");
+		this.CancelInvoke("RezGrowing");
+		this.multiplayerGame = 1;
+		this.slowmotion = 1;
+		this.rez_freq = 0.3f;
+		PlayerPrefs.SetInt("total_plays", (PlayerPrefs.GetInt("total_plays") + 1));
+		this.RenderShieldCount();
+		this.dieObstacles();
+		this.near_miss_count = 0;
+		this.fwd_speed = (this.default_velocity + (float)20f);
+		this.playing = 1;
+		this.paused = 0;
+		this.isGameover = false;
+		this.vehicle.rigidbody.isKinematic = false;
+		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
+		((Behaviour)this.start_panel).enabled = false;
+		Physics.IgnoreLayerCollision(9, 10, false);
+		Physics.IgnoreLayerCollision(12, 10, false);
+		this.cd = false;
+		Time.timeScale = 1f;
+		this.fwd_accel = (float)0.01f;
+		this.tp_points = (float)0;
+		if (this.calibration == 0f)
+		{
+			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+		}
+		yield return new WaitForSeconds((float)1);
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
+		this.StartCoroutine(this.DestroyGUILayer(1));
+		this.StopCoroutine("Twister");
+		this.StopCoroutine("CamInvert");
+		this.StopCoroutine("Inversion");
+		this.StopCoroutine("EarthQuake");
+		this.StartCoroutine("Recalibration");
+		NGUITools.SetActive(this.start_panel_go, false);
+		this.slowmotion = 1;
+		((Behaviour)(UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
+		this.is_slowmo_inprogress = 0;
+	}
+	
+	public void trueRealtimeGo()
+	{
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		this.skill = ((((float)PlayerPrefs.GetInt("total_score") * 1f) / ((float)((int)PlayerPrefs.GetInt("total_plays")))) * 1f);
+		this.pointsToEvolve = (this.skill / 4f);
+		if (!(this.pointsToEvolve >= ((float)2500)))
+		{
+			this.pointsToEvolve = (float)2500;
+		}
+		this.evolveMinus = ((this.pointsToEvolve * 1f) / 1000f);
+		this.evolvePoints = (float)0;
+		this.crooked = 0;
+		RenderSettings.fogColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
+		this.game_camera.backgroundColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
+		this.ui_panel.SendMessage("Black");
+		TweenAlpha.Begin(((Component)this.ui_panel).gameObject, 0.5f, (float)1f);
+		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
+		this.StartCoroutine("RenderGameUI");
+		this.audio_camera.audio.Play();
+		this.audio_camera_2.audio.Play();
+		this.audio_camera.audio.volume = (1f * this.musicVolume);
+		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
+		this.StartCoroutine(this.realtimeTimer());
+	}
+	
+	public IEnumerator MultiStart(int seed)
+	{
+		bool go = true;
+		this.realtimeManager.SendMessage("singleGameStart");
+		this.score = 0;
+		this.top_speed = 0;
+		this.distance = 0;
+		this.multiTimer = 0;
+		this.near_miss_count = 0;
+		this.ManagerOfAds.SendMessage("loadAllAds");
+		this.shieldDialogShown = 0;
+		this.clickedShield = 0;
+		this.isGameover = false;
+		this.startedBuying = 0;
+		this.clickedShield = 0;
+		if (GoogleAnalytics.instance)
+		{
+			GoogleAnalytics.instance.LogScreen("MultiGameStarted");
+		}
+		this.theseed = seed;
+		this.LGC.SetSeed(seed);
+		this.bonux_LGC.SetSeed(seed);
+		this.event_LGC.SetSeed(seed);
+		this.multiplayerRez.seed = seed;
+		this.StartCoroutine(this.PrepareMulti());
+		this.StartCoroutine(this.DisableSomePanels());
+		this.slowmosGained = 0;
+		this.multiTimer = 0;
+		this.bonusesGained = 0;
+		this.isTutorial = false;
+		this.StartCoroutine("RenderGameUI");
+		if (((Behaviour)(UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled == go)
+		{
+			TweenAlpha.Begin(this.multiplayerGameOver_panel, 0.2f, (float)0f);
+		}
+		this.InvokeRepeating("InvokeMultiEvents", (float)30, (float)30);
+		this.multiplayerGame = 1;
+		this.currentLevel = PlayerPrefs.GetInt("player_level");
+		this.ostatnio_wylosowana = 6;
+		this.DezaktywujDzieci();
+		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
+		this.StopCoroutine("Twister");
+		((Behaviour)this.disortion).enabled = false;
+		this.isCombo = false;
+		this.HideComponents();
+		((Behaviour)this.gameover_panel).enabled = false;
+		this.CancelInvoke("InvokeEvents");
+		Vector3 jointAngles = this.joint.transform.eulerAngles;
+		jointAngles.z = 0f;
+		this.joint.transform.eulerAngles = jointAngles;
+		this.CancelInvoke("zmien_trudnosc");
+		this.CancelInvoke("RezFalling");
+		this.CancelInvoke("Rez");
+		this.CancelInvoke("Rez");
+		this.CancelInvoke("RezGrowing");
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		this.skill = ((((float)PlayerPrefs.GetInt("total_score") * 1f) / ((float)((int)PlayerPrefs.GetInt("total_plays")))) * 1f);
+		this.pointsToEvolve = (this.skill / 4f);
+		if (!(this.pointsToEvolve >= ((float)2500)))
+		{
+			this.pointsToEvolve = (float)2500;
+		}
+		this.evolveMinus = ((this.pointsToEvolve * 1f) / 1000f);
+		this.evolvePoints = (float)0;
+		this.crooked = 0;
+		this.ui_panel.SendMessage("Black");
+		this.multiplayerRez.StopRezzing();
+		this.multiplayerRez.ResetFreq();
+		this.multiplayerRez.StartRezzing();
+		((UIPanel)this.customChallengesPanel1.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		((UIPanel)this.customChallengesPanel2.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		this.audio_camera.audio.Play();
+		this.audio_camera_2.audio.Play();
+		this.audio_camera.audio.volume = (1f * this.musicVolume);
+		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
+		this.StartCoroutine(this.music_start());
+		this.slowmotion = 1;
+		this.rez_freq = 0.3f;
+		PlayerPrefs.SetInt("total_plays", (PlayerPrefs.GetInt("total_plays") + 1));
+		this.RenderShieldCount();
+		this.dieObstacles();
+		this.near_miss_count = 0;
+		this.fwd_speed = (this.default_velocity + (float)20f);
+		this.playing = 1;
+		this.paused = 0;
+		this.isGameover = false;
+		this.vehicle.rigidbody.isKinematic = false;
+		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
+		((Behaviour)this.start_panel).enabled = false;
+		Physics.IgnoreLayerCollision(9, 10, false);
+		Physics.IgnoreLayerCollision(12, 10, false);
+		this.cd = false;
+		Time.timeScale = 1f;
+		this.fwd_accel = (float)0.01f;
+		this.tp_points = (float)0;
+		if (this.calibration == 0f)
+		{
+			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+		}
+		yield return new WaitForSeconds((float)1);
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		TweenAlpha.Begin(((Component)this.ui_panel).gameObject, 0.5f, (float)1f);
+		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
+		iTween.CameraFadeAdd();
+		Hash value = new Hash();
+		value.Add("amount", (float)0);
+		value.Add("time", (float)1);
+		value.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(value);
+		this.StartCoroutine(this.DestroyGUILayer(1));
+		this.StopCoroutine("Twister");
+		this.StopCoroutine("CamInvert");
+		this.StopCoroutine("Inversion");
+		this.StopCoroutine("EarthQuake");
+		this.StartCoroutine("Recalibration");
+		NGUITools.SetActive(this.start_panel_go, false);
+		this.slowmotion = 1;
+		((Behaviour)(UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
+		this.is_slowmo_inprogress = 0;
+	}
+	
+	public IEnumerator Bamp(Vector3 wektor)
+	{
+		GameObject cube_to_bamp = null;
+		if (!(wektor.x >= 0))
+		{
+			cube_to_bamp = this.cube_l;
+		}
+		else
+		{
+			cube_to_bamp = this.cube_r;
+		}
+		cube_to_bamp.particleSystem.startColor = light_colour;
+		cube_to_bamp.particleSystem.Play();
+		yield return new WaitForSeconds((float)0.2);
+		cube_to_bamp.particleSystem.Stop();
+		yield return new WaitForSeconds((float)1);
+		cube_to_bamp.particleSystem.Clear();
+	}
+	
+	public IEnumerator StartGry()
+	{
+		this.realtimeManager.SendMessage("singleGameStart");
+		this.RandomizeSeed();
+		this.ManagerOfAds.SendMessage("loadAllAds");
+		this.quickShopShown = false;
+		this.expUsed = false;
+		this.scoreUsed = false;
+		if (GoogleAnalytics.instance)
+		{
+			GoogleAnalytics.instance.LogScreen("Game Started");
+		}
+		this.klatki = 0;
+		this.fps = (float)0;
+		this.czas = 0f;
+		this.shieldDialogShown = 0;
+		this.startedBuying = 0;
+		this.playing = 0;
+		this.isGameover = false;
+		this.multiplayerGame = 0;
+		this.rozbiegowka = true;
+		this.StartCoroutine(this.stereoscopicSwicther.Sztarte());
+		this.CancelInvoke("Evolve");
+		this.InvokeRepeating("Evolve", (float)20, (float)20);
+		this.StartCoroutine("RenderGameUI");
+		this.incrementAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 1);
+		this.StartCoroutine(this.DisableSomePanels());
+		this.slowmosGained = 0;
+		this.bonusesGained = 0;
+		this.escapeHW.hideAll();
+		this.isTutorial = false;
+		this.raveModule.Check();
+		this.CastPrefsToVar();
+		this.currentLevel = PlayerPrefs.GetInt("player_level");
+		this.ostatnio_wylosowana = 6;
+		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
+		((Behaviour)this.disortion).enabled = false;
+		this.HideComponents();
+		((Behaviour)this.gameover_panel).enabled = false;
+		this.CancelInvoke("InvokeEvents");
+		this.audio_camera.audio.volume = (1f * this.musicVolume);
+		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
+		if (this.event_interval == 0f)
+		{
+			this.event_interval = 40f;
+		}
+		this.InvokeRepeating("InvokeEvents", this.event_interval, this.event_interval);
+		this.audio_camera.audio.Play();
+		this.audio_camera_2.audio.Play();
+		this.DezaktywujDzieci();
+		this.StartCoroutine(this.music_start());
+		this.slowmotion = 1;
+		this.rez_freq = 0.3f;
+		PlayerPrefs.SetInt("total_plays", (PlayerPrefs.GetInt("total_plays") + 1));
+		this.dieObstacles();
+		this.near_miss_count = 0;
+		this.fwd_speed = (this.default_velocity + (this.currentLevel * 2f));
+		this.playing = 1;
+		this.paused = 0;
+		this.isGameover = false;
+		((Behaviour)this.start_panel).enabled = false;
+		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
+		Physics.IgnoreLayerCollision(9, 10, false);
+		Physics.IgnoreLayerCollision(12, 10, false);
+		this.cd = false;
+		Time.timeScale = 1f;
+		this.fwd_accel = (float)0.01f;
+		this.tp_points = (float)0;
+		this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+		yield return new WaitForSeconds((float)1);
+		this.ui_panel.alpha = 1f;
+		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", this.data)) + 1));
+		iTween.CameraFadeAdd();
+		Hash adad = new Hash();
+		adad.Add("amount", (float)0);
+		adad.Add("time", (float)2);
+		adad.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(adad);
+		this.StartCoroutine(this.DestroyGUILayer(2));
+		this.StartCoroutine("Recalibration");
+		NGUITools.SetActive(this.start_panel_go, false);
+		this.shieldCount = CryptoPlayerPrefs.GetInt("shield_count");
+		this.StartCoroutine("GrabPowerup");
+	}
+	
+	public IEnumerator DestroyGUILayer(int time)
+	{
+		yield return new WaitForSeconds((float)time);
+		UnityEngine.Object.Destroy(GameObject.Find("iTween Camera Fade"));
+	}
+	
+	public void EnableGUILayer()
+	{
+	}
+	
+	public void Refresh()
+	{
+		if (this.playing == 1)
+		{
+			if (this.paused == 0)
+			{
+				this.fwd_speed += this.fwd_accel;
+				this.fwd_accel += this.derivative;
+			}
+		}
+	}
+	
+	public void Rez()
+	{
+		if (this.paused == 0)
+		{
+			if (!this.isTutorial)
+			{
+				if (!this.rozbiegowka)
+				{
+					if (this.crooked == 1)
+					{
+						this.kwaternion = Quaternion.Euler((float)UnityEngine.Random.Range(-15, 15), (float)UnityEngine.Random.Range(-15, 15), (float)UnityEngine.Random.Range(-15, 15));
+					}
+					else
+					{
+						this.kwaternion = Quaternion.identity;
+					}
+					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)360f), this.kwaternion);
+					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)410f), this.kwaternion);
+					return;
+				}
+			}
+		}
+	}
+	
+	public void FasterDead()
+	{
+		((UIPanel)this.notSoDeadPanel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		if (this.multiplayerGame == 0)
+		{
+			this.TrueSingleDead();
+		}
+		else
+		{
+			if (this.platformWar == 1)
+			{
+				this.StartCoroutine(this.TruePlatformDead());
+			}
+			else
+			{
+				if (this.customChallenge == 1)
+				{
+					this.TrueCustomDead();
+				}
+				else
+				{
+					if (this.realTimeGame == 1)
+					{
+						this.TrueRealTimeDead();
+					}
+					else
+					{
+						this.TrueMultiDead();
+					}
+				}
+			}
+		}
+	}
+
+	public void TrueMultiDead()
+	{
+		this.realtimeManager.SendMessage("singleGameEnd");
+		TweenAlpha.Begin(this.notSoDeadPanel, 0.2f, (float)0f);
+		this.isGameover = true;
+		this.playing = 0;
+		double challengePercentage = default(double);
+		PlayerPrefs.SetInt("total_plays", (PlayerPrefs.GetInt("total_plays") + 1));
+		PlayerPrefs.SetInt("total_score", (PlayerPrefs.GetInt("total_score") + this.score));
+		this.StopCoroutine("RenderGameUI");
+		this.CancelInvoke("InvokeMultiEvents");
+		NGUITools.SetActive(this.multiplayerGameOver_panel, true);
+		((Behaviour)(UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
+		TweenAlpha.Begin(this.multiplayerGameOver_panel, (float)1, 0.95f);
+		this.StartCoroutine(this.music_fade());
+		this.isGameover = true;
+		this.isCombo = false;
+		this.combo_value = 0;
+		TweenAlpha.Begin(this.near_miss_panel, 0.2f, (float)0f);
+		this.multiplayerRez.StopRezzing();
+		this.playing = 0;
+		this.isGameover = true;
+		this.vehicle.rigidbody.isKinematic = true;
+		((Light)this.swiatlo.GetComponent(typeof(Light))).color = Color.white;
+		
+		((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = this.multiGoalValue.ToString();
+		if (this.challengeType == 1)
+		{
+			((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = this.score.ToString();
+			challengePercentage = ((this.score * 1f) / this.multiGoalValue);
+			((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
+			if (!(this.multiGoalValue > this.score))
+			{
+				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+				((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
+			}
+			else
+			{
+				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+			}
+			this.getChallenges.Post(this.multiChid, this.score);
+		}
+		else
+		{
+			if (this.challengeType == 2)
+			{
+				((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you travelled";
+				((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.distance.ToString("f0"), " meters");
+				challengePercentage = ((this.distance * 1f) / this.multiGoalValue);
+				((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
+				if (this.multiGoalValue > this.distance)
+				{
+					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+				}
+				else
+				{
+					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+					((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
+				}
+				this.getChallenges.Post(this.multiChid, ((int)this.distance));
+			}
+			else
+			{
+				if (this.challengeType == 3)
+				{
+					((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you made";
+					((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.near_miss_count.ToString(), " near misses");
+					challengePercentage = ((this.near_miss_count * 1f) / this.multiGoalValue);
+					((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
+					if (this.multiGoalValue > this.near_miss_count)
+					{
+						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+					}
+					else
+					{
+						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+						((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
+					}
+					this.getChallenges.Post(this.multiChid, this.near_miss_count);
+				}
+				else
+				{
+					if (this.challengeType == 4)
+					{
+						((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you survived for";
+						((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.multiTimer.ToString("f2"), " seconds");
+						challengePercentage = ((this.multiTimer * 1f) / this.multiGoalValue);
+						((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
+						if (this.multiGoalValue > this.multiTimer)
+						{
+							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+						}
+						else
+						{
+							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+							((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
+						}
+						this.getChallenges.Post(this.multiChid, ((int)this.multiTimer));
+					}
+					else
+					{
+						if (this.challengeType == 5)
+						{
+							((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "your top speed";
+							((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = this.top_speed.ToString("f2");
+							challengePercentage = ((this.top_speed * 1f) / this.multiGoalValue);
+							((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
+							if (this.multiGoalValue > this.top_speed)
+							{
+								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+							}
+							else
+							{
+								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+								((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
+							}
+							this.getChallenges.Post(this.multiChid, ((int)this.top_speed));
+						}
+					}
+				}
+			}
+		}
+		this.StartCoroutine(DataspinManager.PostRace(this.score,((int)this.distance)));
+		((UILabel)this.multiPrize.GetComponent(typeof(UILabel))).text = this.multiPrizeValue;
+		((UILabel)this.multiTimeLeft.GetComponent(typeof(UILabel))).text = this.multiTimeLeft_s;
+	}
+}

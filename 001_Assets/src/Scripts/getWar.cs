@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class getWar : MonoBehaviour 
+{
+	public virtual void OnClick()
+	{
+		GameObject.Find("multiPlayerThings").SendMessage("CreateWarGui");
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class powerUpsCount : MonoBehaviour {
+	void Start () {
+		Render();
+	}
+
+	public static void Render() {
+	}
+}

@@ -1,0 +1,80 @@
+using System.Collections;
+using UnityEngine;
+
+public partial class mainSteering : MonoBehaviour
+{
+    public virtual IEnumerator ShowQuickShopPanel()
+    {
+        if (!quickShopShown)
+        {
+            quickShopShown = true;
+            Time.timeScale = 0f;
+            NGUITools.SetActive(QuickShopPanel, true);
+            ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = true;
+            ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).alpha = 1f;
+            float startTime = default(float);
+            float fill = default(float);
+            startTime = Time.realtimeSinceStartup;
+            while (startTime + 4f > Time.realtimeSinceStartup)
+            {
+                fill = 1 - (Time.realtimeSinceStartup - startTime) / 4f;
+                quickShopCircle.fillAmount = fill;
+                quickShopTimer.text = (fill * 4f).ToString("f2");
+                yield return null;
+            }
+            Time.timeScale = 1;
+            TweenAlpha.Begin(QuickShopPanel, 0.25f, 0f);
+            yield return new WaitForSeconds(0.25f);
+            ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = false;
+            NGUITools.SetActive(QuickShopPanel, false);
+        }
+    }
+
+    public virtual IEnumerator BoughtFromQuickShop()
+    {
+        StopCoroutine("ShowQuickShopPanel");
+        Time.timeScale = 1;
+        TweenAlpha.Begin(QuickShopPanel, 0.25f, 0f);
+        yield return new WaitForSeconds(0.25f);
+        ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = false;
+        NGUITools.SetActive(QuickShopPanel, false);
+        if (wantedToBuy == "score")
+        {
+            Debug.Log("score doubler bought through quickshop");
+            CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
+            scoreUsed = true;
+            StartCoroutine_Auto(global::DataspinManager.PurchaseItem("vs_doubler_1", 1));
+            scoreCountLabel.text = "activated!";
+            CreateSound(cashSound, 1, 1 * soundVolume, 0);
+            ((UIWidget)scoreCountLabel).color = new Color(1f, 0.7f, 0f);
+        }
+        else if (wantedToBuy == "exp")
+        {
+            Debug.Log("exp doubler bought through quickshop");
+            CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
+            StartCoroutine_Auto(global::DataspinManager.PurchaseItem("exp_doubler_1", 1));
+            expUsed = true;
+            expCountLabel.text = "activated!";
+            CreateSound(cashSound, 1, 1 * soundVolume, 0);
+            ((UIWidget)expCountLabel).color = new Color(1f, 0.7f, 0f);
+        }
+        else
+        {
+            Debug.Log("headstart bought through quickshop");
+            StartCoroutine_Auto(global::DataspinManager.PurchaseItem("headstart_1", 1));
+            CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") - 2);
+            StartCoroutine_Auto(Headstart(5000));
+            CreateSound(cashSound, 1, 1 * soundVolume, 0);
+        }
+    }
+
+    public virtual IEnumerator SkipGrab()
+    {
+        StopCoroutine("GrabPowerup");
+        TweenAlpha.Begin(grabPowerupPanel, 0.5f, 0f);
+        rozbiegowka = false;
+        yield return new WaitForSeconds(0.5f);
+        ((UIPanel)grabPowerupPanel.GetComponent(typeof(UIPanel))).enabled = false;
+        NGUITools.SetActive(grabPowerupPanel, false);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class lastSaveLabel : MonoBehaviour {
+
+  public void OnClick () {
+    ((UILabel)gameObject.GetComponent(typeof(UILabel))).text = "Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastCloudSave"));
+  }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class claimCrWithObject : MonoBehaviour {
+	public GameObject circle;
+	public TapjoyManager TapjoyManager;
+
+	void OnClick() {
+		TapjoyManager.claimCredits(circle);
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class fbAppRequest : MonoBehaviour {
+
+	void LogCallback() {
+
+	}
+
+	void OnClick() {
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Text;
+using System.Collections.Generic;
+using MiniJSON;
+
+public class miniJsonTests : MonoBehaviour {
+	public float mojeLosowanie;
+	public byte[] bity;
+	public string action;
+	public double number;
+	public long longNumber;
+	public float floatNumber;
+
+	void Start () {
+	}
+
+	byte[] createBytesInfo(string type, float param) {
+		Dictionary<string, object> dict = new Dictionary<string, object>();
+		dict["action"] = type;
+		dict["number"] = param;
+		string message = Json.Serialize(dict);
+		byte[] sendBytes = Encoding.UTF8.GetBytes(message);
+		return sendBytes;
+	}
+	void compare(double l) {
+		if(l < mojeLosowanie) Debug.Log("moje");
+		else Debug.Log("jego");
+	}
+}

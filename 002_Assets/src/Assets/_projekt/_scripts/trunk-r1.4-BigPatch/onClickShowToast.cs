@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class onClickShowToast : MonoBehaviour {
+	public string text;
+	void OnClick () {
+		EtceteraAndroid.showToast(text, true);
+	}
+}

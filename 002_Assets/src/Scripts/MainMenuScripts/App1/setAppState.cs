@@ -1,0 +1,10 @@
+using UnityEngine;
+
+    public class setAppState : MonoBehaviour {
+
+        public int i;
+
+        void OnClick() {
+            applicationVariable.StaticSetState(i);
+        }
+    }

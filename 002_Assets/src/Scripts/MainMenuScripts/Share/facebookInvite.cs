@@ -1,0 +1,28 @@
+using UnityEngine;
+using Prime31;
+
+public class facebookInvite : MonoBehaviour {
+
+	public string link;
+	public string linkName;
+
+	public string[] messages;
+
+	public GameObject errorPanel;
+	public UILabel msgLabel;
+
+	void completionHandler( string error, object result )
+	{
+		if( error != null )
+		{
+			Debug.LogError( error );
+		}
+		else
+		{
+			Utils.logObject(result);
+		}
+	}
+
+	void OnClick(){
+	}
+}

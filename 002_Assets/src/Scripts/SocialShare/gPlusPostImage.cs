@@ -1,0 +1,17 @@
+using UnityEngine;
+
+    public class gPlusPostImage : MonoBehaviour {
+
+        public byte[] bytes;
+        public string msg;
+
+        void OnClick()
+        {
+            Debug.Log("g+ share started...");
+            AndroidJavaClass activityClass = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
+            AndroidJavaObject activity = null;
+                activity = activityClass.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+            activity.CallStatic("sharePictureOnGooglePlus", bytes,msg);
+        }
+
+    }

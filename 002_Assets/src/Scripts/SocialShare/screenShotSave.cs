@@ -1,0 +1,19 @@
+using UnityEngine;
+using System;
+
+public class screenShotSave : MonoBehaviour {
+
+	public takePic take;
+
+	public UILabel status;
+
+	string namee;
+
+	void OnClick () {
+		namee = "VoxelRushScreenshot_" + DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".png";
+		System.IO.File.WriteAllBytes("/mnt/sdcard/dcim/"+namee,take.bytes);
+		Debug.Log ("file saved at: /sdcard/dcim/VoxelRushScreenshot.png");
+		status.text = "Picture saved at dcim folder";
+		status.alpha = 1;
+	}
+}
