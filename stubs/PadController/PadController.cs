@@ -1,0 +1,31 @@
+// Stand-in for NVIDIA's gamepad helper: the PadController component (on "ControllerObject") and its enums. It reads the
+// host's input by each member's canonical name:
+//   axes (Input.SetAxis, -1..1):  LeftStickX  LeftStickY  RightStickX  RightStickY
+//   buttons (Input.Press for one frame, Input.SetButton to hold):  B  X  DPadUp  DPadDown  DPadLeft  DPadRight
+//                                                                  LeftBumper  RightBumper
+// The game uses two naming sets: LeftJoystickX/Y are LeftStickX/Y, and PadUp/PadDown are DPadUp/DPadDown.
+using UnityEngine;
+
+public enum ControllerAnalogs
+{
+    LeftStickX, LeftStickY, RightStickX, RightStickY,
+    LeftJoystickX = LeftStickX, LeftJoystickY = LeftStickY,
+}
+
+public enum ControllerButtons
+{
+    B, X, DPadUp, DPadDown, DPadLeft, DPadRight, LeftBumper, RightBumper,
+    PadUp = DPadUp, PadDown = DPadDown,
+}
+
+public class PadController : MonoBehaviour
+{
+    static readonly string[] analogNames = { "LeftStickX", "LeftStickY", "RightStickX", "RightStickY" };
+    static readonly string[] buttonNames = { "B", "X", "DPadUp", "DPadDown", "DPadLeft", "DPadRight", "LeftBumper", "RightBumper" };
+
+    public static string NameOf(ControllerAnalogs a) => analogNames[(int)a];
+    public static string NameOf(ControllerButtons b) => buttonNames[(int)b];
+
+    public float getAnalog(ControllerAnalogs analog) => Mathf.Clamp(Input.GetAxis(NameOf(analog)), -1f, 1f);
+    public bool isPressed(ControllerButtons button) => Input.GetButton(NameOf(button));
+}
