@@ -70,6 +70,10 @@ public class DataspinManager : MonoBehaviour
 		DebugToConsole.log("DS: " + msg);
 	}
 	
+	public static string CreateJson(string pref, string value, bool comma)
+	{
+		return CreateJson(pref, value, comma ? 1 : 0);
+	}
 	public static string CreateJson(string pref, string value, int type)
 	{
 		string tempstring = null;

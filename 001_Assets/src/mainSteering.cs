@@ -127,6 +127,7 @@ public double default_velocity;
 public float bonus_rez_time;
 public float derivative;
 public Vector3 obecna_pozycja;
+public bool nvidia_event;
 public GameObject second_chance_panel;
 public highscores highscores;
 public UISprite newupgrade;
@@ -202,7 +203,7 @@ public bool isEventInProgress;
 public bool isTutorial;
 public int allowance;
 public firstRun firstRun;
-public takeScreenshot takeScreenshot;
+public takePic takeScreenshot;
 public UILabel totalCash;
 public UILabel totalCr;
 public int slowmosGained;
@@ -324,7 +325,7 @@ public string wantedToBuy;
 public GameObject facebook;
 public GameObject leaderboards_panel;
 public GameObject briefing_panel;
-public briefingWyjazd briefingWyjazd;
+public leaderBoardWyjazd briefingWyjazd;
 public leaderBoardWyjazd leaderBoardWyjazd;
 public int x;
 public int zaczynom;
@@ -513,6 +514,12 @@ public virtual IEnumerator InitCryptoPrefs()
   ManagerOfAds.SendMessage("GetAdMobAds");
   shield_count.text = "x"+shieldCount+" shields left";
   RenderShieldCount();
+}
+public virtual void CastPrefsToVar()
+{
+  StartCoroutine(InitCryptoPrefs());
+  cash = CryptoPlayerPrefs.GetInt("cash");
+  cr = CryptoPlayerPrefs.GetInt("c");
 }
 public virtual void RenderShieldCount()
 {
@@ -714,6 +721,68 @@ public virtual void Update()
   czas+=Time.deltaTime;
   klatki+=1;
 }//Update end
+public virtual IEnumerator PingPong(GameObject gradient)
+{
+  yield return StartCoroutine(PingPongTween.AlphaTween(gradient, 0.1f, 0.1f, 1, 0));
+}
+public virtual void CreateSound(AudioClip clip, float pitch, float volume, float delay)
+{
+  GameObject sound = new GameObject(clip.name);
+  sound.transform.position = transform.position;
+  AudioSource source = sound.AddComponent<AudioSource>();
+  source.clip = clip;
+  source.pitch = pitch;
+  source.volume = volume;
+  source.Play((ulong)(delay*44100));
+  Destroy(sound, clip.length + delay);
+}
+public virtual void Wibruj()
+{
+  if(wibracje == 1)
+    Handheld.Vibrate();
+}
+public virtual void EnablePhysics()
+{
+  Physics.IgnoreLayerCollision(9, 10, false);
+  Physics.IgnoreLayerCollision(12, 10, false);
+}
+public virtual void Write()
+{
+  highscores.SubmitScore(PlayerPrefs.GetString("yourname"), score);
+}
+public virtual void incrementTime()
+{
+  if(playing == 1 && paused == 0)
+    incrementAchievement("YOUR_ACHIEVEMENT_ID_TIME", 10);
+}
+public virtual void CheckAchievements()
+{
+  if(playing == 1 && multiplayerGame == 0)
+  {
+    if(distance > 10000)
+      unlockAchievement.Unlock("YOUR_ACHIEVEMENT_ID_DISTANCE_10000");
+    if(score > 100000)
+      unlockAchievement.Unlock("YOUR_ACHIEVEMENT_ID_SCORE_100000");
+  }
+}
+public virtual IEnumerator Recalibration()
+{
+  recalibrating = true;
+  throttle_value.text = "calibrating";
+  yield return new WaitForSeconds(1);
+  calibration = Mathf.Abs(Mathf.Atan2(Input.acceleration.y, Input.acceleration.z)*-1*Mathf.Rad2Deg);
+  recalibrating = false;
+}
+public virtual void HighSpeedShakes()
+{
+  if(playing == 1 && paused == 0 && !(angle <= 5))
+    CameraShake.Shake(1, Vector3.one, new Vector3(angle/15, angle/15, 0), 0.05f, 50f, 0, 1f, true);
+}
+public virtual void Evolve()
+{
+  if(playing == 1 && paused == 0 && crooked == 0)
+    evolvePoints += pointsToEvolve/10;
+}
 public virtual IEnumerator SwooshSoundCooldown()
 {
   swooshCd = true;

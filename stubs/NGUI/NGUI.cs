@@ -37,6 +37,7 @@ public class UISprite : UIWidget
 {
     public string spriteName = "";
     public float fillAmount = 1f;
+    public bool invert;
 }
 
 public class UITexture : UIWidget
@@ -74,6 +75,17 @@ public class UISlider : MonoBehaviour
             if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
                 eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
         }
+    }
+}
+
+// NGUI's button wiring: a click on this object sends functionName to target (this object when none is set).
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick()
+    {
+        if (enabled) (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 

@@ -36,6 +36,7 @@ namespace UnityEngine
         public float GetFloat(string p) => props.TryGetValue(p, out var f) ? (float)f : 0f;
         public void SetFloat(string p, float f) => props[p] = f;
         public void SetTexture(string p, Texture t) => props[p] = t;
+        public bool SetPass(int pass) => true;
         public Texture GetTexture(string p) => props.TryGetValue(p, out var t) ? (Texture)t : null;
     }
 

@@ -15,7 +15,7 @@ public class cp : UnityEngine.MonoBehaviour
                                                              , { "time"        , 10f / this.mainSteering.fwd_speed * 32 }
                                                              , { "easetype"    , "easeInQuart" }});
 
-        yield return new UnityEngine.WaitForSeconds((10f / this.mainSteering.fwd_speed * 30));
+        yield return new UnityEngine.WaitForSeconds((float)(10f / this.mainSteering.fwd_speed * 30));
         UnityEngine.Object.Destroy(this.gameObject, 6);
     }
     public virtual System.Collections.IEnumerator RewindCollapse()

@@ -59,6 +59,25 @@ public static class PlayGameServices
         });
     }
 
+    static readonly Dictionary<string, int> achievements = new Dictionary<string, int>();
+    public static IReadOnlyDictionary<string, int> Achievements => achievements;
+
+    // An unlocked achievement is counted once; an incremental one adds its steps.
+    public static void unlockAchievement(string achievementId)
+    {
+        if (signedInId == null) { Log("unlockAchievement " + achievementId + " ignored: not signed in"); return; }
+        if (achievements.ContainsKey(achievementId)) return;
+        achievements[achievementId] = 1;
+        Log("achievement unlocked: " + achievementId);
+    }
+
+    public static void incrementAchievement(string achievementId, int numSteps)
+    {
+        if (signedInId == null) return;
+        achievements[achievementId] = (achievements.TryGetValue(achievementId, out int steps) ? steps : 0) + numSteps;
+        Log("incrementAchievement " + achievementId + " +" + numSteps + " = " + achievements[achievementId]);
+    }
+
     // A leaderboard keeps the player's best score.
     public static void submitScore(string leaderboardId, long score)
     {

@@ -536,6 +536,7 @@ public partial class mainSteering : MonoBehaviour {
 	
 	public void incrementAchievement(string key, int value)
 	{
+		PlayGameServices.incrementAchievement(key, value);
 	}
 	
 	public void HouseAd(int index){

@@ -9,6 +9,7 @@ public class unlockAchievement : MonoBehaviour
 
 	public static void Unlock(string klucz)
 	{
+		PlayGameServices.unlockAchievement(klucz);
 	}
 
 	public void Main()

@@ -360,6 +360,35 @@ public partial class mainSteering : MonoBehaviour
 		this.StartCoroutine("GrabPowerup");
 	}
 	
+	public void DezaktywujDzieci()
+	{
+		foreach (Transform panel in this.panele_do_dezaktywacji)
+		{
+			this.bachory = panel.GetComponentsInChildren<Transform>();
+			foreach (Transform dziecko in this.bachory)
+			{
+				if (dziecko != panel)
+				{
+					NGUITools.SetActive(dziecko.gameObject, false);
+				}
+			}
+		}
+	}
+	
+	public IEnumerator DisableSomePanels()
+	{
+		GameObject[] panele = new GameObject[] { this.stats_panel, this.multiplayerGameOver_panel, this.platformWarGameOver, this.customGameOverPanel, this.recruitPanel };
+		foreach (GameObject panel in panele)
+		{
+			TweenAlpha.Begin(panel, 0.5f, (float)0f);
+		}
+		yield return new WaitForSeconds((float)0.5f);
+		foreach (GameObject panel in panele)
+		{
+			((Behaviour)(UIPanel)panel.GetComponent(typeof(UIPanel))).enabled = false;
+		}
+	}
+	
 	public IEnumerator DestroyGUILayer(int time)
 	{
 		yield return new WaitForSeconds((float)time);

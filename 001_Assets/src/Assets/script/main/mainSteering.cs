@@ -4,44 +4,6 @@ using ThinksquirrelSoftware.Utilities;
 
 public partial class mainSteering : MonoBehaviour {
 
-	public IEnumerator EndEvent() {
-		events_survived = events_survived + 1;
-		PlayerPrefs.SetInt("eventsSurvived" + data, PlayerPrefs.GetInt("eventsSurvived" + data) + 1);
-		PlayerPrefs.SetInt("total_e_srv", PlayerPrefs.GetInt("total_e_srv") + 1);
-		if (event_indicator == 1) {
-			if (multiplayerGame == 1) {
-				multiplayerRez.StartRezzing();
-			} else {
-				InvokeRepeating("Rez", 0, rez_freq);
-				InvokeRepeating("zmien_trudnosc", 3, 3);
-				InvokeRepeating("Bonus_Rez", 2, bonus_rez_time);
-			}
-		} else if (event_indicator == 2) {
-			CancelInvoke("RezFalling");
-			yield return new WaitForSeconds(4);
-		} else if (event_indicator == 3) {
-			yield return new WaitForSeconds(2);
-		} else if (event_indicator == 5) {
-			CancelInvoke("RezGrowing");
-			yield return new WaitForSeconds(3);
-		}
-		score = (int)(score + 5000 * (1 + event_b_level * 1f / 10f));
-		event_points_label.text = "+" + (5000 * (1 + event_b_level * 0.1f)).ToString() + " points";
-		StartCoroutine(PingPongTween.AlphaTween(event_survived_panel, 0.5f, 1, 1f, 0));
-		isEventInProgress = false;
-		TweenAlpha.Begin(event_now_panel, 1, 0);
-		yield return new WaitForSeconds(1);
-		event_now_panel.GetComponent<UIPanel>().enabled = false;
-	}
-
-	public IEnumerator FogEvent() {
-		event_indicator = 3;
-		StartCoroutine(TweenujKolor(0.933f, 0));
-		StartCoroutine(TweenujFog(300, 150));
-		yield return new WaitForSeconds(10);
-		StartCoroutine(EndEvent());
-	}
-
 	public IEnumerator EarthQuake(int ile) {
 		for (int i = 0; i < ile; i++) {
 			CameraShake.Shake(3, Vector3.one, new Vector3(2, 2, 2), 0.1f, 50f, 0, 1f, true);
@@ -52,7 +14,7 @@ public partial class mainSteering : MonoBehaviour {
 		if (ile == 100) StartCoroutine(EndEvent());
 	}
 
-	public IEnumerator StartEvent(int l) {
+	public IEnumerator EventAnnounce(int l) {
 		Debug.Log("Startingevent: " + l);
 		l = Mathf.Abs(l);
 		float timeLeft = 0;
@@ -134,7 +96,7 @@ public partial class mainSteering : MonoBehaviour {
 		}
 	}
 
-	public IEnumerator SpinEvent() {
+	public IEnumerator Twister(int plays) {
 		int step = 0;
 		while (step < 720) {
 			float rotZ = joint.transform.eulerAngles.z + 2;
@@ -148,7 +110,7 @@ public partial class mainSteering : MonoBehaviour {
 		StartCoroutine(EndEvent());
 	}
 
-	public IEnumerator ActivateSlowmo() {
+	public IEnumerator SlowMotion() {
 		if (is_slowmo_inprogress == 0) {
 			i_slowmo = 0;
 			slowmo_panel.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -171,7 +133,7 @@ public partial class mainSteering : MonoBehaviour {
 		TweenScale.Begin(slowmo_progress, 0.25f, new Vector3(210, 210, 1));
 	}
 
-	public IEnumerator ActivateImmune() {
+	public IEnumerator Immune() {
 		if (is_invul_inprogress == 0) {
 			i_invul = 0;
 			immune_panel.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -190,6 +152,50 @@ public partial class mainSteering : MonoBehaviour {
 		TweenScale.Begin(immune_progress, 0.25f, new Vector3(250, 250, 1));
 		yield return new WaitForSeconds(0.25f);
 		TweenScale.Begin(immune_progress, 0.25f, new Vector3(210, 210, 1));
+	}
+
+	public IEnumerator CalcSlowmo() {
+		is_slowmo_inprogress = 1;
+		time_slowmo = 5 + slowmo_level * 0.4f;
+		while (i_slowmo < time_slowmo * 10) {
+			i_slowmo++;
+			slowmo_timer.GetComponent<UILabel>().text = (time_slowmo - i_slowmo / 10f).ToString("f1");
+			slowmo_progress.GetComponent<UISprite>().fillAmount = 1 - i_slowmo / (time_slowmo * 10);
+			yield return new WaitForSeconds(0.05f);
+		}
+		Time.timeScale = 1;
+		slowmotion = 1;
+		audio_camera.GetComponent<AudioSource>().pitch = 1;
+		audio_camera_2.GetComponent<AudioSource>().pitch = 1;
+		TweenAlpha.Begin(slowmo_panel, 0.25f, 0);
+		is_slowmo_inprogress = 0;
+		yield return new WaitForSeconds(0.25f);
+		if (is_slowmo_inprogress == 0) slowmo_panel.GetComponent<UIPanel>().enabled = false;
+	}
+
+	public IEnumerator CalcInvul() {
+		is_invul_inprogress = 1;
+		time_invul = 5 + immune_level * 0.4f;
+		while (i_invul < time_invul * 10) {
+			i_invul++;
+			immune_timer.GetComponent<UILabel>().text = (time_invul - i_invul / 10f).ToString("f1");
+			immune_progress.GetComponent<UISprite>().fillAmount = 1 - i_invul / (time_invul * 10);
+			yield return new WaitForSeconds(0.1f);
+		}
+		if (!headstartInProgress) Physics.IgnoreLayerCollision(9, 10, false);
+		TweenAlpha.Begin(immune_panel, 0.25f, 0);
+		is_invul_inprogress = 0;
+		yield return new WaitForSeconds(0.25f);
+		if (is_invul_inprogress == 0) immune_panel.GetComponent<UIPanel>().enabled = false;
+	}
+
+	public void PrzesunPanel(GameObject lewy, GameObject prawy) {
+		TweenPosition.Begin(lewy, 0.25f, new Vector3(-150, 0, 0));
+		TweenPosition.Begin(prawy, 0.25f, new Vector3(150, 0, 0));
+	}
+
+	public void RezGrowing() {
+		Instantiate(growing_obstacle, obecna_pozycja + new Vector3(Random.Range(-400, 400), -100, 300), Quaternion.identity);
 	}
 
 	public IEnumerator GrowingEvent() {

@@ -7,157 +7,6 @@ using Boo.Lang;
 
 public partial class mainSteering : MonoBehaviour {
 
-    void OnTriggerEnter(Collider col)
-    {
-        IEnumerator TriggerRoutine()
-        {
-
-            distWithoutBonuses -= distance;
-            if (col.gameObject.tag == "points")
-            {
-                bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + points_level * 100) + "points!";
-                CreateSound(bonusSound, 1, 1 * soundVolume, 0);
-                bonuses_gained++;
-                bonusesGained++;
-                ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                glitch();
-                score += (500 + points_level * 100);
-                particle_1.particleSystem.Play();
-                particle_2.particleSystem.Play();
-                bonus_points_label.GetComponent<UILabel>().enabled = true;
-                StartCoroutine(PingPongTween.SizeTween(bonus_points_label, 0.2f, 0.2f, bonus_points_label.transform.localScale + new Vector3(10, 10, 10), bonus_points_label.transform.localScale));
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 1);
-                yield return new WaitForSeconds(0.1f);
-                particle_1.particleSystem.Stop();
-                particle_2.particleSystem.Stop();
-                yield return new WaitForSeconds(1);
-                particle_1.particleSystem.Clear();
-                particle_2.particleSystem.Clear();
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 0);
-                yield return new WaitForSeconds(0.25f);
-            }
-            else if (col.gameObject.tag == "harvest")
-            {
-
-                bonus_points_label.GetComponent<UILabel>().text = "+1 credit!";
-                CreateSound(bonusSound, 1, 1 * soundVolume, 0);
-                bonuses_gained++;
-                bonusesGained++;
-                ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                glitch();
-                CryptoPlayerPrefs.SetInt("c", CryptoPlayerPrefs.GetInt("c") + 1);
-                StartCoroutine(DataspinManager.AddCoins(1, "HARV", "false"));
-                particle_1.particleSystem.Play();
-                particle_2.particleSystem.Play();
-                bonus_points_label.GetComponent<UILabel>().enabled = true;
-                StartCoroutine(PingPongTween.SizeTween(bonus_points_label, 0.2f, 0.2f, bonus_points_label.transform.localScale + new Vector3(10, 10, 10), bonus_points_label.transform.localScale));
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 1);
-                yield return new WaitForSeconds(0.1f);
-                particle_1.particleSystem.Stop();
-                particle_2.particleSystem.Stop();
-                yield return new WaitForSeconds(1);
-                particle_1.particleSystem.Clear();
-                particle_2.particleSystem.Clear();
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 0);
-                yield return new WaitForSeconds(0.25f);
-
-            }
-            else if (col.gameObject.tag == "slowmo")
-            {
-                   CreateSound(slowmoSound, 1, 1 * soundVolume, 0);
-                ((AudioSource)audio_camera.GetComponent(typeof (AudioSource))).pitch = 0.7f;
-                ((AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 0.7f;
-                StopCoroutine("SlowMotion");
-                yield return 0;
-                StartCoroutine("SlowMotion");
-                bonuses_gained++;
-                slowmosGained++;
-            }
-            else if (col.gameObject.tag == "immune")
-            {
-                StopCoroutine("Immune");
-                yield return 0;
-                StartCoroutine("Immune");
-                bonuses_gained++;
-            }
-            else if (col.gameObject.tag == "checkpoint")
-            {
-                StopCoroutine("EndEvent");
-                StartCoroutine("EndEvent");
-
-            }
-
-            else if (col.gameObject.name == "lewo")
-            {
-
-                if (allowance == 1) StartCoroutine(firstRun.TutorialThird());
-            }
-
-            else if (col.gameObject.name == "prawo")
-            {
-                StartCoroutine(firstRun.TutorialSecondFailed());
-                allowance = 0;
-            }
-
-            else if (col.gameObject.name == "dobrze")
-            {
-                if (allowance == 2)
-                {
-                        StartCoroutine(firstRun.TutorialFourth());
-                        allowance = 3;
-                }
-            }
-
-
-            else if (col.gameObject.name == "zle")
-            {
-                if (allowance != 3)
-                {
-                    StartCoroutine(firstRun.TutorialThirdFailed());
-                    allowance = 0;
-                }
-            }
-
-                else if (col.gameObject.name == "pointsFailed")
-            {
-                if (allowance == 5) StartCoroutine(firstRun.TutorialPointsFailed());
-            }
-
-            else if (col.gameObject.name == "pointsTutorial(Clone)")
-            {
-
-                allowance = 6;
-                Debug.Log("pointstutorial!");
-                bonus_points_label.GetComponent<UILabel>().text = "+" + (500 + points_level * 100) + "points!";
-                CreateSound(bonusSound, 1, 1 * soundVolume, 0);
-                bonuses_gained++;
-                bonusesGained++;
-                ThinksquirrelSoftware.Utilities.CameraShake.Shake();
-                score += (500 + points_level * 100);
-                particle_1.particleSystem.startColor = light_colour;
-                particle_1.particleSystem.Play();
-                particle_2.particleSystem.startColor = light_colour;
-                particle_2.particleSystem.Play();
-                bonus_points_label.GetComponent<UILabel>().enabled = true;
-                StartCoroutine(PingPongTween.SizeTween(bonus_points_label, 0.2f, 0.2f, bonus_points_label.transform.localScale + new Vector3(10, 10, 10), bonus_points_label.transform.localScale));
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 1);
-                yield return new WaitForSeconds(0.1f);
-                particle_1.particleSystem.Stop();
-                particle_2.particleSystem.Stop();
-                yield return new WaitForSeconds(1);
-                particle_1.particleSystem.Clear();
-                particle_2.particleSystem.Clear();
-                TweenAlpha.Begin(bonus_points_label, 0.25f, 0);
-                yield return new WaitForSeconds(1);
-                StartCoroutine(firstRun.TutorialSixth());
-            }
-
-        }
-
-        StartCoroutine(TriggerRoutine());
-       
-    }
-
 IEnumerator Collpase()
 {
 
@@ -195,7 +44,7 @@ IEnumerator Collpase()
         clickedShield = 0;
 
 
-        PlayerPrefs.SetInt("time_played", PlayerPrefs.GetInt("time_played") + czas);
+        PlayerPrefs.SetInt("time_played", (int)(PlayerPrefs.GetInt("time_played") + czas));
         czas = 0;
         bonuses_gained = 0;
         events_survived = 0;
@@ -348,27 +197,11 @@ IEnumerator Collpase()
     }
 
 
-    IEnumerator EndEvent() {
-
-
-
-        StartCoroutine(cooldown(2));
-        isCombo = false;
-        combo_value = 0;
-        miss_label.GetComponent<UILabel>().color = Color.red;
-        Wibruj();
-        miss_label.GetComponent<UILabel>().text = "Combo lost";
-        yield return new WaitForSeconds(2);
-        if (isCombo == false) near_miss_panel.GetComponent<UIPanel>().enabled = false;
-
-    }
-
-
     IEnumerator start_shop()
     {
         Time.timeScale = 1;
 
-        PlayerPrefs.SetInt("time_played", PlayerPrefs.GetInt("time_played") + czas);
+        PlayerPrefs.SetInt("time_played", (int)(PlayerPrefs.GetInt("time_played") + czas));
 
         NGUITools.SetActive(shop, true);
 

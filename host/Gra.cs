@@ -1,0 +1,162 @@
+// Builds the scene "gra" in code, as the scene file would hold it (there is no scene file): the named objects the
+// game finds, one object for each of the game's scripts, the blank placeholder prefabs with the colliders and tags the
+// code tests, and the Inspector's wiring of the public fields (Wire). Nothing is drawn: art is blank.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Gra
+{
+    public const int CarLayer = 10, ObstacleLayer = 9, BonusLayer = 12;
+    static GameObject uiRoot, prefabs;
+    static readonly Assembly game = typeof(mainSteering).Assembly;
+
+    // Scripts that live on prefabs, not in the scene, and twins that the scene does not hold.
+    static readonly HashSet<string> notInScene = new HashSet<string>
+    {
+        "obstacle", "cp", "growing_obstacle", "obstaclesPoolChild", "nvidiaCubeReporter", "MultiplayerRez", "BonusLCG", "EventLCG",
+    };
+
+    public static void Start()
+    {
+        EngineLoop.SceneBuilder = Build;
+        Build("gra");
+    }
+
+    public static void Build(string level)
+    {
+        EngineLoop.BeginLoad();
+        uiRoot = new GameObject("UI Root");
+        prefabs = new GameObject("prefabs");
+        BuildWorld();
+        foreach (var type in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !notInScene.Contains(t.Name)))
+            if (UnityEngine.Object.FindObjectOfType(type) == null && !EngineLoop.Scene.Any(g => g.GetComponent(type) != null))
+                Child(uiRoot, type.Name).AddComponent(type);
+        Setup();
+        Wire();
+        EngineLoop.MakePrefab(prefabs);
+        EngineLoop.EndLoad();
+    }
+
+    public static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        foreach (var c in components) g.AddComponent(c);
+        return g;
+    }
+
+    static T Box<T>(GameObject g, Vector3 size, bool trigger) where T : Collider
+    {
+        var b = g.AddComponent<BoxCollider>();
+        b.size = size;
+        b.isTrigger = trigger;
+        return b as T;
+    }
+
+    // The car, its camera, the music, the UI's roots, and the prefabs.
+    static void BuildWorld()
+    {
+        var vehicle = new GameObject("vehicle") { layer = CarLayer, tag = "Player" };
+        vehicle.transform.position = new Vector3(0, 0.363188f, 0);
+        vehicle.AddComponent<mainSteering>();
+        vehicle.AddComponent<RewindManager>();
+        var body = vehicle.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        Box<BoxCollider>(vehicle, new Vector3(2, 1, 4), false);
+        var joint = Child(vehicle, "joint");
+        var cam = Child(joint, "Game_Camera", typeof(Camera), typeof(disortion), typeof(MotionBlur), typeof(FastBloom), typeof(Bloom));
+        cam.transform.localPosition = new Vector3(0, 3, -8);
+        Child(null, "AudioCamera", typeof(AudioSource), typeof(AudioListener));
+        Child(null, "audio_camera_2", typeof(AudioSource));
+        Child(null, "dzwieki", typeof(AudioSource));
+        Child(null, "swiatlo", typeof(Light));
+        Child(null, "DataspinManager", typeof(DataspinManager), typeof(DataspinPrices), typeof(GetCountry));
+        Child(null, "multiPlayerThings", typeof(getChallenges), typeof(LGC), typeof(bonux_LGC), typeof(event_LGC), typeof(multiplayerRez));
+        var ui = Child(uiRoot, "UI", typeof(UIPanel), typeof(UIColorChanger));
+        var start = Child(uiRoot, "Start_Panel", typeof(UIPanel));
+        var startButton = Child(start, "start", typeof(start), typeof(UIButtonMessage));
+        startButton.GetComponent<UIButtonMessage>().target = vehicle;
+        startButton.GetComponent<UIButtonMessage>().functionName = "StartGry";
+        BuildPrefabs();
+    }
+
+    // Blank prefabs: a unit box scaled by the scripts that size them, with the tags and layers the code tests.
+    static void BuildPrefabs()
+    {
+        var obstacle = Prefab("obstacle", "Obstacle", ObstacleLayer, false, typeof(obstacle));
+        var multi = Prefab("multiPlayerObstacle", "m_obstacle", ObstacleLayer, false, typeof(obstacle));
+        var falling = Prefab("falling_obstacle", "event_cube", ObstacleLayer, false, typeof(cp));
+        var growing = Prefab("growing_obstacle", "event_cube", ObstacleLayer, false, typeof(growing_obstacle));
+        foreach (var bonus in new[] { "slowmo", "immune", "points", "harvest" })
+        {
+            var b = Prefab(bonus + "_gameobject", bonus, BonusLayer, true);
+            b.transform.localScale = new Vector3(6, 6, 6);
+        }
+        // The tunnel of death: two walls of event cubes and the checkpoint trigger that ends the event.
+        var tunnel = Child(prefabs, "big_cubes");
+        for (int i = 0; i < 2; i++)
+        {
+            var wall = Child(tunnel, "wall", typeof(BoxCollider));
+            wall.tag = "event_cube";
+            wall.layer = ObstacleLayer;
+            wall.transform.localPosition = new Vector3(i == 0 ? -30 : 30, 0, 300);
+            wall.transform.localScale = new Vector3(20, 100, 600);
+        }
+        var checkpoint = Child(tunnel, "checkpoint", typeof(BoxCollider));
+        checkpoint.tag = "checkpoint";
+        checkpoint.layer = BonusLayer;
+        checkpoint.GetComponent<BoxCollider>().isTrigger = true;
+        checkpoint.transform.localPosition = new Vector3(0, 0, 620);
+        checkpoint.transform.localScale = new Vector3(1000, 100, 2);
+        // The tutorial's obstacles: a wall ahead with the trigger zones that tell the steps apart.
+        Tutorial("obstacle_1", ("lewo", -40), ("prawo", 40));
+        Tutorial("obstacle_2", ("dobrze", 40), ("zle", -40));
+        var pointsTutorial = Prefab("pointsTutorial", "Untagged", BonusLayer, true);
+        pointsTutorial.transform.localScale = new Vector3(6, 6, 6);
+        var failed = Child(pointsTutorial, "pointsFailed", typeof(BoxCollider));
+        failed.layer = BonusLayer;
+        failed.GetComponent<BoxCollider>().isTrigger = true;
+        failed.transform.localPosition = new Vector3(0, 0, 10);
+        failed.transform.localScale = new Vector3(200, 20, 0.5f);
+    }
+
+    static GameObject Prefab(string name, string tag, int layer, bool trigger, params Type[] scripts)
+    {
+        var g = Child(prefabs, name, scripts);
+        g.tag = tag;
+        g.layer = layer;
+        g.AddComponent<BoxCollider>().isTrigger = trigger;
+        return g;
+    }
+
+    static void Tutorial(string name, params (string zone, float x)[] zones)
+    {
+        var wall = Child(prefabs, name, typeof(BoxCollider));
+        wall.tag = "Obstacle";
+        wall.layer = ObstacleLayer;
+        wall.transform.localScale = new Vector3(20, 100, 20);
+        foreach (var (zone, x) in zones)
+        {
+            var z = Child(wall, zone, typeof(BoxCollider));
+            z.layer = BonusLayer;
+            z.GetComponent<BoxCollider>().isTrigger = true;
+            z.transform.localPosition = new Vector3(x / 20, 0, 0);
+            z.transform.localScale = new Vector3(3, 1, 1);
+        }
+    }
+
+    // What the Inspector sets on the scripts beyond their own defaults.
+    static void Setup()
+    {
+        Get<firstRun>().cyferka = 1;
+        Get<highscores>().highscoresCount = 10;
+        Get<leaderBoardWyjazd>().czas = 0.5f;
+    }
+
+    public static T Get<T>() where T : Component =>
+        EngineLoop.Scene.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+}
