@@ -17,7 +17,21 @@ public static partial class Gra
     // Scripts that live on prefabs, not in the scene, and twins that the scene does not hold.
     static readonly HashSet<string> notInScene = new HashSet<string>
     {
-        "obstacle", "cp", "growing_obstacle", "obstaclesPoolChild", "nvidiaCubeReporter", "MultiplayerRez", "BonusLCG", "EventLCG",
+        "obstacle", "cp", "growing_obstacle", "obstaclesPoolChild", "nvidiaCubeReporter", "nvidiaVisibilityChecker", "MultiplayerRez",
+        "BonusLCG", "EventLCG",
+    };
+
+    // The components the scripts ask of their own object.
+    static readonly Dictionary<string, string> own = Table(@"
+autoSetActivePanel UIPanel|buttonsController UIPanel|fbImageLoader UITexture|getHighscore UILabel|hideWithParent UIPanel|
+inputDetector UILabel|kamcordUI UISprite|lastSaveLabel UILabel|minileaderboardHandler UIPanel|nvidiaVisibilityChecker MeshRenderer|
+shieldUIScroll UIPanel|skillLabel UILabel|sliderToSkillVal UISlider|sliderValues UISlider|statystyki UILabel|
+store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka loadingCircle UISprite|loadingCircle UISprite|skipTutorial UIPanel");
+
+    // Scripts that share one object (the messages one sends to its own object reach the others).
+    static readonly Dictionary<string, string> together = new Dictionary<string, string>
+    {
+        ["loadMenu"] = "firstRun", ["fasterGetWar"] = "firstRun",
     };
 
     public static void Start()
@@ -33,8 +47,13 @@ public static partial class Gra
         prefabs = new GameObject("prefabs");
         BuildWorld();
         foreach (var type in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !notInScene.Contains(t.Name)))
-            if (UnityEngine.Object.FindObjectOfType(type) == null && !EngineLoop.Scene.Any(g => g.GetComponent(type) != null))
-                Child(uiRoot, type.Name).AddComponent(type);
+            if (!EngineLoop.Scene.Any(g => g.GetComponent(type) != null))
+            {
+                var g = together.TryGetValue(type.Name, out var host) ? EngineLoop.Scene.FirstOrDefault(x => x.name == host) ?? Child(uiRoot, host) : Child(uiRoot, type.Name);
+                if (own.TryGetValue(type.Name, out var kinds))
+                    foreach (var k in kinds.Split(' ')) g.AddComponent(EngineLoop.FindType(k));
+                g.AddComponent(type);
+            }
         Setup();
         Wire();
         EngineLoop.MakePrefab(prefabs);
@@ -68,7 +87,8 @@ public static partial class Gra
         body.useGravity = false;
         Box<BoxCollider>(vehicle, new Vector3(2, 1, 4), false);
         var joint = Child(vehicle, "joint");
-        var cam = Child(joint, "Game_Camera", typeof(Camera), typeof(disortion), typeof(MotionBlur), typeof(FastBloom), typeof(Bloom));
+        var cam = Child(joint, "Game_Camera", typeof(Camera), typeof(disortion), typeof(MotionBlur), typeof(FastBloom), typeof(Bloom),
+            typeof(imageEffectsSwitcher), typeof(hiResSnapshot), typeof(eq), typeof(nvidiaCameraVisibilityTool));
         cam.transform.localPosition = new Vector3(0, 3, -8);
         Child(null, "AudioCamera", typeof(AudioSource), typeof(AudioListener));
         Child(null, "audio_camera_2", typeof(AudioSource));
@@ -76,12 +96,37 @@ public static partial class Gra
         Child(null, "swiatlo", typeof(Light));
         Child(null, "DataspinManager", typeof(DataspinManager), typeof(DataspinPrices), typeof(GetCountry));
         Child(null, "multiPlayerThings", typeof(getChallenges), typeof(LGC), typeof(bonux_LGC), typeof(event_LGC), typeof(multiplayerRez));
+        Child(null, "ControllerObject", typeof(PadController));
+        Child(uiRoot, "HEADERR", typeof(UILabel));
+        Child(uiRoot, "creditss", typeof(UILabel));
         var ui = Child(uiRoot, "UI", typeof(UIPanel), typeof(UIColorChanger));
+        var table = Child(uiRoot, "highscore_panel", typeof(UIPanelAlpha));
+        Child(table, "hajskory", typeof(UIPanelAlpha));
+        for (int i = 0; i < 10; i++) Child(table, "score_" + i, typeof(UILabel));
         var start = Child(uiRoot, "Start_Panel", typeof(UIPanel));
         var startButton = Child(start, "start", typeof(start), typeof(UIButtonMessage));
         startButton.GetComponent<UIButtonMessage>().target = vehicle;
         startButton.GetComponent<UIButtonMessage>().functionName = "StartGry";
+        Upgrades();
         BuildPrefabs();
+    }
+
+    // The shop's upgrades tab: one upgrade for each level the run reads, its costs in V$ by level and how it is shown.
+    static void Upgrades()
+    {
+        var tab = Child(uiRoot, "upgrades", typeof(UIPanel));
+        foreach (var (pref, unit, info) in new[] {
+            ("immune_level", "sec", "invulnerability "), ("slowmo_level", "sec", "slow motion "), ("points_level", "pointsx100", "points bonus "),
+            ("accel_level", "p", "high speed points "), ("event_f_level", "freq", "events "), ("event_b_level", "pointsx500", "event bonus "),
+            ("freq_level", "freq", "bonuses "), ("nearMiss_level", "nearmiss", ""), ("comboTime_level", "time01", "combo time ") })
+        {
+            var u = Child(tab, pref, typeof(upgradesFramework)).GetComponent<upgradesFramework>();
+            u.upgradePrefName = pref;
+            u.unitType = unit;
+            u.textInfo = info;
+            u.costs = Enumerable.Range(1, 16).Select(n => 5000 * n * n).ToArray();
+            u.levelsRequired = Enumerable.Range(0, 16).ToArray();
+        }
     }
 
     // Blank prefabs: a unit box scaled by the scripts that size them, with the tags and layers the code tests.
@@ -112,9 +157,11 @@ public static partial class Gra
         checkpoint.GetComponent<BoxCollider>().isTrigger = true;
         checkpoint.transform.localPosition = new Vector3(0, 0, 620);
         checkpoint.transform.localScale = new Vector3(1000, 100, 2);
-        // The tutorial's obstacles: a wall ahead with the trigger zones that tell the steps apart.
+        // The tutorial's obstacles: the trigger zones ahead that tell the steps apart.
         Tutorial("obstacle_1", ("lewo", -40), ("prawo", 40));
         Tutorial("obstacle_2", ("dobrze", 40), ("zle", -40));
+        var nvidia = Prefab("nvidia_cube", "Untagged", BonusLayer, true, typeof(nvidiaVisibilityChecker), typeof(nvidiaCubeReporter), typeof(MeshRenderer));
+        nvidia.transform.localScale = new Vector3(6, 6, 6);
         var pointsTutorial = Prefab("pointsTutorial", "Untagged", BonusLayer, true);
         pointsTutorial.transform.localScale = new Vector3(6, 6, 6);
         var failed = Child(pointsTutorial, "pointsFailed", typeof(BoxCollider));
@@ -135,9 +182,7 @@ public static partial class Gra
 
     static void Tutorial(string name, params (string zone, float x)[] zones)
     {
-        var wall = Child(prefabs, name, typeof(BoxCollider));
-        wall.tag = "Obstacle";
-        wall.layer = ObstacleLayer;
+        var wall = Child(prefabs, name);
         wall.transform.localScale = new Vector3(20, 100, 20);
         foreach (var (zone, x) in zones)
         {
@@ -152,6 +197,11 @@ public static partial class Gra
     // What the Inspector sets on the scripts beyond their own defaults.
     static void Setup()
     {
+        var levels = Get<levelSystem>();
+        levels.levelCap = 20;
+        levels.levelCaps = Enumerable.Range(1, 21).Select(n => n * 1000).ToArray();
+        levels.titles = new[] { "novice", "rookie", "driver", "racer", "speeder", "drifter", "ace", "pro", "expert", "master", "champion",
+            "hero", "legend", "voxel rider", "voxel racer", "voxel master", "rush rider", "rush master", "rush legend", "rush god", "voxel god" };
         Get<firstRun>().cyferka = 1;
         Get<highscores>().highscoresCount = 10;
         Get<leaderBoardWyjazd>().czas = 0.5f;

@@ -26,7 +26,7 @@ particle_1 ParticleSystem|particle_2 ParticleSystem|platformPrize UILabel|platfo
 platformWarAvgScoreLabel_2 UILabel|platformWarBar UISlider|platformWarYourScore UILabel|playersBar UISlider|prizeSlider UISlider|
 progressInfo UILabel|rankNumer UILabel|responseLabel UILabel|right_gradient UISprite|scoreBar UISlider|score_count_label UILabel|
 sensitivity_bar UISlider|sensitivity_bar2 UISlider|slowmo_progress UISprite|slowmo_timer UILabel|status UILabel|
-swiatlo Light|tooLowSkillLabel UILabel|ui UILabel UIPanel|vs UILabel|warTimeLeft UILabel|vehicle Rigidbody");
+swiatlo Light|loading loadingCircle UISprite|tooLowSkillLabel UILabel|ui UILabel UIPanel|vs UILabel|warTimeLeft UILabel|vehicle Rigidbody");
 
     // Field names that name one object of the scene under another name.
     static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
@@ -34,14 +34,15 @@ swiatlo Light|tooLowSkillLabel UILabel|ui UILabel UIPanel|vs UILabel|warTimeLeft
         ["realtimeManager"] = "gRealtimeManager", ["ManagerOfAds"] = "Ads", ["dataspin"] = "DataspinManager",
         ["dataspinManager"] = "DataspinManager", ["ui_panel"] = "UI", ["UI_gameObject"] = "UI", ["start_panel"] = "Start_Panel",
         ["start_panel_go"] = "Start_Panel", ["game_camera"] = "Game_Camera", ["game_camera_gameObject"] = "Game_Camera",
-        ["audio_camera"] = "AudioCamera", ["myTransform"] = "", ["obstacle"] = "prefabs/obstacle",
+        ["audio_camera"] = "AudioCamera", ["myTransform"] = "", ["obstacle"] = "prefabs/obstacle", ["playerCam"] = "Game_Camera",
+        ["startPanel"] = "Start_Panel", ["menuPanel"] = "menu_panel", ["esc"] = "type:escapeHW",
     };
 
     // Names used by several scripts for things of their own: each script gets its own object.
     static readonly HashSet<string> ownNames = new HashSet<string>
     {
         "co", "currentButton", "label", "panel", "panel_b", "panel_c", "priceLabel", "slider", "sprite", "status", "statusLabel", "parent",
-        "header", "circle", "sound", "target", "cell", "ui",
+        "header", "circle", "sound", "target", "cell", "ui", "cost_label", "progress", "info",
     };
 
     static Dictionary<string, string> Table(string text) =>
@@ -97,6 +98,7 @@ swiatlo Light|tooLowSkillLabel UILabel|ui UILabel UIPanel|vs UILabel|warTimeLeft
     static GameObject Named(Component owner, string field, Type component)
     {
         string name = aliases.TryGetValue(field, out var a) && a != "" ? a : field;
+        if (name.StartsWith("type:")) return All(EngineLoop.FindType(name.Substring(5))).First().gameObject;
         bool own = ownNames.Contains(field);
         string path = own ? owner.gameObject.name + "." + field : name;
         var g = own ? null : EngineLoop.Scene.Concat(prefabs.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)).FirstOrDefault(x => x.name == name || Commands.Path(x) == name);
@@ -106,6 +108,8 @@ swiatlo Light|tooLowSkillLabel UILabel|ui UILabel UIPanel|vs UILabel|warTimeLeft
             var kinds = parts.TryGetValue(field, out var p) ? p.Split(' ') : component == null ? new[] { "UIPanel" } : new string[0];
             foreach (var k in kinds) g.AddComponent(EngineLoop.FindType(k));
         }
+        else if (parts.TryGetValue(field, out var p))
+            foreach (var k in p.Split(' ').Select(EngineLoop.FindType).Where(k => g.GetComponent(k) == null)) g.AddComponent(k);
         if (component != null && g.GetComponent(component) == null) g.AddComponent(component);
         return g;
     }

@@ -54,7 +54,7 @@ namespace UnityEngine
         {
             foreach (var g in Scene.ToList()) g.destroyed = true;
             Scene.Clear(); all.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear();
-            doomed.Clear(); kept.Clear(); pendingLevel = null; QuitRequested = false; fixedAccumulator = 0; loading = false; suspended = 0;
+            doomed.Clear(); kept.Clear(); pendingLevel = null; Debug.ExceptionCount = Debug.ErrorCount = 0; QuitRequested = false; fixedAccumulator = 0; loading = false; suspended = 0;
         }
 
         internal static void Register(GameObject g)

@@ -1,0 +1,31 @@
+// Test helper: starts the game as the host does, on a fresh phone (a data folder of its own), and drives it.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Phone
+{
+    public static string NewFolder() => Path.Combine(Path.GetTempPath(), "voxelrush-test-" + Guid.NewGuid().ToString("N"));
+
+    // A (re)start of the app with that data folder: the engine's state goes, the saved prefs stay.
+    public static void Start(string folder, string server = null)
+    {
+        EngineLoop.Reset();
+        UnityEngine.Time.Reset();
+        Input.Reset();
+        Physics.ResetForTests();
+        StandInSettings.DataFolder = folder;
+        StandInSettings.ServerUrl = server;
+        PlayerPrefs.Reload();
+        Gra.Start();
+    }
+
+    public static void Wait(float seconds) => Commands.Wait(seconds);
+
+    public static T Get<T>() where T : Component => Gra.Get<T>();
+
+    public static GameObject Find(string name) => Commands.Find(name);
+}
