@@ -46,6 +46,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         uiRoot = new GameObject("UI Root");
         prefabs = new GameObject("prefabs");
         BuildWorld();
+        Run(); GameOver(); Backend(); Shop(); Multiplayer(); Social(); Menus(); Realtime();
         foreach (var type in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !notInScene.Contains(t.Name)))
             if (!EngineLoop.Scene.Any(g => g.GetComponent(type) != null))
             {
@@ -193,6 +194,16 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
             z.transform.localScale = new Vector3(3, 1, 1);
         }
     }
+
+    // Each part of the game adds its objects, prefabs and wiring in a file of its own (Gra.<Part>.cs).
+    static partial void Run();
+    static partial void GameOver();
+    static partial void Backend();
+    static partial void Shop();
+    static partial void Multiplayer();
+    static partial void Social();
+    static partial void Menus();
+    static partial void Realtime();
 
     // What the Inspector sets on the scripts beyond their own defaults.
     static void Setup()

@@ -29,3 +29,11 @@ public static class Phone
 
     public static GameObject Find(string name) => Commands.Find(name);
 }
+
+// The Dataspin stand-in server, started in-process on a free loopback port for a test.
+public sealed class Backend : IDisposable
+{
+    public readonly DataspinServer.Server Server = DataspinServer.Server.Start(0);
+    public string Url => Server.Url;
+    public void Dispose() => Server.Stop();
+}
