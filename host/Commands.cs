@@ -18,6 +18,7 @@ public static class Commands
   slide NAME VALUE    drag a slider to VALUE (0..1)
   type NAME TEXT      type TEXT into the input label NAME and submit it
   labels              what the visible labels show
+  look                what the player sees ahead: the nearest obstacles and cubes, how far ahead and how far to the side
   show NAME           an object's state: active, position, its components
   prefs               the saved PlayerPrefs
   quit                quit the game (as the phone's task switcher would)";
@@ -49,6 +50,7 @@ public static class Commands
                 Frames(1);
                 break;
             case "labels": Labels(); break;
+            case "look": Look(); break;
             case "show": Show(Find(arg)); break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.All()) Console.WriteLine("  " + kv.Key + " = " + kv.Value);
@@ -95,6 +97,15 @@ public static class Commands
     {
         foreach (var l in UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.isVisible && !string.IsNullOrEmpty(l.text)))
             Console.WriteLine("  " + Path(l.gameObject) + ": " + l.text.Replace("\n", " / "));
+    }
+
+    public static void Look()
+    {
+        Vector3 car = GameObject.Find("vehicle").transform.position;
+        var seen = EngineLoop.Scene.Where(g => g.activeInHierarchy && g.tag != "Untagged" && g.tag != "Player" && g.GetComponent<Collider>() != null)
+            .Select(g => (g, d: g.transform.position - car)).Where(x => x.d.z > -5 && x.d.z < 600).OrderBy(x => x.d.z).Take(12);
+        foreach (var (g, d) in seen)
+            Console.WriteLine("  " + g.tag + " " + d.z.ToString("0", inv) + " ahead, " + (d.x >= 0 ? "right " : "left ") + Math.Abs(d.x).ToString("0", inv) + " (width " + g.GetComponent<Collider>().bounds.size.x.ToString("0", inv) + ")");
     }
 
     public static void Show(GameObject g)

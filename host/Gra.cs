@@ -17,7 +17,7 @@ public static partial class Gra
     // Scripts that live on prefabs, not in the scene, and twins that the scene does not hold.
     static readonly HashSet<string> notInScene = new HashSet<string>
     {
-        "obstacle", "cp", "growing_obstacle", "obstaclesPoolChild", "nvidiaCubeReporter", "nvidiaVisibilityChecker", "MultiplayerRez",
+        "obstacle", "cp", "growing_obstacle", "lerpTest", "obstaclesPoolChild", "nvidiaCubeReporter", "nvidiaVisibilityChecker", "MultiplayerRez",
         "BonusLCG", "EventLCG",
     };
 
@@ -98,6 +98,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         Child(null, "DataspinManager", typeof(DataspinManager), typeof(DataspinPrices), typeof(GetCountry));
         Child(null, "multiPlayerThings", typeof(getChallenges), typeof(LGC), typeof(bonux_LGC), typeof(event_LGC), typeof(multiplayerRez));
         Child(null, "ControllerObject", typeof(PadController));
+        Child(null, "gPlusSocialListener", typeof(GPlusManager));
         Child(uiRoot, "HEADERR", typeof(UILabel));
         Child(uiRoot, "creditss", typeof(UILabel));
         var ui = Child(uiRoot, "UI", typeof(UIPanel), typeof(UIColorChanger));
@@ -105,9 +106,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         Child(table, "hajskory", typeof(UIPanelAlpha));
         for (int i = 0; i < 10; i++) Child(table, "score_" + i, typeof(UILabel));
         var start = Child(uiRoot, "Start_Panel", typeof(UIPanel));
-        var startButton = Child(start, "start", typeof(start), typeof(UIButtonMessage));
-        startButton.GetComponent<UIButtonMessage>().target = vehicle;
-        startButton.GetComponent<UIButtonMessage>().functionName = "StartGry";
+        Button("start", vehicle, "StartGry").AddComponent<start>().transform.SetParent(start.transform, false);
         Upgrades();
         BuildPrefabs();
     }
@@ -159,8 +158,8 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         checkpoint.transform.localPosition = new Vector3(0, 0, 620);
         checkpoint.transform.localScale = new Vector3(1000, 100, 2);
         // The tutorial's obstacles: the trigger zones ahead that tell the steps apart.
-        Tutorial("obstacle_1", ("lewo", -40), ("prawo", 40));
-        Tutorial("obstacle_2", ("dobrze", 40), ("zle", -40));
+        Tutorial("obstacle_1", ("lewo", -100), ("prawo", 100));
+        Tutorial("obstacle_2", ("dobrze", 100), ("zle", -100));
         var nvidia = Prefab("nvidia_cube", "Untagged", BonusLayer, true, typeof(nvidiaVisibilityChecker), typeof(nvidiaCubeReporter), typeof(MeshRenderer));
         nvidia.transform.localScale = new Vector3(6, 6, 6);
         var pointsTutorial = Prefab("pointsTutorial", "Untagged", BonusLayer, true);
@@ -191,7 +190,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
             z.layer = BonusLayer;
             z.GetComponent<BoxCollider>().isTrigger = true;
             z.transform.localPosition = new Vector3(x / 20, 0, 0);
-            z.transform.localScale = new Vector3(3, 1, 1);
+            z.transform.localScale = new Vector3(9, 1, 1);
         }
     }
 
@@ -214,6 +213,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         levels.titles = new[] { "novice", "rookie", "driver", "racer", "speeder", "drifter", "ace", "pro", "expert", "master", "champion",
             "hero", "legend", "voxel rider", "voxel racer", "voxel master", "rush rider", "rush master", "rush legend", "rush god", "voxel god" };
         Get<firstRun>().cyferka = 1;
+        Get<mainSteering>().sensitivity = 0.5f;
         Get<highscores>().highscoresCount = 10;
         Get<leaderBoardWyjazd>().czas = 0.5f;
     }

@@ -34,7 +34,7 @@ swiatlo Light|loading loadingCircle UISprite|tooLowSkillLabel UILabel|ui UILabel
         ["realtimeManager"] = "gRealtimeManager", ["ManagerOfAds"] = "Ads", ["dataspin"] = "DataspinManager",
         ["dataspinManager"] = "DataspinManager", ["ui_panel"] = "UI", ["UI_gameObject"] = "UI", ["start_panel"] = "Start_Panel",
         ["start_panel_go"] = "Start_Panel", ["game_camera"] = "Game_Camera", ["game_camera_gameObject"] = "Game_Camera",
-        ["audio_camera"] = "AudioCamera", ["myTransform"] = "", ["obstacle"] = "prefabs/obstacle", ["playerCam"] = "Game_Camera",
+        ["audio_camera"] = "AudioCamera", ["gameover_panel"] = "gameoverpanel_gameObject", ["pause_panel"] = "pause_panel_gameObject", ["myTransform"] = "", ["obstacle"] = "prefabs/obstacle", ["playerCam"] = "Game_Camera",
         ["startPanel"] = "Start_Panel", ["menuPanel"] = "menu_panel", ["esc"] = "type:escapeHW",
     };
 
@@ -44,6 +44,9 @@ swiatlo Light|loading loadingCircle UISprite|tooLowSkillLabel UILabel|ui UILabel
         "co", "currentButton", "label", "panel", "panel_b", "panel_c", "priceLabel", "slider", "sprite", "status", "statusLabel", "parent",
         "header", "circle", "sound", "target", "cell", "ui", "cost_label", "progress", "info",
     };
+
+    // Where a placeholder sits: the panel that shows it (a label is visible only while its panels are).
+    static readonly Dictionary<string, string> under = new Dictionary<string, string>();
 
     static Dictionary<string, string> Table(string text) =>
         text.Split('|').Select(e => e.Trim().Split(new[] { ' ' }, 2)).Where(e => e[0] != "").ToDictionary(e => e[0], e => e[1]);
@@ -104,7 +107,7 @@ swiatlo Light|loading loadingCircle UISprite|tooLowSkillLabel UILabel|ui UILabel
         var g = own ? null : EngineLoop.Scene.Concat(prefabs.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)).FirstOrDefault(x => x.name == name || Commands.Path(x) == name);
         if (g == null)
         {
-            g = Child(uiRoot, path);
+            g = Child(under.TryGetValue(field, out var panel) ? Named(owner, panel, null) : uiRoot, path);
             var kinds = parts.TryGetValue(field, out var p) ? p.Split(' ') : component == null ? new[] { "UIPanel" } : new string[0];
             foreach (var k in kinds) g.AddComponent(EngineLoop.FindType(k));
         }

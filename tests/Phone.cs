@@ -20,6 +20,8 @@ public static class Phone
         StandInSettings.DataFolder = folder;
         StandInSettings.ServerUrl = server;
         PlayerPrefs.Reload();
+        UnityEngine.Random.seed = 7;
+        PlayGameServices.SetAccount(null);
         Gra.Start();
     }
 
@@ -36,4 +38,45 @@ public sealed class Backend : IDisposable
     public readonly DataspinServer.Server Server = DataspinServer.Server.Start(0);
     public string Url => Server.Url;
     public void Dispose() => Server.Stop();
+}
+
+public static class Run
+{
+    // A returning player's phone with a run started and the pre-run grab skipped.
+    public static mainSteering Start(string server = null)
+    {
+        Phone.Start(Phone.NewFolder(), server);
+        PlayerPrefs.SetInt("the_first_play", 1);
+        Phone.Wait(2);
+        return Begin();
+    }
+
+    // The road ahead emptied and no more obstacles spawned, for a test that places its own.
+    public static mainSteering Clear()
+    {
+        var car = Phone.Get<mainSteering>();
+        car.CancelInvoke("Rez");
+        car.CancelInvoke("Bonus_Rez");
+        car.CancelInvoke("zmien_trudnosc");
+        car.CancelInvoke("InvokeEvents");
+        car.dieObstacles();
+        Phone.Wait(0.1f);
+        return car;
+    }
+
+    public static mainSteering Begin()
+    {
+        Commands.Click("start");
+        Phone.Wait(1.5f);
+        Commands.Click("skipGrab");
+        Phone.Wait(0.6f);
+        return Phone.Get<mainSteering>();
+    }
+
+    // Puts a copy of a prefab in the car's way: z ahead of it, x to its side.
+    public static GameObject Ahead(GameObject prefab, float z, float x = 0)
+    {
+        var car = Phone.Get<mainSteering>().transform.position;
+        return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(car.x + x, 0, car.z + z), Quaternion.identity);
+    }
 }

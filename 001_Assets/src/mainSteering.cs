@@ -499,6 +499,7 @@ public virtual IEnumerator InitCryptoPrefs()
   shield_module  = CryptoPlayerPrefs.GetInt("shield_module");
   experience_module = CryptoPlayerPrefs.GetInt("experience_module");
   score_module = CryptoPlayerPrefs.GetInt("score_module");
+  event_module = CryptoPlayerPrefs.GetInt("event_module");
   harvest_module = CryptoPlayerPrefs.GetInt("harvest_module");
   experience_doubler = CryptoPlayerPrefs.GetInt("experience_doubler");
   score_doubler = CryptoPlayerPrefs.GetInt("score_doubler");

@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static bool loading;
         static int suspended;
         static string pendingLevel;
@@ -52,7 +52,11 @@ namespace UnityEngine
         public static void LoadLevel(string name) => pendingLevel = name;
         public static void Reset()
         {
-            foreach (var g in Scene.ToList()) g.destroyed = true;
+            foreach (var g in Scene.ToList())
+            {
+                g.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
+            }
             Scene.Clear(); all.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear();
             doomed.Clear(); kept.Clear(); pendingLevel = null; Debug.ExceptionCount = Debug.ErrorCount = 0; QuitRequested = false; fixedAccumulator = 0; loading = false; suspended = 0;
         }
@@ -156,10 +160,17 @@ namespace UnityEngine
                     if (r is IEnumerator e && b is MonoBehaviour m) StartCoroutine(m, e, null);
                 }
         }
+        static readonly string[] phases = { "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
+        static readonly Dictionary<Type, MethodInfo[]> perFrame = new Dictionary<Type, MethodInfo[]>();
         static void CallAll(string name)
         {
+            int phase = Array.IndexOf(phases, name);
             foreach (var b in all.ToList())
-                if (started.Contains(b) && !b.destroyed && b.isActiveAndEnabled) CallLifecycle(b, name);
+            {
+                if (!perFrame.TryGetValue(b.GetType(), out var ms))
+                    perFrame[b.GetType()] = ms = phases.Select(p => FindMethod(b.GetType(), p, false)).Select(m => m != null && m.GetParameters().Length == 0 ? m : null).ToArray();
+                if (ms[phase] != null && started.Contains(b) && !b.destroyed && b.isActiveAndEnabled) Call(b, ms[phase], null, false);
+            }
         }
         internal static object CallLifecycle(Component c, string name)
         {
@@ -181,7 +192,7 @@ namespace UnityEngine
         // ---- reflection and messages --------------------------------------------------------------------------------
         internal static MethodInfo FindMethod(Type t, string name, bool hasArg)
         {
-            string key = t.FullName + "|" + name + "|" + hasArg;
+            var key = (t, name, hasArg);
             if (methods.TryGetValue(key, out var found)) return found;
             MethodInfo best = null;
             for (Type k = t; k != null && k != typeof(MonoBehaviour) && k != typeof(object); k = k.BaseType)

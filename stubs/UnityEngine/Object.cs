@@ -48,9 +48,15 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)EngineLoop.Clone(original, null, null);
         public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type t) =>
-            EngineLoop.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).ToArray<Object>();
+        // The array's own type is the one asked for, as Unity's is (the game casts it to GameObject[]).
+        public static Object[] FindObjectsOfType(Type t)
+        {
+            var found = EngineLoop.Scene.Where(g => g.activeInHierarchy).SelectMany(g => t == typeof(GameObject) ? new Object[] { g } : g.components.ToArray<Object>())
+                .Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).ToArray();
+            var array = (Object[])Array.CreateInstance(t, found.Length);
+            Array.Copy(found, array, found.Length);
+            return array;
+        }
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
     }
 

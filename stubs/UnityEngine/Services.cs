@@ -48,7 +48,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 acceleration = new Vector3(0, 0, -1);
+        public static Vector3 acceleration = new Vector3(0, -0.5f, -0.866f);
         static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>(), queued = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static string[] joystickNames = new string[0];
@@ -83,7 +83,7 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static bool GetMouseButton(int b) => false;
         public static bool GetMouseButtonDown(int b) => false;
-        public static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); acceleration = new Vector3(0, 0, -1); }
+        public static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); acceleration = new Vector3(0, -0.5f, -0.866f); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
