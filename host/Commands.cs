@@ -13,7 +13,8 @@ public static class Commands
     public const string Help = @"commands:
   wait SECONDS        run the game for that much time (frames of 0.02 s)
   tilt X Y Z          the phone's acceleration (flat on a table: 0 0 -1; left and right tilt change X)
-  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key)
+  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key; Back on the
+                      Tapjoy offer wall returns to the game)
   click NAME          tap an object (NGUI's OnPress and OnClick), or an on-screen debug button by its label
   slide NAME VALUE    drag a slider to VALUE (0..1)
   type NAME TEXT      type TEXT into the input label NAME and submit it
@@ -34,7 +35,10 @@ public static class Commands
                 Input.acceleration = new Vector3(v[0], v[1], v[2]);
                 Frames(1);
                 break;
-            case "key": Input.Press(arg); Frames(2); break;
+            case "key":
+                if (arg == "Escape" && TapjoyAndroid.IsShowingOffers) TapjoyAndroid.CloseOffers(); else Input.Press(arg);
+                Frames(2);
+                break;
             case "click": Click(arg); break;
             case "slide":
                 int cut = arg.LastIndexOf(' ');

@@ -1,13 +1,20 @@
-// Stand-in for the Tapjoy offer wall (TapjoyAndroid) and the TapjoyManager component the game's claim button calls
-// (no file of the game defines it). The offer wall is another screen: the game is paused while it shows
-// (OnApplicationPause(true)) and resumed when the host calls TapjoyAndroid.CloseOffers(). No offer can be completed
-// here, so the player's Tapjoy balance stays 0 and a claim finds nothing to award.
+// Stand-in for the Tapjoy offer wall plug-in (TapjoyAndroid, with TapjoyAndroidManager's balance event). The offer wall
+// is another screen: the game is paused while it shows (OnApplicationPause(true)) and resumed when the host calls
+// TapjoyAndroid.CloseOffers() (Back on the wall). No offer can be completed here, so the player's Tapjoy balance stays 0;
+// only a test's own call (CompleteOfferForTest) earns points.
+using System;
 using UnityEngine;
+
+public static class TapjoyAndroidManager
+{
+    public static event Action<int> receivedTapPointsEvent;
+    internal static void Received(int points) => receivedTapPointsEvent?.Invoke(points);
+}
 
 public static class TapjoyAndroid
 {
     static bool showing;
-    public static int TapPoints => 0;
+    public static int TapPoints { get; private set; }
     public static bool IsShowingOffers => showing;
 
     public static void showOffers()
@@ -25,19 +32,18 @@ public static class TapjoyAndroid
         EngineLoop.Broadcast("OnApplicationPause", false);
         return true;
     }
-}
 
-public class TapjoyManager : MonoBehaviour
-{
-    // Shows the loading circle while Tapjoy is asked for the balance, then hides it.
-    public void claimCredits(GameObject circle)
+    // The balance is asked of Tapjoy's server: it answers on a later frame.
+    public static void getTapPoints()
     {
-        Debug.Log("[TapjoyManager] claimCredits: asking Tapjoy for the balance");
-        if (circle != null) circle.SetActive(true);
-        PluginCallbacks.Later(1f, () =>
-        {
-            Debug.Log("[TapjoyManager] Tapjoy balance: " + TapjoyAndroid.TapPoints + " points, nothing to claim");
-            if (circle != null) circle.SetActive(false);
-        });
+        Debug.Log("[TapjoyAndroid] getTapPoints");
+        PluginCallbacks.Later(1f, () => { Debug.Log("[TapjoyAndroid] balance: " + TapPoints + " points"); TapjoyAndroidManager.Received(TapPoints); });
     }
+    public static void spendTapPoints(int points)
+    {
+        Debug.Log("[TapjoyAndroid] spendTapPoints " + points);
+        TapPoints = Math.Max(0, TapPoints - points);
+    }
+    // For tests only: the player completed an offer on the wall worth that many points.
+    public static void CompleteOfferForTest(int points) => TapPoints += points;
 }

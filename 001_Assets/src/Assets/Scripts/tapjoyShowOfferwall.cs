@@ -18,7 +18,7 @@ public class tapjoyShowOfferwall : MonoBehaviour
 		{
 			if ((state == "show"))
 			{
-				claimer.SendMessage("Click");
+				claimer.SendMessage("OnClick");
 				state = string.Empty;
 			}
 
