@@ -59,6 +59,11 @@ public class gRewardedLogin : MonoBehaviour {
 			loading.SendMessage("Stop");
 		}
 	}
+
+	// The credits of the first sign-in, added here already, are reported to the Dataspin server.
+	void AddCredits(int credits) {
+		StartCoroutine(DataspinManager.AddCoins(credits, "DEVG", "false"));
+	}
 	
     void Start () {
 		Check();

@@ -12,6 +12,8 @@ public class power_upper : MonoBehaviour {
 	public AudioClip sound;
 
 	public void OnClick () {
+		store_handler.credits = CryptoPlayerPrefs.GetInt("c");
+		store_handler.cash = CryptoPlayerPrefs.GetInt("cash");
 		if (costType == "credits")
 		if (store_handler.credits >= koszt) {
 			
