@@ -13,6 +13,8 @@ public static class Phone
     // A (re)start of the app with that data folder: the engine's state goes, the saved prefs stay.
     public static void Start(string folder, string server = null)
     {
+        // The last app's scene ends first (OnDisable, OnDestroy): its listeners let go of the plug-ins' static events.
+        foreach (var g in EngineLoop.Scene.Where(g => g.transform.parent == null).ToList()) UnityEngine.Object.DestroyImmediate(g);
         EngineLoop.Reset();
         UnityEngine.Time.Reset();
         Input.Reset();
