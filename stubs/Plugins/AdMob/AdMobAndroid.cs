@@ -9,7 +9,7 @@ public static class AdMobAndroid
     static void Log(string s) => Debug.Log("[AdMobAndroid] " + s);
     public static int InterstitialsShown { get; private set; }
 
-    public static void init(string publisher) { publisherId = publisher; Log("init " + publisher); }
+    public static void init(string publisher) { publisherId = publisher; ready = loading = false; Log("init " + publisher); }
     public static bool isInterstitalReady() => ready;
 
     public static void requestInterstital(string adUnitId)

@@ -137,7 +137,7 @@ public partial class mainSteering : MonoBehaviour {
         isGameover = true;
         playing = 0;
         if((play_count-2)%2==0 && PlayerPrefs.GetInt("qwerty") == 0) {
-            GameObject.Find("AdsManager").SendMessage("ShowAd");
+            GameObject.Find("Ads").SendMessage("ShowAd");
             yield return new WaitForSeconds(0.2f);
         }
         var percentage=0.0f;
