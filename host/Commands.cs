@@ -14,6 +14,8 @@ public static class Commands
   wait SECONDS        run the game for that much time (frames of 0.02 s)
   tilt X Y Z          the phone's acceleration (flat on a table: 0 0 -1; left and right tilt change X)
   key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key)
+  pad NAME            press a gamepad button for one frame (B X DPadUp DPadDown DPadLeft DPadRight LeftBumper RightBumper)
+  stick NAME VALUE    hold a gamepad axis at VALUE (-1..1): LeftStickX/Y, RightStickX/Y, shieldHorizontal, 2ndAxisHorizontal
   click NAME          tap an object (NGUI's OnPress and OnClick), or an on-screen debug button by its label
   slide NAME VALUE    drag a slider to VALUE (0..1)
   type NAME TEXT      type TEXT into the input label NAME and submit it
@@ -34,7 +36,12 @@ public static class Commands
                 Input.acceleration = new Vector3(v[0], v[1], v[2]);
                 Frames(1);
                 break;
-            case "key": Input.Press(arg); Frames(2); break;
+            case "key": case "pad": Input.Press(arg); Frames(2); break;
+            case "stick":
+                string[] a = arg.Split(' ');
+                Input.SetAxis(a[0], float.Parse(a[1], inv));
+                Frames(1);
+                break;
             case "click": Click(arg); break;
             case "slide":
                 int cut = arg.LastIndexOf(' ');
@@ -114,6 +121,7 @@ public static class Commands
             case UISlider s: return " value=" + s.sliderValue.ToString("0.###", inv);
             case Rigidbody r: return " velocity=" + r.velocity + " kinematic=" + r.isKinematic;
             case AudioSource a: return " volume=" + a.volume.ToString("0.##", inv) + " pitch=" + a.pitch.ToString("0.##", inv) + (a.isPlaying ? " playing" : "");
+            case UIButton b: return b.isHovered ? " hovered" : "";
             case Behaviour b: return b.enabled ? "" : " (disabled)";
             default: return "";
         }

@@ -9,6 +9,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        if (Environment.GetEnvironmentVariable("VOXELRUSH_GAMEPAD") is string pad) Input.joystickNames = new[] { pad };
         Gra.Start();
         string line;
         while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)

@@ -20,6 +20,8 @@ public class autoSetActivePanel : MonoBehaviour
 
     public virtual void Update()
     {
+        if (((UIPanel)this.gameObject.GetComponent(typeof(UIPanel))).alpha < 0.9f) this.announcedShown = false;
+        if (((UIPanel)this.gameObject.GetComponent(typeof(UIPanel))).alpha > 0.1f) this.announcedHidden = false;
         if ((((UIPanel)this.gameObject.GetComponent(typeof(UIPanel))).alpha <= 0.9f || this.announcedShown))
         {
             if ((((UIPanel)this.gameObject.GetComponent(typeof(UIPanel))).alpha >= 0.1f || this.announcedHidden))

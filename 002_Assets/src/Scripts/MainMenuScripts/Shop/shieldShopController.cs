@@ -94,7 +94,7 @@ public class shieldShopController : MonoBehaviour {
 
 		if (prevActiveCatIndex != activePanelIndex){
 			Debug.Log("category changed");
-			currentButton = null;
+			currentButton = buttons[activePanelIndex][0];
 
 			categories[activePanelIndex].SendMessage("OnClick");
 		}
