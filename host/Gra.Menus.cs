@@ -20,6 +20,14 @@ public static partial class Gra
 
     static T Add<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
 
+    // The ids escapeHW gets when the panel shows and when it hides.
+    static void Ids(GameObject panel, int shown, int hidden)
+    {
+        var auto = panel.AddComponent<autoSetActivePanel>();
+        auto.shownNumber = shown;
+        auto.hiddenNumber = hidden;
+    }
+
     // A button on a panel, below the ones already there (the gamepad's focus moves by position).
     static GameObject Button(GameObject panel, string name, params System.Type[] scripts)
     {
@@ -46,10 +54,9 @@ public static partial class Gra
         {
             var open = Button(Panel(parent), button);
             foreach (var name in shows.Split(' ')) open.AddComponent<panelpokasz>().panel = Panel(name);
-            var auto = Panel(shows.Split(' ')[0]).AddComponent<autoSetActivePanel>();
-            auto.shownNumber = id;
-            auto.hiddenNumber = parentId;
+            Ids(Panel(shows.Split(' ')[0]), id, parentId);
         }
+        Panel("about_panel_scroll").AddComponent<hideWithParent>().parent = Panel("about_panel");
         Panel("Start_Panel").GetComponent<UIPanel>().alpha = 0;
         var hideTitle = Commands.Find("menuButton").AddComponent<panelpokasz>();
         hideTitle.panel = Panel("Start_Panel");
@@ -59,14 +66,13 @@ public static partial class Gra
         multi.target = esc.gameObject;
         multi.functionName = "hideCurrentPanel";
         foreach (var name in new[] { "multi_menu_1", "multi_menu_2", "multi_menu_3", "multi_menu_4", "multi_menu_5" }) Panel(name);
+        Ids(Panel("multi_menu_1"), 20, 1);
 
         // The shop opens from the menu and reloads the scene on Back; the menu comes back open (applicationVariable).
         var shop = Panel("shop");
         shop.SetActive(false);
         Button(menu, "shopButton", typeof(upgrades), typeof(setAppState)).GetComponent<setAppState>().i = 1;
-        var inShop = Panel("main_menu_panel").AddComponent<autoSetActivePanel>();
-        inShop.shownNumber = 6;
-        inShop.hiddenNumber = 1;
+        Ids(Panel("main_menu_panel"), 6, 1);
         var first = EngineLoop.Scene.FirstOrDefault(x => x.name == "firstRun") ?? Child(uiRoot, "firstRun", typeof(firstRun));
         Add<loadMenu>(first).activePanel = 1;
 

@@ -36,6 +36,10 @@ public class MenusTests
         Key("Escape");
         Assert.Equal(1, esc.activePanel);
         Assert.False(Panel("settings_panel").enabled);
+        Click("multiplayerButton");
+        Assert.Equal(20, esc.activePanel);
+        Key("Escape");
+        Assert.Equal(1, esc.activePanel);
         Click("shopButton", 4);
         Assert.Equal(6, esc.activePanel);
         Key("Escape", 2);
