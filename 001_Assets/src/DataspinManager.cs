@@ -357,7 +357,7 @@ public class DataspinManager : MonoBehaviour
 			
 			if(kasa < total_coins_b)
 			{
-				cashWidget.SetVS(kasa);
+				cashWidget.SetVS(total_coins_b);
 				Debug.Log("za malo lokalnie");
 				
 				CryptoPlayerPrefs.SetInt("cash", total_coins_b);
@@ -863,6 +863,33 @@ public class DataspinManager : MonoBehaviour
 		if(parsed.getNumber("error_code")!=0) SaveRequest(url);
 	}
 	
+	public IEnumerator _NvidiaCustomEvent(List<string> info)
+	{
+		string url = "http://vr2.dataspin.io/entrypoint.php?data=";
+		
+		string jsonstring = "{";
+		jsonstring += DataspinManager.CreateJson("action", "register_event", 1);
+		jsonstring += DataspinManager.AddUidInfo();
+		jsonstring += DataspinManager.CreateJson("id", "nvidia", 1);
+		jsonstring += DataspinManager.CreateJson("param", string.Join(";", info.ToArray()), 0);
+		jsonstring += "}";
+		
+		url += DS_Encrypt.scrambleJson (jsonstring);
+		
+		WWW w = new WWW(url);
+		
+		yield return w;
+		
+		if (!string.IsNullOrEmpty(w.error))
+		{
+			yield break;
+		}
+		
+		json parsed = json.fromString(w.text);
+		
+		if(parsed.getNumber("error_code")!=0) SaveRequest(url);
+	}
+	
 	public static string AddUidInfo()
 	{
 		string tempstring = null;
@@ -1134,6 +1161,7 @@ public class DataspinManager : MonoBehaviour
 		
 		string jsonstring = "{";
 		jsonstring += DataspinManager.CreateJson("action", "addcoins", 1);
+		jsonstring += DataspinManager.AddUidInfo();
 		jsonstring += DataspinManager.CreateJson("coins", coins.ToString(), 1);
 		jsonstring += DataspinManager.CreateJson("source", source, 1);
 		jsonstring += DataspinManager.CreateJson("astotal", asTotal, 0);

@@ -5,7 +5,7 @@ using UnityEngine;
 public class lastSaveLabel : MonoBehaviour {
 
   public void OnClick () {
-    ((UILabel)gameObject.GetComponent(typeof(UILabel))).text = "Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastCloudSave"));
+    ((UILabel)gameObject.GetComponent(typeof(UILabel))).text = "Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastSaveDate"));
   }
 
 }

@@ -46,6 +46,7 @@ public class gPlusStuff : MonoBehaviour
 			this.statusLabel.text="Signed in";
 			log("signed in!");
 			
+			PlayerPrefs.SetString("playerId", PlayGameServices.getLocalPlayerId());
 			StartCoroutine(DataspinManager.RegisterID());
 			
 			

@@ -16,7 +16,7 @@ public class notify : MonoBehaviour
 		URL = "http://notifications.example/getNotifs.php";
 	}
 	
-	public IEnumerator  Load ()
+	public IEnumerator  load ()
 	{
 		print ("start");
 		WWW w = new WWW (URL);

@@ -59,7 +59,7 @@ public class kamcordUI : MonoBehaviour {
             Kamcord.ShowView();
             StopCoroutine("tweening");
             sprite.alpha = 1;
-            dataspin.SendMessage("_CustomEvent", 401, SendMessageOptions.DontRequireReceiver);
+            StartCoroutine(DataspinManager.CustomEvent(401));
         }
     }
 	
