@@ -176,12 +176,13 @@ public partial class Server
         return Ok();
     }
 
-    // Links a Play Games id to this user only (getuid then finds the account from any device).
+    // Links a Play Games id to this user. An id stays with the account it was first linked to: a new device gets a new
+    // account at its first start and links it on sign-in, and its next getuid must still find the old account.
     R RegisterGplus(User u)
     {
         string gp = F("gpuid");
         if (string.IsNullOrEmpty(gp)) return Err("empty gpuid");
-        foreach (var other in Users.Values.Where(x => x.Gpuid == gp)) other.Gpuid = null;
+        if (Users.Values.Any(x => x != u && x.Gpuid == gp)) return Err("gpuid is linked to another account");
         u.Gpuid = gp;
         return Ok();
     }

@@ -52,7 +52,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) => pendingLevel = name;
         public static void Reset()
         {
-            foreach (var g in Scene.ToList()) g.destroyed = true;
+            foreach (var g in Scene.ToList()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             Scene.Clear(); all.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear();
             doomed.Clear(); kept.Clear(); pendingLevel = null; Debug.ExceptionCount = Debug.ErrorCount = 0; QuitRequested = false; fixedAccumulator = 0; loading = false; suspended = 0;
         }
