@@ -25,6 +25,7 @@ public static class Kamcord
     // Kamcord's device list cannot be fetched here: a phone where Kamcord works counts as listed.
     public static bool IsWhitelisted() => IsEnabled();
     public static bool IsRecording() => recording;
+    public static bool IsViewShowing => viewShowing;
 
     public static void StartRecording()
     {

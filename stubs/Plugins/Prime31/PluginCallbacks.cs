@@ -15,7 +15,7 @@ internal sealed class PluginCallbacks : MonoBehaviour
     {
         get
         {
-            if (runner == null)
+            if (runner == null || runner.gameObject == null)
             {
                 var g = new GameObject("[plug-in callbacks]") { hideFlags = HideFlags.HideAndDontSave };
                 DontDestroyOnLoad(g);
