@@ -5,7 +5,8 @@ public class fetchMore : MonoBehaviour
 
 	public virtual void OnClick ()
 	{
-		GameObject.Find("gPlusSocialListener").SendMessage("ShowItems",50);
+		GameObject listener=GameObject.Find("gPlusSocialListener");
+		listener.SendMessage("ShowItems",listener.GetComponent<gPlusJSListener>().i+50);
 	}
 
 	public virtual void Main ()

@@ -182,6 +182,7 @@ public class gPlusJSListener : MonoBehaviour
 		}
 		
 		GameObject fetchMore=(GameObject) Instantiate(fetchMoreCell,transform.position,Quaternion.identity);
+		fetchMore.name="zfetchMore";
 		fetchMore.transform.parent=this.panel.transform;
 		fetchMore.transform.localScale=new Vector3(1,1,1);
 		fetchMore.transform.localPosition=new Vector3(1,1,1);

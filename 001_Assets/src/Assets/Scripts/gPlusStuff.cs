@@ -45,6 +45,8 @@ public class gPlusStuff : MonoBehaviour
 		{
 			this.statusLabel.text="Signed in";
 			log("signed in!");
+			PlayerPrefs.SetString("playerId",PlayGameServices.getLocalPlayerId());
+			PlayerPrefs.SetInt("loggedWithGPlus",1);
 			
 			StartCoroutine(DataspinManager.RegisterID());
 			

@@ -9,6 +9,7 @@ public class recruitMail : MonoBehaviour
 	public void OnClick()
 	{
 		Debug.Log("Lets invite someone!");
+		string link = this.link;
 		link = (link + SystemInfo.deviceUniqueIdentifier);
 		link = (link + "%26c=95842510");
 		link = (link + "%26p=a");

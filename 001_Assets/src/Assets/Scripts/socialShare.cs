@@ -9,6 +9,7 @@ public class socialShare : MonoBehaviour
 	public void OnClick()
 	{
 		Debug.Log("Lets invite someone!");
+		string link = this.link;
 		link = (link + SystemInfo.deviceUniqueIdentifier);
 		link = (link + "&c=95842510");
 		link = WWW.EscapeURL(link);

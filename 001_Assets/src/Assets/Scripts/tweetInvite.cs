@@ -7,7 +7,7 @@ public class tweetInvite : MonoBehaviour
 
 	public void OnClick()
 	{
-		message = (message + SystemInfo.deviceUniqueIdentifier);
+		string message = (this.message + SystemInfo.deviceUniqueIdentifier);
 		TwitterAndroid.postStatusUpdate(message);
 	}
 

@@ -17,6 +17,7 @@ public class facebookPostMsgAndLink : MonoBehaviour {
 			{ "caption", "Get it now for free!" },
 			{ "description", "I've just scored "+sscore.ToString()+" points in Voxel Rush!" },
 		};
+		FacebookAndroid.showFacebookShareDialog(data);
 	}
 
 	void GetScore(int score){

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 // Takes the screenshot the share buttons use: on a click it reads the screen at the end of the frame into screenshot
-// and its PNG bytes, and shows it on the share panel (mainSteering.pic(1) lets Back close that panel).
+// and its PNG bytes (handed to gPlusPostImage too), and shows it on the share panel (mainSteering.pic(1) lets Back close
+// that panel).
 public class takePic : MonoBehaviour
 {
 	public Texture2D screenshot;
@@ -10,6 +11,7 @@ public class takePic : MonoBehaviour
 	public UITexture preview;
 	public GameObject sharePicPanel;
 	public mainSteering mainSteering;
+	public gPlusPostImage postImage;
 
 	public IEnumerator OnClick()
 	{
@@ -18,6 +20,7 @@ public class takePic : MonoBehaviour
 		screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		screenshot.Apply();
 		bytes = screenshot.EncodeToPNG();
+		postImage.bytes = bytes;
 		preview.mainTexture = screenshot;
 		NGUITools.SetActive(sharePicPanel, true);
 		sharePicPanel.GetComponent<UIPanel>().enabled = true;

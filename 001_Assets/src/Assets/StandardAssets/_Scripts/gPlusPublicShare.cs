@@ -7,8 +7,8 @@ public class gPlusPublicShare : UnityEngine.MonoBehaviour
 
     public void OnClick()
     {
-        UnityEngine.GameObject.Find("gPlusSocialListener").SendMessage("Init");
         UnityEngine.GameObject.Find("gPlusSocialListener").SendMessage("setSharingMode", 1);
+        UnityEngine.GameObject.Find("gPlusSocialListener").SendMessage("Init");
     }
     public void Main()
     {

@@ -24,5 +24,6 @@ public class facebookInvite : MonoBehaviour {
 	}
 
 	void OnClick(){
+		Facebook.instance.postMessageWithLink(messages[Random.Range(0, messages.Length)], link, linkName, completionHandler);
 	}
 }

@@ -25,6 +25,11 @@ public class alertListener : MonoBehaviour {
 		gameObject.SendMessage("loginCancelled");
 	}
 	
+	// the alert is closed (after either button or Back): the game goes on
+	void loginCancelled () {
+		Time.timeScale = 1;
+	}
+
 	void showAlert () {
 		if(Application.platform == RuntimePlatform.Android) {
 			Time.timeScale = 0;
