@@ -13,8 +13,10 @@ public static class Commands
     public const string Help = @"commands:
   wait SECONDS        run the game for that much time (frames of 0.02 s)
   tilt X Y Z          the phone's acceleration (flat on a table: 0 0 -1; left and right tilt change X)
-  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key)
-  click NAME          tap an object (NGUI's OnPress and OnClick), or an on-screen debug button by its label
+  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key; Back closes an
+                      alert or Kamcord's view first, as on the phone)
+  click NAME          tap an object (NGUI's OnPress and OnClick), an alert's button or an on-screen debug button
+                      by its label
   slide NAME VALUE    drag a slider to VALUE (0..1)
   type NAME TEXT      type TEXT into the input label NAME and submit it
   labels              what the visible labels show
@@ -34,7 +36,12 @@ public static class Commands
                 Input.acceleration = new Vector3(v[0], v[1], v[2]);
                 Frames(1);
                 break;
-            case "key": Input.Press(arg); Frames(2); break;
+            case "key":
+                if (arg == "Escape" && EtceteraAndroid.CurrentAlert != null) EtceteraAndroid.CancelAlert();
+                else if (arg == "Escape" && Kamcord.IsViewShowing) Kamcord.CloseView();
+                else Input.Press(arg);
+                Frames(2);
+                break;
             case "click": Click(arg); break;
             case "slide":
                 int cut = arg.LastIndexOf(' ');
@@ -81,7 +88,7 @@ public static class Commands
         var go = GameObject.Find(name) ?? EngineLoop.Scene.FirstOrDefault(g => (g.name == name || Path(g) == name) && g.activeInHierarchy);
         if (go == null)
         {
-            GUI.Click(name);
+            if (EtceteraAndroid.CurrentAlert == null || !EtceteraAndroid.PressAlertButton(name)) GUI.Click(name);
             Frames(1);
             return;
         }
