@@ -13,11 +13,12 @@ public static class Commands
     public const string Help = @"commands:
   wait SECONDS        run the game for that much time (frames of 0.02 s)
   tilt X Y Z          the phone's acceleration (flat on a table: 0 0 -1; left and right tilt change X)
-  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key; Back on the
-                      Tapjoy offer wall returns to the game)
+  key NAME            press a key for one frame (Escape is Android's Back, Menu its menu key; Back closes an
+                      alert, Kamcord's view or the Tapjoy offer wall first, as on the phone)
   pad NAME            press a gamepad button for one frame (B X DPadUp DPadDown DPadLeft DPadRight LeftBumper RightBumper)
   stick NAME VALUE    hold a gamepad axis at VALUE (-1..1): LeftStickX/Y, RightStickX/Y, shieldHorizontal, 2ndAxisHorizontal
-  click NAME          tap an object (NGUI's OnPress and OnClick), or an on-screen debug button by its label
+  click NAME          tap an object (NGUI's OnPress and OnClick), an alert's button or an on-screen debug button
+                      by its label
   slide NAME VALUE    drag a slider to VALUE (0..1)
   type NAME TEXT      type TEXT into the input label NAME and submit it
   labels              what the visible labels show
@@ -39,7 +40,10 @@ public static class Commands
                 Frames(1);
                 break;
             case "key":
-                if (arg == "Escape" && TapjoyAndroid.IsShowingOffers) TapjoyAndroid.CloseOffers(); else Input.Press(arg);
+                if (arg == "Escape" && EtceteraAndroid.CurrentAlert != null) EtceteraAndroid.CancelAlert();
+                else if (arg == "Escape" && Kamcord.IsViewShowing) Kamcord.CloseView();
+                else if (arg == "Escape" && TapjoyAndroid.IsShowingOffers) TapjoyAndroid.CloseOffers();
+                else Input.Press(arg);
                 Frames(2);
                 break;
             case "pad": Input.Press(arg); Frames(2); break;
@@ -95,7 +99,7 @@ public static class Commands
         var go = GameObject.Find(name) ?? EngineLoop.Scene.FirstOrDefault(g => (g.name == name || Path(g) == name) && g.activeInHierarchy);
         if (go == null)
         {
-            GUI.Click(name);
+            if (EtceteraAndroid.CurrentAlert == null || !EtceteraAndroid.PressAlertButton(name)) GUI.Click(name);
             Frames(1);
             return;
         }
