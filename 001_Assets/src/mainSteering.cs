@@ -226,7 +226,7 @@ public int shield_module;
 public int score_module;
 public int experience_module;
 public int event_module;
-public multiplayerRez multiplayerRez;
+public MultiplayerRez multiplayerRez;
 public GameObject multiGameOverPanel;
 public GameObject multiYourScore;
 public GameObject multiGoal;

@@ -5,5 +5,5 @@ using UnityScript.Lang;
 [Serializable]
 public class GetMiniLeaderboard : MonoBehaviour
 {
-    public virtual void OnClick() => GameObject.Find("mutliChallenges_miniLeaderboard").SendMessage("Parse", UnityBuiltins.parseInt(this.gameObject.name));
+    public virtual void OnClick() => GameObject.Find("mutliChallenges_miniLeaderboard").SendMessage("Parsuj", UnityBuiltins.parseInt(this.gameObject.name));
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 public class MultiplayerRez : MonoBehaviour
 {
     public LGC LGC;
-    public BonusLCG BonusLCG;
+    public bonux_LGC BonusLCG;
     public GameObject multiPlayerObstacle;
     public mainSteering mainSteering;
     public float rez_freq;
