@@ -78,10 +78,10 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                             NGUITools.SetActive(this.noWarObject, true);
                             NGUITools.SetActive(this.notificationCheckbox, true);
                             this.noPWStatusLabel.text = timeStamp.timeToWarStart(UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time")));
+                            this.warStartDate = UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time"));
                             this.getnij();
                             UnityEngine.Debug.Log("found platform war but not yet open");
                             foundButDidNotStarted = true;
-                            this.warStartDate = UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("start_time"));
                         }
                     }
                 }

@@ -186,7 +186,7 @@ public partial class mainSteering : MonoBehaviour
 		this.CancelInvoke("zmien_trudnosc");
 		this.CancelInvoke("RezFalling");
 		this.CancelInvoke("Rez");
-		this.CancelInvoke("Rez");
+		this.CancelInvoke("Bonus_Rez");
 		this.CancelInvoke("RezGrowing");
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
 		this.skill = ((((float)PlayerPrefs.GetInt("total_score") * 1f) / ((float)((int)PlayerPrefs.GetInt("total_plays")))) * 1f);

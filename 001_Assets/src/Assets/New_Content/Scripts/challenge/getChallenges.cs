@@ -992,8 +992,8 @@ public class getChallenges : MonoBehaviour {
 					TweenAlpha.Begin(this.recruitPanel, 0.5f, 0);
 					TweenAlpha.Begin(this.platformGameOver, 0.5f, 0);
 					}else if(lastType == "chal"){
-					 TweenAlpha.Begin(this.customChallengesPanel, 0.5f, 0);
-					 TweenAlpha.Begin(this.customChallengesPanel2, 0.5f, 0);
+					 TweenAlpha.Begin(this.challengesPanel, 0.5f, 0);
+					 TweenAlpha.Begin(this.challengesPanel2, 0.5f, 0);
 					 TweenAlpha.Begin(this.challengeGameOver, 0.5f, 0);
 					}else Debug.Log("unsupported multiplayer game type");
 				}
