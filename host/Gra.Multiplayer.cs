@@ -41,8 +41,6 @@ public static partial class Gra
             f.SetValue(board.GetComponent<minileaderboardHandler>(), Child(board, f.Name, typeof(UILabel)).GetComponent<UILabel>());
 
         Child(uiRoot, "joinWarButton", typeof(joinWar));
-        // The war's game over shows an interstitial through "AdsManager" (AdMobManager.ShowAd).
-        if (!EngineLoop.Scene.Any(o => o.name == "AdsManager")) Child(null, "AdsManager", typeof(AdMobManager));
         Child(Child(uiRoot, "platformWarGameOver", typeof(UIPanel)), "playAgain", typeof(joinWar));
         Child(Child(uiRoot, "multiplayerGameOver_panel", typeof(UIPanel)), "playAgain", typeof(playAgain));
         // fasterGetWar shares firstRun's object (it answers firstRun's "load"); its checkbox subscribes to the war's start.

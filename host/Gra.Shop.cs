@@ -10,8 +10,8 @@ public static partial class Gra
 {
     static partial void Shop()
     {
-        var shop = Child(uiRoot, "shop");
-        var main = ShutPanel(Child(shop, "shopMainPanel", typeof(UIPanel)));
+        var shop = EngineLoop.Scene.FirstOrDefault(g => g.name == "shop") ?? Child(uiRoot, "shop");
+        var main = ShutPanel(Child(shop, "main_menu_panel", typeof(UIPanel)));
         var handler = Child(main, "store_handler", typeof(store_handler));
         Child(main, "back", typeof(back));
         Child(main, "cashLabel", typeof(UILabel));
@@ -24,7 +24,7 @@ public static partial class Gra
             return ShutPanel(i == 0 ? EngineLoop.Scene.First(g => g.name == name) : Child(main, name, typeof(UIPanel)));
         }).ToArray();
         tabs[0].transform.SetParent(main.transform, false);
-        foreach (var u in tabs[0].GetComponentsInChildren<upgradesFramework>())
+        foreach (var u in tabs[0].GetComponentsInChildren<upgradesFramework>(true))
         {
             u.cost_label = Child(u.gameObject, "cost", typeof(UILabel)).GetComponent<UILabel>();
             u.info = Child(u.gameObject, "info", typeof(UILabel)).GetComponent<UILabel>();
@@ -52,6 +52,9 @@ public static partial class Gra
         shield.GetComponent<shieldPurchase>().playerpref = "shield_count";
         shield.GetComponent<shieldRenderer>().sku = "shield";
         shield.GetComponent<shieldRenderer>().priceLabel = Child(shield, "price", typeof(UILabel)).GetComponent<UILabel>();
+        var promo = Child(tabs[1], "shield_promo", typeof(checkPromo)).GetComponent<checkPromo>();
+        promo.sku = "shield";
+        promo.priceLabel = Child(promo.gameObject, "price", typeof(UILabel)).GetComponent<UILabel>();
         Child(extras[2], "powerup_pack", typeof(IABClick)).GetComponent<IABClick>().sku = "powerup_pack";
 
         // Modules, their default prices (the server's win), the premium badge and the offer of them all.
@@ -93,8 +96,6 @@ public static partial class Gra
         Child(null, "IABManager", typeof(IABManager), typeof(IABVerifier), typeof(IABListener)).GetComponent<IABManager>().powerup_packExecutor = handler;
         Child(uiRoot, "TapjoyManager", typeof(TapjoyManager), typeof(thisAddDsBalance));
         aliases["claimer"] = "claimCrWithObject";
-        // A root object, as DontDestroyOnLoad needs: under the UI it would keep the whole UI through the back button's reload.
-        Child(null, "artOrDalvikManager", typeof(artOrDalvikManager));
     }
 
     static GameObject ShutPanel(GameObject g)

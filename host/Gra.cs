@@ -98,7 +98,6 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         Child(null, "DataspinManager", typeof(DataspinManager), typeof(DataspinPrices), typeof(GetCountry));
         Child(null, "multiPlayerThings", typeof(getChallenges), typeof(LGC), typeof(bonux_LGC), typeof(event_LGC), typeof(multiplayerRez));
         Child(null, "ControllerObject", typeof(PadController));
-        Child(null, "gPlusSocialListener", typeof(GPlusManager));
         Child(uiRoot, "HEADERR", typeof(UILabel));
         Child(uiRoot, "creditss", typeof(UILabel));
         var ui = Child(uiRoot, "UI", typeof(UIPanel), typeof(UIColorChanger));

@@ -78,7 +78,7 @@ public class BackendTests
         Returning(b);
         Commands.Click("gottaShop");
         Phone.Wait(2);
-        Commands.Click("shield_buy");
+        Commands.Click("shield_shop");
         Phone.Wait(1);
         Assert.Equal(7, Me(b).Credits);
         Assert.Equal(7, CryptoPlayerPrefs.GetInt("c"));
@@ -263,10 +263,10 @@ public class BackendTests
 
         Commands.Click("gottaShop");
         Phone.Wait(2);
-        Assert.Equal("4 credits", Label("shield_buy.priceLabel"));
+        Assert.Equal("4 credits", Label("shield_shop/price"));
         Assert.Equal(4, Phone.Get<shieldPurchase>().cost);
-        Assert.Equal("only now! 4 credits!", Label("shield_promo.priceLabel"));
-        Assert.Equal("12 credits", Label("smallPackReward"));
-        Assert.Equal("30 credits", Label("costLabel"));
+        Assert.Equal("only now! 4 credits!", Label("shield_promo/price"));
+        Assert.Equal("12 credits", Label("small_pack/reward"));
+        Assert.Equal("30 credits", Label("3d_module/cost"));
     }
 }

@@ -140,7 +140,7 @@ public class MenusTests
             log.Clear();
             Click("reset");
             Assert.DoesNotContain(log, l => l.StartsWith("housead") || l.Contains("ad from network"));
-            Click("playAgain");
+            Click("UI Root/multiplayerGameOver_panel/playAgain");
             Assert.Contains("fake Ads Manager: no ads after a purchase", log);
             Assert.Equal(shown + 1, AdMobAndroid.InterstitialsShown);
             Assert.Equal(0, Debug.ExceptionCount);
@@ -224,6 +224,7 @@ public class MenusTests
         try
         {
             Returning();
+            Gra.Child(null, "lerpTest", typeof(lerpTest));
             Phone.Wait(2);
             Assert.Contains("Virtual Machine: dalvik", log);
             Assert.Contains("deviceModel: StandIn Phone X1", log);

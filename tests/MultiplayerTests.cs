@@ -272,13 +272,14 @@ public class MultiplayerTests
         Crash(car.obstacle);
         Commands.Run("slide prizeSlider 0.2");
         Commands.Run("slide customMaxSkill 0.5");
+        var challenges = Phone.Get<getChallenges>();
         Commands.Click("createButton");
         Phone.Wait(2);
         var duel = b.Server.Duels.Single();
         Assert.Equal(("open", seed, 50000L, 1, (long)car.score), (duel.State, (int)duel.Seed, duel.Amount, duel.Currency, duel.CreatorScore.Value));
         Assert.Equal(10000, Me(b).Vs);
         Assert.Equal(10000, CryptoPlayerPrefs.GetInt("cash"));
-        Assert.Equal("duel created!", Phone.Get<getChallenges>().fromSingleLabel.text);
+        Assert.Equal("duel created!", challenges.fromSingleLabel.text);
     }
 
     [Fact]

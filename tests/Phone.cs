@@ -23,7 +23,6 @@ public static class Phone
         StandInSettings.ServerUrl = server;
         PlayerPrefs.Reload();
         UnityEngine.Random.seed = 7;
-        PlayGameServices.SetAccount(null);
         Gra.Start();
     }
 

@@ -32,7 +32,7 @@ public class ShopTests
     static string[] Bought(Backend b) { lock (b.Server.Gate) return b.Server.Purchases.Select(p => p.InternalId).OrderBy(i => i).ToArray(); }
     static string Text(string name) => Phone.Find(name).GetComponent<UILabel>().text;
     static UIPanel Panel(string name) => Phone.Find(name).GetComponent<UIPanel>();
-    static bool Open(string tab) => Panel("shopMainPanel/" + tab).enabled && Panel("shopMainPanel/" + tab).alpha == 1;
+    static bool Open(string tab) => Panel("main_menu_panel/" + tab).enabled && Panel("main_menu_panel/" + tab).alpha == 1;
     static int C(string pref) => CryptoPlayerPrefs.GetInt(pref);
 
     static void Click(string name, float wait = 0.1f)
@@ -218,7 +218,8 @@ public class ShopTests
         foreach (int points in new[] { 7, 150 }) // up to 100 they are credits, more are V$
         {
             TapjoyAndroid.CompleteOfferForTest(points);
-            Click("tapjoyShowOfferwall", 0.5f);
+            Phone.Get<mainSteering>().HouseAd(4); // the Tapjoy house ad opens the offer wall
+            Click("house_4_button", 0.5f);
             TapjoyAndroid.CloseOffers();
             Phone.Wait(2);
         }

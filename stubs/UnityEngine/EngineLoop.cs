@@ -14,6 +14,8 @@ namespace UnityEngine
         public static readonly List<GameObject> Scene = new List<GameObject>();
         public static Action<string> SceneBuilder;
         public static bool QuitRequested;
+        // The app is started again (tests start phones one after another in one process): plug-ins forget their session.
+        public static event Action Restarted;
         static readonly List<Behaviour> all = new List<Behaviour>();
         static readonly HashSet<Component> awoken = new HashSet<Component>();
         static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
@@ -59,6 +61,7 @@ namespace UnityEngine
             }
             Scene.Clear(); all.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear();
             doomed.Clear(); kept.Clear(); pendingLevel = null; Debug.ExceptionCount = Debug.ErrorCount = 0; QuitRequested = false; fixedAccumulator = 0; loading = false; suspended = 0;
+            Restarted?.Invoke();
         }
 
         internal static void Register(GameObject g)

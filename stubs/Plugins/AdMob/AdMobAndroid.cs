@@ -4,6 +4,7 @@ using UnityEngine;
 
 public static class AdMobAndroid
 {
+    internal static void Forget() { ready = loading = false; }
     static string publisherId;
     static bool ready, loading;
     static void Log(string s) => Debug.Log("[AdMobAndroid] " + s);

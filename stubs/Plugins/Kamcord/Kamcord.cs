@@ -8,6 +8,7 @@ using UnityEngine;
 
 public static class Kamcord
 {
+    internal static void Forget() { recording = viewShowing = false; }
     static bool recording, viewShowing;
     static float recordStart;
     static readonly Dictionary<string, string> settings = new Dictionary<string, string>();

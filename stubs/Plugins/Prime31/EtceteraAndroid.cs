@@ -14,6 +14,7 @@ public static class EtceteraAndroidManager
 
 public static class EtceteraAndroid
 {
+    internal static void Forget() { CurrentAlert = null; }
     public sealed class Notification
     {
         public int id;

@@ -18,6 +18,7 @@ public static class GPGManager
 
 public static class PlayGameServices
 {
+    internal static void Forget() { signedInId = null; }
     static string account = Environment.GetEnvironmentVariable("VOXELRUSH_GOOGLE_ACCOUNT"), signedInId;
     static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
     static void Log(string s) => Debug.Log("[PlayGameServices] " + s);

@@ -13,6 +13,7 @@ public static class TapjoyAndroidManager
 
 public static class TapjoyAndroid
 {
+    internal static void Forget() { showing = false; }
     static bool showing;
     public static int TapPoints { get; private set; }
     public static bool IsShowingOffers => showing;

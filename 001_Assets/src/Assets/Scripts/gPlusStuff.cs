@@ -48,7 +48,6 @@ public class gPlusStuff : MonoBehaviour
 			PlayerPrefs.SetString("playerId",PlayGameServices.getLocalPlayerId());
 			PlayerPrefs.SetInt("loggedWithGPlus",1);
 			
-			PlayerPrefs.SetString("playerId", PlayGameServices.getLocalPlayerId());
 			StartCoroutine(DataspinManager.RegisterID());
 			
 			
