@@ -61,8 +61,9 @@ public static class Commands
             case "type":
                 string[] t = arg.Split(new[] { ' ' }, 2);
                 GameObject field = Find(t[0]);
+                var input = field.GetComponent<UIInput>();
                 field.GetComponent<UILabel>().text = t.Length > 1 ? t[1] : "";
-                field.SendMessageUpwards("OnSubmit", SendMessageOptions.DontRequireReceiver);
+                if (input != null) input.Submit(); else field.SendMessageUpwards("OnSubmit", SendMessageOptions.DontRequireReceiver);
                 Frames(1);
                 break;
             case "labels": Labels(); break;

@@ -78,6 +78,43 @@ public class UISlider : MonoBehaviour
     }
 }
 
+// NGUI 2's checkbox: a click flips isChecked and tells the eventReceiver's functionName (OnActivate by default).
+public class UICheckbox : MonoBehaviour
+{
+    public bool isChecked = true;
+    public GameObject eventReceiver;
+    public string functionName = "OnActivate";
+    void OnClick()
+    {
+        isChecked = !isChecked;
+        GetComponent<UISavedOption>()?.Save();
+        if (eventReceiver != null) eventReceiver.SendMessage(functionName, isChecked, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
+// NGUI's saved option: keeps its checkbox's state in PlayerPrefs under keyName (1 checked, 0 not) and restores it.
+public class UISavedOption : MonoBehaviour
+{
+    public string keyName;
+    void Awake()
+    {
+        var box = GetComponent<UICheckbox>();
+        box.isChecked = PlayerPrefs.GetInt(keyName, box.isChecked ? 1 : 0) == 1;
+        Save();
+    }
+    public void Save() => PlayerPrefs.SetInt(keyName, GetComponent<UICheckbox>().isChecked ? 1 : 0);
+}
+
+// NGUI 2's text input: what is typed goes to its label; Submit (Return) tells the eventReceiver's functionName.
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
+    public GameObject eventReceiver;
+    public string functionName = "OnSubmit";
+    public string text { get => label.text; set => label.text = value; }
+    public void Submit() => (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+}
+
 // NGUI's button wiring: a click on this object sends functionName to target (this object when none is set).
 public class UIButtonMessage : MonoBehaviour
 {

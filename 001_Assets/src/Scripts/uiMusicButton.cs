@@ -14,14 +14,14 @@ public class uiMusicButton : MonoBehaviour {
 	
 	
 	public virtual void OnClick () {
-		if(PlayerPrefs.GetInt("music_on")==1) PlayerPrefs.SetInt("music_on",0);
-		    else PlayerPrefs.SetInt("music_on",1);
+		if(PlayerPrefs.GetInt("music")==1) PlayerPrefs.SetInt("music",0);
+		    else PlayerPrefs.SetInt("music",1);
 		Refresh();
 	}
 	
 	public virtual void Refresh()
 	{
-		if(PlayerPrefs.GetInt("music_on")==1) 
+		if(PlayerPrefs.GetInt("music")==1) 
 		{
 			dzwieki.audio.volume=1;
 			music.GetComponent<UISprite>().color=Color.white;

@@ -25,6 +25,7 @@ public partial class mainSteering : MonoBehaviour
 		startedBuying = 0;
 		rozbiegowka = true;
 		currentLevel = PlayerPrefs.GetInt("player_level");
+		CastPrefsToVar();
 		RandomizeSeed();
 		start_panel.enabled = false;
 		i_invul = 0;
