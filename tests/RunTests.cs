@@ -262,5 +262,9 @@ public class RunTests
         Input.acceleration = new Vector3(0, -0.5f, -0.866f);
         Phone.Wait(3);
         Assert.True(tutorial.tutorialthrottle.GetComponent<UIPanel>().enabled);
+        Commands.Click("skipTutorial");
+        Phone.Wait(2);
+        Assert.Equal((10, 1), (CryptoPlayerPrefs.GetInt("c"), CryptoPlayerPrefs.GetInt("shield_count")));
+        Assert.False(Phone.Get<mainSteering>().isTutorial);
     }
 }
