@@ -110,6 +110,7 @@ swiatlo Light|loading loadingCircle UISprite|tooLowSkillLabel UILabel|ui UILabel
             g = Child(under.TryGetValue(field, out var panel) ? Named(owner, panel, null) : uiRoot, path);
             var kinds = parts.TryGetValue(field, out var p) ? p.Split(' ') : component == null ? new[] { "UIPanel" } : new string[0];
             foreach (var k in kinds) g.AddComponent(EngineLoop.FindType(k));
+            if (g.GetComponent<UIPanel>() is UIPanel shown) (shown.enabled, shown.alpha) = (false, 0);   // a panel shows when the game shows it
         }
         else if (parts.TryGetValue(field, out var p))
             foreach (var k in p.Split(' ').Select(EngineLoop.FindType).Where(k => g.GetComponent(k) == null)) g.AddComponent(k);
