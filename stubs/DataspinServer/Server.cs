@@ -3,7 +3,7 @@
 // upload (uploads.example/store_picture.php), the play submit (scores.example/submitPlay.php) and the notification feed
 // (notifications.example/getNotifs.php). The client's WWW stand-in sends those hosts' requests here, path and query
 // unchanged, with the header X-Original-Host. This file: HTTP, routing, parsing, the side endpoints. Actions.cs: the
-// Dataspin actions. Model.cs: the state and the seed.
+// Dataspin actions. Model.cs: the state and the seed. Relay.cs: Google Play Games' real-time rooms (/realtime/...).
 using System;
 using System.Collections.Generic;
 using R = System.Collections.Generic.Dictionary<string, object>;
@@ -82,11 +82,12 @@ public partial class Server
             else if (path == "/submitPlay.php") reply = SubmitPlay(f);
             else if (path == "/getNotifs.php") { type = "text/plain"; text = NotificationPackage ?? ""; }
             else if (path == "/iu.php") { reply = InvitedUser(f); what += "d=" + Get(f, "d"); }
+            else if (path.StartsWith("/realtime/")) { reply = Realtime(path.Substring(10), f); what = null; }
             else if ((pic = Pictures.FirstOrDefault(x => "/pictures/" + x.Id + "." + x.Ext == path)) != null)
             { type = pic.Ext == "png" ? "image/png" : "image/jpeg"; raw = pic.Bytes; text = raw.Length + " bytes"; }
             else { status = 404; type = "text/plain"; text = "not found: " + path; }
             text ??= JsonSerializer.Serialize(reply, JsonOut);
-            Log(what, status == 200 ? text : status + " " + text);
+            if (what != null) Log(what, status == 200 ? text : status + " " + text);
         }
         raw ??= Encoding.UTF8.GetBytes(text);
         try
