@@ -397,12 +397,12 @@ this.StartCoroutine(levelSystem.AddExp((int)(distance * 2)));
         realtimeRivalIntScore = ((int)score);
         realtimeRivalAlive = false;
         realtimeRivalScore.text = przecinek.Dodaj((int)score); 
-        realtimeWinOrLose();
+        if(isGameover) realtimeWinOrLose(); // still racing: the verdict comes when my run ends
     }
     
         public virtual void realtimeWinOrLose() {
         if(realtimeRivalAlive == false) {
-            DataspinManager.SendMessage("CustomEvent",374);
+            StartCoroutine(DataspinManager.CustomEvent(374));
         
         if(realtimeRivalIntScore > score) { //<- you lost
            

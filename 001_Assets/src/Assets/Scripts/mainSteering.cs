@@ -126,6 +126,8 @@ public partial class mainSteering : MonoBehaviour {
 					}else{
 						if(shield_used == false ){
 							NotSoDeadBaby();
+						}else if(realTimeGame == 1){
+							TrueRealTimeDead();
 						}else{
 							TrueMultiDead();
 						}	
