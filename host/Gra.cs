@@ -69,14 +69,6 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         return g;
     }
 
-    static T Box<T>(GameObject g, Vector3 size, bool trigger) where T : Collider
-    {
-        var b = g.AddComponent<BoxCollider>();
-        b.size = size;
-        b.isTrigger = trigger;
-        return b as T;
-    }
-
     // The car, its camera, the music, the UI's roots, and the prefabs.
     static void BuildWorld()
     {
@@ -86,7 +78,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         vehicle.AddComponent<RewindManager>();
         var body = vehicle.AddComponent<Rigidbody>();
         body.useGravity = false;
-        Box<BoxCollider>(vehicle, new Vector3(2, 1, 4), false);
+        vehicle.AddComponent<BoxCollider>().size = new Vector3(2, 1, 4);
         var joint = Child(vehicle, "joint");
         var cam = Child(joint, "Game_Camera", typeof(Camera), typeof(disortion), typeof(MotionBlur), typeof(FastBloom), typeof(Bloom),
             typeof(imageEffectsSwitcher), typeof(hiResSnapshot), typeof(eq), typeof(nvidiaCameraVisibilityTool));

@@ -317,8 +317,6 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.Where(c => c.owner == owner && c.stack.Contains(routine))) c.done = true;
         }
-        public static int RunningCoroutines(MonoBehaviour owner, string method) =>
-            coroutines.Count(c => !c.done && c.owner == owner && (method == null || c.method == method));
 
         // ---- Invoke --------------------------------------------------------------------------------------------
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate) =>
