@@ -56,6 +56,11 @@ public static partial class Gra
         promo.sku = "shield";
         promo.priceLabel = Child(promo.gameObject, "price", typeof(UILabel)).GetComponent<UILabel>();
         Child(extras[2], "powerup_pack", typeof(IABClick)).GetComponent<IABClick>().sku = "powerup_pack";
+        // The NVIDIA weekend's switcher (it starts at launch): the sponsor's banner in place of the power-ups.
+        var nvidia = Child(uiRoot, "nvidiaPowerupsSwitcher", typeof(nvidiaPowerupsSwitcher)).GetComponent<nvidiaPowerupsSwitcher>();
+        nvidia.cells = tabs[1].GetComponentsInChildren<power_upper>(true).Select(p => p.gameObject).ToArray();
+        nvidia.nvidiaSponsoredGameObject = Child(tabs[1], "nvidiaSponsored");
+        nvidia.nvidiaSponsoredGameObject.SetActive(false);
 
         // Modules, their default prices (the server's win), the premium badge and the offer of them all.
         foreach (var (module, price) in new[] { ("3d", 30), ("rave", 30), ("score", 50), ("shield", 50), ("experience", 50), ("harvest", 40), ("event", 40) })

@@ -204,19 +204,6 @@ public class MenusTests
     }
 
     [Fact]
-    public void TheNvidiaCubesTimeOnScreenIsCountedOnTheGameCamera()
-    {
-        Returning();
-        var cube = new GameObject("nvidia_cube", typeof(MeshRenderer), typeof(nvidiaVisibilityChecker));
-        cube.GetComponent<nvidiaVisibilityChecker>().refreshRate = 0.1f;
-        cube.transform.position = Phone.Find("Game_Camera").transform.position + new Vector3(0, 0, 100);
-        Phone.Wait(0.1f);
-        var time = Phone.Find("Game_Camera").GetComponent<nvidiaVisibilityTime>();
-        Assert.Equal(1, time.cubesShown);
-        Assert.True(time.showingTime > 0);
-    }
-
-    [Fact]
     public void ThePlatformToolsDoWhatTheyLog()
     {
         var log = new List<string>();

@@ -1,6 +1,7 @@
-// M1-M5: the nickname, the challenge list and its mini leaderboard, a challenge run (seeded, signed, replayed), the
-// platform war and its menu widget, duels (create, browse, take, settle); then the rules they rest on: the skill
-// gate, stakes above the balance, the settlement when the creator wins. Each phone talks to an in-process server.
+// M1-M5: the nickname, the challenge list and its mini leaderboard, a challenge run (seeded, signed, replayed; in the
+// NVIDIA event, its sponsored cubes timed on screen), the platform war and its menu widget, duels (create, browse,
+// take, settle); then the rules they rest on: the skill gate, stakes above the balance, the settlement when the
+// creator wins. Each phone talks to an in-process server.
 using System.Linq;
 using DataspinServer;
 using UnityEngine;
@@ -140,6 +141,31 @@ public class MultiplayerTests
         Crash();
         Phone.Wait(0.5f);
         Assert.Equal(2, b.Server.Entries.Count(e => e.Uid == PlayerPrefs.GetInt("uid") && e.Chid == 2));
+        Assert.Equal(0, Debug.ExceptionCount);
+    }
+
+    [Fact]
+    public void DuringTheNvidiaEventTheShopShowsTheSponsorAndAChallengeRunsSponsoredCubesAreTimedOnScreen()
+    {
+        using var b = new Backend();
+        string folder = Phone.NewFolder();
+        StandInSettings.DataFolder = folder;
+        PlayerPrefs.Reload();
+        CryptoPlayerPrefs.setSalt(2316115); // the game's salt (mainSteering)
+        CryptoPlayerPrefs.SetInt("nvidia_event", 667);
+        PlayerPrefs.Flush();
+        Returning(b, folder);
+        Assert.True(Phone.Find("nvidiaSponsored").activeSelf);
+        Assert.False(Phone.Find("score_doubler_credits").activeSelf);
+        Commands.Click("multiplayer");
+        Phone.Wait(2);
+        Tap(Row("2").Find("2").gameObject);
+        Phone.Get<MultiplayerRez>().warmUpDistance = true; // no obstacles: the road stays clear
+        Phone.Get<mainSteering>().dieObstacles();
+        Phone.Wait(10);
+        var time = Phone.Find("Game_Camera").GetComponent<nvidiaVisibilityTime>();
+        Assert.True(time.cubesShown > 0);
+        Assert.True(time.showingTime > 0);
         Assert.Equal(0, Debug.ExceptionCount);
     }
 

@@ -24,6 +24,7 @@ public class nvidiaPowerupsSwitcher : MonoBehaviour
 
         if ((this.nvidia_event))
         {
+            ((mainSteering)UnityEngine.Object.FindObjectOfType(typeof(mainSteering))).nvidia_event = true;
             NGUITools.SetActive(this.nvidiaSponsoredGameObject, true);
             int c = 0;
             GameObject[] d = this.cells;
