@@ -164,12 +164,16 @@ public class BackendTests
         Phone.Wait(1);
         Assert.Equal(5000, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal("V$ 5,000", Label("vsLabel"));
+        Assert.Equal("success!", Label("dataSyncInfo"));
 
         Me(b).Vs = 1200;
         Commands.Click("data_sync");
         Phone.Wait(1);
         Assert.Equal(5000, Me(b).Vs);
         Assert.Equal("success!", Label("dataSyncInfo"));
+        Commands.Click("data_sync");
+        Phone.Wait(1.5f);
+        Assert.Equal(0, Phone.Find("dataSyncPanel").GetComponent<UIPanel>().alpha);
     }
 
     [Fact]
