@@ -22,6 +22,7 @@ public static partial class Gra
         var signedIn = Add<UILabel>(uiRoot, "signInStatus");
         Add<playGamesSignIn>(uiRoot, "playGamesSignIn").statusLabel = signedIn;
         Add<gPlusStuff>(uiRoot, "gPlusStuff").statusLabel = signedIn;
+        Get<gPlusStuff>().nicki = new[] { Child(GameObject.Find("highscore_panel"), "playerName", typeof(UILabel)) };
         var ask = Add<UIButtonMessage>(uiRoot, "showAlert");
         ask.target = Child(uiRoot, "alertListener", typeof(alertListener));
         ask.functionName = "showAlert";

@@ -26,6 +26,8 @@ public class GameOverTests
         Run.Clear();
         Input.acceleration = new Vector3(0, 0, -1);
         Phone.Wait(2);
+        string day = System.DateTime.Now.DayOfYear + "_" + System.DateTime.Now.Year;
+        foreach (var counter in Phone.Get<dailyChallenge>().counters) PlayerPrefs.SetInt(counter + day, 10);
         Crash(car);
         Assert.True(car.isGameover);
         int score = car.score;
@@ -33,7 +35,7 @@ public class GameOverTests
         Assert.Equal("new highscore!", car.highscore_label.GetComponent<UILabel>().text);
         Assert.Equal(score, PlayerPrefs.GetInt("highscore"));
         Assert.Equal("V$ " + przecinek.Dodaj(score), car.amount_cash.text);
-        Assert.Equal(1000 + score, CryptoPlayerPrefs.GetInt("cash"));
+        Assert.Equal(1000 + score + 5000, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal("near misses: 0", car.nearMissesLabel.text);
         Assert.True(car.gameover_panel.enabled && car.nearMissesLabel.isVisible);
         Assert.Equal(5, PlayGameServices.SubmittedScores.Count);
@@ -58,7 +60,8 @@ public class GameOverTests
         Commands.Click("loginPanel_play");
         Phone.Wait(2);
         Assert.Equal(1, car.playing);
-        Assert.Equal(1000 + score, car.cash);
+        Assert.Equal(1000 + score + 5000, car.cash);
+        Assert.Equal(3, PlayerPrefs.GetInt("total_plays"));
 
         Crash(car);
         Commands.Click("gottaShop");
@@ -78,6 +81,7 @@ public class GameOverTests
         Crash(car);
         Phone.Wait(1);
         Assert.Equal(200, CryptoPlayerPrefs.GetInt("cash"));
+        Assert.Equal(200, Phone.Get<highscores>().wyniki[0]);
         Assert.Equal((int)(car.distance * 2), PlayerPrefs.GetInt("experience"));
         Assert.Equal(1, car.doubler_b.GetComponent<UILabel>().alpha);
     }
@@ -111,6 +115,7 @@ public class GameOverTests
         Commands.Run("type UIInput_label Zenek");
         Assert.Equal(new[] { 300, 200, 100, 0 }, table.wyniki.Take(4));
         Assert.Equal("Zenek", table.nicki[1]);
+        Assert.Equal("Zenek", PlayerPrefs.GetString("nick_1"));
         Assert.Equal("2. 200", Phone.Find("score_1").GetComponent<UILabel>().text);
         Assert.Equal(200, PlayerPrefs.GetInt("wynik_1"));
         Commands.Click("showHighscores");
@@ -138,6 +143,8 @@ public class GameOverTests
         Commands.Click("uiMusicButton");
         Assert.Equal(1, PlayerPrefs.GetInt("music"));
         Assert.Equal(1, car.audio_camera.GetComponent<AudioSource>().volume);
+        Phone.Wait(0.1f);
+        Assert.Equal(0.8f, car.musicVolume);
         Application.Quit();
         Phone.Start(folder);
         Phone.Wait(2);

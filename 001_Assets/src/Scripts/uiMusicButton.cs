@@ -17,6 +17,7 @@ public class uiMusicButton : MonoBehaviour {
 		if(PlayerPrefs.GetInt("music")==1) PlayerPrefs.SetInt("music",0);
 		    else PlayerPrefs.SetInt("music",1);
 		Refresh();
+		GameObject.Find("vehicle").SendMessage("OnCheckbox");
 	}
 	
 	public virtual void Refresh()

@@ -72,6 +72,7 @@ RenderHighscores();
 public void OnSubmit() {
 nicki[lastpos] = PlayerPrefs.GetString("yourname");
 Debug.Log(PlayerPrefs.GetString("yourname"));
+SaveHighscores();
 RenderHighscores();
 }
 

@@ -19,7 +19,7 @@ public class dailyChallenge : MonoBehaviour
 		if (PlayerPrefs.GetInt("dailyChallenge" + data) == 0 && PlayerPrefs.GetInt(counters[today] + data) >= goals[today])
 		{
 			PlayerPrefs.SetInt("dailyChallenge" + data, 1);
-			CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + reward);
+			((mainSteering)FindObjectOfType(typeof(mainSteering))).cash += reward;
 			label.text = "daily challenge: " + tasks[today] + "\ncomplete! +V$ " + przecinek.Dodaj(reward);
 			StartCoroutine(PingPongTween.AlphaTween(panel, 0.5f, 3, 1, 0));
 		}

@@ -242,7 +242,6 @@ if(platformWarAvgScore_1 > platformWarAvgScore_2) platformWarMotivationSentence.
         
         
         CancelInvoke("InvokeEvents");
-        Write();
 
         TweenAlpha.Begin(gameoverpanel_gameObject, 2,1);
             TweenAlpha.Begin(leaderboards_panel, 2,1);
@@ -270,6 +269,7 @@ if(scoreUsed == true) {
     multiYourScore.GetComponent<UILabel>().text = score.ToString();
     
 } else doubler.GetComponent<UILabel>().alpha = 0;
+        Write();
 		computeHighscore();
 if(expUsed == true) { 
 this.StartCoroutine(levelSystem.AddExp((int)(distance * 2)));

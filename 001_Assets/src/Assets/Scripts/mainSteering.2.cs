@@ -62,7 +62,7 @@ public partial class mainSteering : MonoBehaviour
 		InvokeRepeating("InvokeEvents", event_interval, event_interval);
 		slowmotion = 1;
 		rez_freq = 0.3f;
-		PlayerPrefs.SetInt("total_plays", play_count);
+		PlayerPrefs.SetInt("total_plays", PlayerPrefs.GetInt("total_plays") + 1);
 		UnityEngine.Time.timeScale = 1;
 		iTween.CameraFadeAdd();
 		StartCoroutine("GrabPowerup");
