@@ -112,7 +112,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
             ("freq_level", "freq", "bonuses "), ("nearMiss_level", "nearmiss", ""), ("comboTime_level", "time01", "combo time ") })
         {
             var u = Child(tab, pref, typeof(upgradesFramework)).GetComponent<upgradesFramework>();
-            u.upgradePrefName = pref;
+            u.upgradePrefName = u.sku = pref;
             u.unitType = unit;
             u.textInfo = info;
             u.costs = Enumerable.Range(1, 16).Select(n => 5000 * n * n).ToArray();

@@ -83,6 +83,26 @@ public class ShopTests
     }
 
     [Fact]
+    public void S2_UpgradeLevelsAreBoughtWithCashUntilItIsShortAndTheNextRunUsesThem()
+    {
+        using var b = new Backend();
+        Start(b, 0, 30000);
+        Click("upgrades_button", 3);
+        Click("nearMiss_level", 1.5f);
+        Click("nearMiss_level", 1.5f);
+        Assert.Equal((5000, 2), (C("cash"), C("nearMiss_level")));
+        Assert.Equal(("V$ 45,000", "V$ 5,000"), (Text("upgrades/nearMiss_level/cost"), Text("HEADERR")));
+        Assert.Equal(2 / 15f, Phone.Find("upgrades/nearMiss_level/progress").GetComponent<UISlider>().sliderValue, 3);
+        Assert.Equal(new[] { "nearMiss_level", "nearMiss_level" }, Bought(b));
+        Click("nearMiss_level", 0.5f);
+        Assert.Equal((5000, 2), (C("cash"), C("nearMiss_level")));
+        Assert.Equal("Not enough money", Text("notif_label"));
+        Click("back", 3);
+        Assert.Equal("8", Phone.Get<mainSteering>().upgrcount.text); // the next level of nearMiss (V$ 45,000) is out of reach
+        Assert.Equal(5.6f, Phone.Get<mainSteering>().raydist, 3);
+    }
+
+    [Fact]
     public void S3_PowerUpsAreBoughtWithCreditsOrCashAndRefusedWhenShort()
     {
         using var b = new Backend();

@@ -277,6 +277,8 @@ public string data;
 
 public int upgradeIndex;
 
+public store_handler store_handler;
+
 public virtual IEnumerator Start (  )  {
     data = System.DateTime.Now.DayOfYear + "_" + System.DateTime.Now.Year;
     yield return new WaitForSeconds (0.2f);
@@ -284,6 +286,16 @@ public virtual IEnumerator Start (  )  {
 }
 
 public virtual IEnumerator OnClick (  )  {
+    prefLevel = CryptoPlayerPrefs.GetInt(upgradePrefName);
+    if(prefLevel < 15 && CryptoPlayerPrefs.GetInt("cash") >= costs[prefLevel])
+    {
+        CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") - costs[prefLevel]);
+        CryptoPlayerPrefs.SetInt(upgradePrefName, prefLevel + 1);
+        StartCoroutine(DataspinManager.PurchaseItem(sku, 1));
+        store_handler.RenderCash();
+    }
+    else
+    StartCoroutine(notif.ShowNotif("Not enough money", 3));
     yield return new WaitForSeconds (0.2f);
     StartCoroutine ( Render (  )  ) ;
 }
