@@ -1,5 +1,6 @@
 // The scene's part for a single run: the HUD and the run's panels with what they show, the pre-run grab cells, the
-// buttons the scene wires to the car by NGUI's UIButtonMessage, and the sensitivity sliders.
+// quick shops' pack (the pre-run grab's and the second chance's), the buttons the scene wires to the car by NGUI's
+// UIButtonMessage, and the sensitivity sliders.
 using UnityEngine;
 
 public static partial class Gra
@@ -32,6 +33,8 @@ public static partial class Gra
             var click = Child(uiRoot, cell, typeof(powerUpClick)).GetComponent<powerUpClick>();
             click.type = type;
         }
+        foreach (var panel in new[] { "QuickShopPanel", "quickShopPanel" })   // the quick shops' pack (IABManager's quick-shop sku)
+            Child(Named(null, panel, null), "medium_pack_steroids", typeof(IABClick)).GetComponent<IABClick>().sku = "medium_pack_steroids";
         Button("skipGrab", car, "SkipGrab");
         Button("useShield", car, "BoughtSecondChance");
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })

@@ -215,6 +215,43 @@ public class ShopTests
     }
 
     [Fact]
+    public void S6_TheQuickShopsSellTheirPackAndAPaidOneBuysTheDoublerTheGrabLacked()
+    {
+        using var b = new Backend();
+        Start(b, 0, 0);
+        Click("start", 1.5f);
+        Click("expGrabCell");
+        Click("UI Root/QuickShopPanel/medium_pack_steroids");
+        Assert.True(Panel("purchasing").enabled);
+        Phone.Wait(1);
+        Assert.Equal(0, C("c"));
+        Assert.Empty(b.Server.Orders);
+
+        var iab = Phone.Get<IABManager>();
+        var google = RSA.Create(2048);
+        iab.key = Convert.ToBase64String(google.ExportSubjectPublicKeyInfo());
+        var paid = new GooglePurchase("medium_pack_steroids", "order-1", "token-1");
+        paid.signature = Convert.ToBase64String(google.SignData(Encoding.UTF8.GetBytes(paid.originalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+        GoogleIAB.CompletePurchaseForTest(paid);
+        Phone.Wait(5);
+        var car = Phone.Get<mainSteering>();
+        Assert.True(car.expUsed);
+        Assert.Equal("activated!", car.expCountLabel.text);
+        Assert.Equal(88, C("c")); // the pack's 90 credits less the doubler's 2
+        Assert.Equal(new[] { "exp_doubler_1" }, Bought(b));
+        Assert.Equal(("medium_pack_steroids", 88L), (b.Server.Orders.Single().CoinpackId, Account(b).Credits));
+
+        // The second chance's quick shop offers the same pack; unpaid, it grants nothing.
+        Run.Ahead(car.obstacle.gameObject, 20);
+        Phone.Wait(0.5f);
+        Click("useShield");
+        Click("UI Root/quickShopPanel/medium_pack_steroids");
+        Assert.True(Panel("purchasing").enabled);
+        Phone.Wait(1);
+        Assert.Equal((88, 1), (C("c"), b.Server.Orders.Count));
+    }
+
+    [Fact]
     public void S7_EnergyRenewSpendsCashAndRefills()
     {
         using var b = new Backend();
