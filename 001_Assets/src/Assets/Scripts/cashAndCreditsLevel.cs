@@ -13,6 +13,11 @@ public class cashAndCreditsLevel : MonoBehaviour
 		UpdateCr();
 	}
 
+	public void Update()
+	{
+		UpdateCr();
+	}
+
 	public void SetVS(int vs)
 	{
 		vsLabel.text = "V$ " + przecinek.Dodaj(vs);
