@@ -15,6 +15,7 @@ public static partial class Gra
         things.GetComponent<getChallenges>().platform = "android";
 
         var button = Child(uiRoot, "multiplayer", typeof(nickname), typeof(getChallengesButton));
+        Panel("checkInternetPanel");   // what the button shows offline
         MultiButton(Child(uiRoot, "nicknameOk"), button, "OnNicknameEntered");
         var menu = Child(uiRoot, "multimenu_panel", typeof(UIPanel));
         MultiButton(Child(menu, "challengesButton"), things, "GetChallenges");
