@@ -37,6 +37,7 @@ public static partial class Gra
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })
         {
             var slider = Child(uiRoot, bar, typeof(UISlider)).GetComponent<UISlider>();
+            slider.sliderValue = 0.5f;   // where the car's sensitivity stands
             slider.eventReceiver = car;
             slider.functionName = handler;
         }

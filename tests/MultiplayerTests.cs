@@ -227,14 +227,14 @@ public class MultiplayerTests
         Assert.Equal(0, widget.pwCheckbox.alpha);
     }
 
-    // A creates a duel from the menu (stake: 5 credits, distance) and runs first; B takes it and runs longer.
+    // A creates a duel from the menu (stake: 5 credits, distance; the skill slider left where it starts) and runs first;
+    // B finds it in the duel list, takes it and runs longer.
     static (string creator, string taker) Duel(Backend b, float takerRun)
     {
         string creator = Returning(b);
         CryptoPlayerPrefs.SetInt("c", 10);   // what the server holds (the starter credits)
         Commands.Click("cr");
         Commands.Run("slide prizeSlider 0.4");
-        Commands.Run("slide customMaxSkill 0.5");
         Commands.Run("type customType distance");
         Commands.Click("createButton");
         Phone.Wait(2);

@@ -56,7 +56,8 @@ public class UIPanelAlpha : MonoBehaviour
     public float alpha = 1f;
 }
 
-// NGUI 2's slider: setting sliderValue to a new value tells the eventReceiver's functionName, as a drag would.
+// NGUI 2's slider: setting sliderValue to a new value tells the eventReceiver's functionName, as a drag would; so does
+// its Start, with the value it starts at.
 public class UISlider : MonoBehaviour
 {
     public GameObject eventReceiver;
@@ -72,9 +73,14 @@ public class UISlider : MonoBehaviour
             if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
             if (v == current) return;
             current = v;
-            if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-                eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+            Tell();
         }
+    }
+    void Start() => Tell();
+    void Tell()
+    {
+        if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+            eventReceiver.SendMessage(functionName, current, SendMessageOptions.DontRequireReceiver);
     }
 }
 
