@@ -31,8 +31,8 @@ public class RealtimeTests
             return JsonDocument.Parse(http.PostAsync(url + action, form).Result.Content.ReadAsStringAsync().Result).RootElement.Clone();
         }
 
-        public void Send(string action, int number) =>
-            Call("send", "room", room, "participant", me, "data", Convert.ToBase64String(JsonSerializer.SerializeToUtf8Bytes(new { action, number, x = 0, y = 0, z = 0 })));
+        public void Send(string action, int number, Vector3 at = default) =>
+            Call("send", "room", room, "participant", me, "data", Convert.ToBase64String(JsonSerializer.SerializeToUtf8Bytes(new { action, number, at.x, at.y, at.z })));
 
         // What came from the phone: (action, number), and ("left", 0) when it left.
         public List<(string action, int number)> Poll() =>
@@ -105,6 +105,23 @@ public class RealtimeTests
         Assert.Equal(cash + 110, Cash);
         Phone.Wait(0.5f);
         Assert.Contains(rival.Poll(), m => m.action == "gameOverScore" && m.number == car.score);
+    }
+
+    [Fact]
+    public void ATouchOfTheRivalsCarCostsFiveHundredOnceAndTheVerdictFollowsTheDriving()
+    {
+        using var b = new Backend();
+        var (car, rival) = Duel(b);
+        int score = car.score;
+        for (int i = 0; i < 15; i++)   // the rival drives on my car for 1.5 s (12 ahead: where my car is when the phone gets it)
+        {
+            rival.Send("position", 0, car.transform.position + new Vector3(0, 0, 12));
+            Phone.Wait(0.1f);
+        }
+        Assert.InRange(car.score, score - 500, score);
+        rival.Send("gameOverScore", score - 500);   // the rival drove as far, paid for the same touch and crashed there
+        Crash(car);
+        Assert.Equal("you win!", Verdict);
     }
 
     [Theory]

@@ -88,8 +88,9 @@ public class gRealtimeManager : MonoBehaviour {
 		Vector3 pos = new Vector3((float)msg.getNumber("x"), (float)msg.getNumber("y"), (float)msg.getNumber("z"));
 		if(action == "los") StartCoroutine(race(Mathf.Max(mojeLosowanie, number)));
 		else if(action == "position") {
-			if(rival == null) rival = (GameObject)Instantiate(rivalCar);
-			rival.transform.position = pos;
+			// a touch destroys the rival's car: it comes back when the touch's cooldown is over
+			if(rival == null && !mainSteering.cd) rival = (GameObject)Instantiate(rivalCar);
+			if(rival != null) rival.transform.position = pos;
 		}
 		else if(action == "score") {
 			rivalScore = number;
