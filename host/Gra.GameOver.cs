@@ -39,7 +39,9 @@ public static partial class Gra
             var g = Child(uiRoot, panel, typeof(UIPanel));
             g.GetComponent<UIPanel>().enabled = false;
             g.GetComponent<UIPanel>().alpha = 0;
-            Send(Child(g, panel + "_play"), car, "StartRestart");
+            var play = Child(g, panel + "_play", typeof(panelpokasz));
+            Send(play, car, "StartRestart");
+            (play.GetComponent<panelpokasz>().panel, play.GetComponent<panelpokasz>().czy_schowac) = (g, true);   // and hides its panel
         }
 
         var name = Child(uiRoot, "UIInput_label", typeof(UILabel), typeof(UIInput)).GetComponent<UIInput>();
