@@ -159,7 +159,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         failed.layer = BonusLayer;
         failed.GetComponent<BoxCollider>().isTrigger = true;
         failed.transform.localPosition = new Vector3(0, 0, 10);
-        failed.transform.localScale = new Vector3(200, 20, 0.5f);
+        failed.transform.localScale = new Vector3(0.5f, 50, 0.5f);   // a bar that the tutorial's rotation lays across the road behind the cube
     }
 
     static GameObject Prefab(string name, string tag, int layer, bool trigger, params Type[] scripts)
