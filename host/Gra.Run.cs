@@ -32,6 +32,7 @@ public static partial class Gra
             var click = Child(uiRoot, cell, typeof(powerUpClick)).GetComponent<powerUpClick>();
             click.type = type;
         }
+        Panel("tutorialthrottle").AddComponent<tutorialThrottle>();   // on the tutorial's throttle panel: it writes the HUD's throttle while on
         Button("skipGrab", car, "SkipGrab");
         Button("useShield", car, "BoughtSecondChance");
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })
