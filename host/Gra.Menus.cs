@@ -137,7 +137,7 @@ public static partial class Gra
         away.to = -500;
         away.czas = 1;
 
-        // The loading circles, the notification banner and the toast; the war notification's checkbox.
+        // The loading circles, the notification banner and the toast.
         foreach (var name in new[] { "loadingCircle", "startHejka" })
         {
             var circle = Child(uiRoot, name, typeof(UISprite), typeof(loadingCircle)).GetComponent<loadingCircle>();
@@ -148,8 +148,5 @@ public static partial class Gra
         Commands.Find("startHejka").AddComponent<startHejka>();
         Child(Panel("notification"), "notif_label", typeof(UILabel));
         Child(uiRoot, "onClickShowToast", typeof(onClickShowToast)).GetComponent<onClickShowToast>().text = "coming soon";
-        var checkbox = Child(uiRoot, "notificationCheckbox", typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
-        checkbox.target = first;
-        checkbox.functionName = "subscribeForWarNotification";
     }
 }

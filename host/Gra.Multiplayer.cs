@@ -47,7 +47,9 @@ public static partial class Gra
         // fasterGetWar shares firstRun's object (it answers firstRun's "load"); its checkbox subscribes to the war's start.
         var menuWidget = EngineLoop.Scene.FirstOrDefault(o => o.name == "firstRun") ?? Child(uiRoot, "firstRun");
         together["firstRun"] = "firstRun";
-        MultiButton(Child(uiRoot, "notificationCheckbox"), menuWidget, "subscribeForWarNotification");
+        var checkbox = Child(uiRoot, "notificationCheckbox");
+        MultiButton(checkbox, menuWidget, "subscribeForWarNotification");
+        checkbox.SetActive(false);   // shown when a war is upcoming
 
         // The duel's stake (six steps) and the opponents' skill limit; the type label; V$ or credits.
         var stake = Child(uiRoot, "prizeSlider", typeof(UISlider), typeof(sliderValues)).GetComponent<UISlider>();
