@@ -48,6 +48,7 @@ namespace UnityEngine
         public Material sharedMaterial { get => material; set => mat = value; }
         public Material[] materials { get => new[] { material }; set => mat = value.Length > 0 ? value[0] : null; }
         public bool isVisible => enabled && gameObject.activeInHierarchy;
+        internal bool wasVisible;   // what the last frame's culling saw: the engine tells OnBecameVisible when it turns true
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
     public class MeshRenderer : Renderer { }
