@@ -35,11 +35,13 @@ public static partial class Gra
         }
         foreach (var panel in new[] { "QuickShopPanel", "quickShopPanel" })   // the quick shops' pack (IABManager's quick-shop sku)
             Child(Named(null, panel, null), "medium_pack_steroids", typeof(IABClick)).GetComponent<IABClick>().sku = "medium_pack_steroids";
+        Panel("tutorialthrottle").AddComponent<tutorialThrottle>();   // on the tutorial's throttle panel: it writes the HUD's throttle while on
         Button("skipGrab", car, "SkipGrab");
         Button("useShield", car, "BoughtSecondChance");
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })
         {
             var slider = Child(uiRoot, bar, typeof(UISlider)).GetComponent<UISlider>();
+            slider.sliderValue = 0.5f;   // where the car's sensitivity stands
             slider.eventReceiver = car;
             slider.functionName = handler;
         }
