@@ -1,8 +1,8 @@
 // Stand-in for NVIDIA's gamepad helper: the PadController component (on "ControllerObject") and its enums. It reads the
 // host's input by each member's canonical name:
 //   axes (Input.SetAxis, -1..1):  LeftStickX  LeftStickY  RightStickX  RightStickY
-//   buttons (Input.Press for one frame, Input.SetButton to hold):  B  X  DPadUp  DPadDown  DPadLeft  DPadRight
-//                                                                  LeftBumper  RightBumper
+//   buttons (Input.Press, for one frame):  B  X  DPadUp  DPadDown  DPadLeft  DPadRight
+//                                          LeftBumper  RightBumper
 // The game uses two naming sets: LeftJoystickX/Y are LeftStickX/Y, and PadUp/PadDown are DPadUp/DPadDown.
 using UnityEngine;
 

@@ -20,11 +20,9 @@ namespace UnityEngine
     {
         public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad, fixedTime;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333f;
         public static float timeScale = 1f;
         public static int frameCount;
         internal static bool inFixedStep;
-        public static float smoothDeltaTime => deltaTime;
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt;
@@ -39,11 +37,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
-        JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3
+        Escape = 27, Space = 32,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319
     }
 
     public static class Input
@@ -55,7 +50,6 @@ namespace UnityEngine
         // The host presses a key: down on the next frame, up on the frame after.
         public static void Press(string key) => queued.Add(key.ToLowerInvariant());
         public static void SetAxis(string name, float value) => axes[name] = value;
-        public static void SetButton(string name, bool pressed) { if (pressed) held.Add(name.ToLowerInvariant()); else held.Remove(name.ToLowerInvariant()); }
         internal static void BeginFrame()
         {
             up.Clear();
@@ -65,29 +59,17 @@ namespace UnityEngine
             queued.Clear();
         }
         static string Name(KeyCode k) => k.ToString().ToLowerInvariant();
-        public static bool GetKey(KeyCode k) => held.Contains(Name(k));
         public static bool GetKeyDown(KeyCode k) => down.Contains(Name(k));
         public static bool GetKeyUp(KeyCode k) => up.Contains(Name(k));
-        public static bool GetKey(string k) => held.Contains(k.ToLowerInvariant());
         public static bool GetKeyDown(string k) => down.Contains(k.ToLowerInvariant());
-        public static bool GetKeyUp(string k) => up.Contains(k.ToLowerInvariant());
         public static bool GetButton(string b) => held.Contains(b.ToLowerInvariant());
-        public static bool GetButtonDown(string b) => down.Contains(b.ToLowerInvariant());
-        public static bool GetButtonUp(string b) => up.Contains(b.ToLowerInvariant());
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static string[] GetJoystickNames() => joystickNames;
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
-        public static int touchCount => 0;
-        public static Vector3 mousePosition;
-        public static bool GetMouseButton(int b) => false;
-        public static bool GetMouseButtonDown(int b) => false;
         public static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); acceleration = new Vector3(0, -0.5f, -0.866f); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -95,13 +77,8 @@ namespace UnityEngine
         public static string loadedLevelName = "gra";
         public static int loadedLevel => 0;
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static string unityVersion => "4.6.1f1";
-        public static bool runInBackground;
         public static string persistentDataPath { get { Directory.CreateDirectory(StandInSettings.DataFolder); return StandInSettings.DataFolder; } }
         public static string dataPath => persistentDataPath;
-        public static string temporaryCachePath => persistentDataPath;
         public static NetworkReachability internetReachability =>
             StandInSettings.ServerUrl != null ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static void LoadLevel(string name) => EngineLoop.LoadLevel(name);
@@ -114,13 +91,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
             EngineLoop.QuitRequested = true;
         }
-        public static void CaptureScreenshot(string file)
-        {
-            string path = Path.IsPathRooted(file) ? file : Path.Combine(persistentDataPath, file);
-            File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
-            Debug.Log("[phone] screenshot saved: " + path);
-        }
-        public static void ExternalCall(string f, params object[] args) { }
     }
 
     public static class PlayerPrefs
@@ -151,7 +121,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void Save() { dirty = true; Flush(); }
         public static void Flush()
         {
@@ -168,41 +137,27 @@ namespace UnityEngine
     {
         public static event Action<string> Printed;
         public static int ExceptionCount, ErrorCount;
-        public static bool isDebugBuild => true;
         static void Print(string line)
         {
             Console.WriteLine(line);
             Printed?.Invoke(line);
         }
         public static void Log(object message) => Print(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Print("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) { ErrorCount++; Print("Error: " + message); }
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e)
         {
             ExceptionCount++;
             string where = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim() ?? "";
             Print(e.GetType().Name + ": " + e.Message + " " + where);
         }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
     }
 
     public static class Screen
     {
         public static int width = 1280, height = 720;
         public static int sleepTimeout;
-        public static float dpi = 320f;
-        public static bool fullScreen = true;
-        public static Resolution currentResolution => new Resolution { width = width, height = height };
     }
-    public struct Resolution { public int width, height, refreshRate; }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
@@ -222,9 +177,6 @@ namespace UnityEngine
         public static string graphicsDeviceName => "StandIn GPU";
         public static int graphicsPixelFillrate => 2000;
         public static int graphicsShaderLevel => 30;
-        public static int graphicsMemorySize => 512;
-        public static int systemMemorySize => 2048;
-        public static int processorCount => 4;
         public static bool supportsImageEffects => true;
     }
 
@@ -233,15 +185,10 @@ namespace UnityEngine
         public static void Vibrate() => Debug.Log("[phone] vibrate");
     }
 
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
     public static class RenderSettings
     {
-        public static bool fog = true;
         public static Color fogColor = Color.gray;
-        public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
-        public static FogMode fogMode = FogMode.Linear;
-        public static Color ambientLight = Color.gray;
-        public static Material skybox;
+        public static float fogEndDistance = 300f;
     }
 
     public struct NetworkPlayer { public string ipAddress => "127.0.0.1"; }
