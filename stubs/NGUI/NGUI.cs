@@ -8,7 +8,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int depth;
     public float alpha { get => color.a; set => color = new Color(color.r, color.g, color.b, value); }
     public bool isVisible
     {
@@ -25,7 +24,6 @@ public class UIWidget : MonoBehaviour
             return true;
         }
     }
-    public virtual void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget
@@ -35,7 +33,6 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-    public string spriteName = "";
     public float fillAmount = 1f;
     public bool invert;
 }
@@ -111,7 +108,6 @@ public class UIInput : MonoBehaviour
     public UILabel label;
     public GameObject eventReceiver;
     public string functionName = "OnSubmit";
-    public string text { get => label.text; set => label.text = value; }
     public void Submit() => (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 }
 
@@ -150,7 +146,6 @@ public class UIDraggablePanel : MonoBehaviour
 {
     public Vector3 scale = new Vector3(0, 1, 0);
     public void Scroll(float delta) => transform.localPosition += scale * delta;
-    public void ResetPosition() => transform.localPosition = Vector3.zero;
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -266,12 +261,5 @@ public static class NGUITools
     public static void SetActiveChildren(GameObject go, bool state)
     {
         foreach (Transform t in go.transform) t.gameObject.SetActive(state);
-    }
-    public static GameObject AddChild(GameObject parent)
-    {
-        var go = new GameObject();
-        go.transform.SetParent(parent.transform, false);
-        go.layer = parent.layer;
-        return go;
     }
 }
