@@ -7,10 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+    public enum HideFlags { HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -43,7 +41,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) => EngineLoop.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => EngineLoop.KeepOnLoad(obj);
-        public static Object Instantiate(Object original) => EngineLoop.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineLoop.Clone(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)EngineLoop.Clone(original, null, null);
         public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
@@ -69,7 +66,6 @@ namespace UnityEngine
         public int layer;
         public readonly Transform transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -81,7 +77,6 @@ namespace UnityEngine
         internal void Attach(Component c) { c.go = this; components.Add(c); }
 
         public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
-        public bool CompareTag(string t) => tagName == t;
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -92,17 +87,10 @@ namespace UnityEngine
             activeFlag = value;
             EngineLoop.ActiveChanged(this, before);
         }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform c in transform) c.gameObject.SetActiveRecursively(value);
-            SetActive(value);
-        }
-        public GameObject gameObject => this;
 
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c));
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public Component[] GetComponents(Type t) => components.Where(c => t.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
         public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t).FirstOrDefault();
         public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
@@ -135,18 +123,6 @@ namespace UnityEngine
         public void SendMessage(string method, object value) => EngineLoop.Send(this, method, value, true, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, SendMessageOptions options) => EngineLoop.Send(this, method, null, false, options);
         public void SendMessage(string method, object value, SendMessageOptions options) => EngineLoop.Send(this, method, value, true, options);
-        public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string method, object value) => BroadcastMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var g in Hierarchy(this).Where(g => g.activeInHierarchy).ToList())
-                any |= EngineLoop.Send(g, method, value, value != null, SendMessageOptions.DontRequireReceiver);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-        }
-        public void SendMessageUpwards(string method) => SendMessageUpwards(method, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string method, object value) => SendMessageUpwards(method, value, SendMessageOptions.RequireReceiver);
         public void SendMessageUpwards(string method, SendMessageOptions options) => SendMessageUpwards(method, null, options);
         public void SendMessageUpwards(string method, object value, SendMessageOptions options)
         {
@@ -168,11 +144,7 @@ namespace UnityEngine
         public Camera camera => GetComponent<Camera>();
         public Renderer renderer => GetComponent<Renderer>();
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-        public Light light => GetComponent<Light>();
-        public Collider collider => GetComponent<Collider>();
         public Animation animation => GetComponent<Animation>();
-        public GUITexture guiTexture => GetComponent<GUITexture>();
-        public GUIText guiText => GetComponent<GUIText>();
 
         public static GameObject Find(string name)
         {
@@ -189,17 +161,8 @@ namespace UnityEngine
             }
             return EngineLoop.Scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.destroyed);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineLoop.Scene.Where(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray();
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var g = new GameObject(type.ToString());
-            g.AddComponent<MeshRenderer>();
-            g.AddComponent<BoxCollider>();
-            return g;
-        }
     }
 
     public class Component : Object
@@ -208,39 +171,15 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
         public bool active { get => go.active; set => go.active = value; }
         public Component GetComponent(Type t) => go.GetComponent(t);
         public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public Component[] GetComponents(Type t) => go.GetComponents(t);
-        public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
-        public Component GetComponentInChildren(Type t) => go.GetComponentInChildren(t);
         public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-        public Component[] GetComponentsInChildren(Type t) => go.GetComponentsInChildren(t);
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive) => go.GetComponentsInChildren(t, includeInactive);
         public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string method) => go.SendMessage(method);
-        public void SendMessage(string method, object value) => go.SendMessage(method, value);
-        public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, options);
-        public void SendMessage(string method, object value, SendMessageOptions options) => go.SendMessage(method, value, options);
-        public void BroadcastMessage(string method) => go.BroadcastMessage(method);
-        public void BroadcastMessage(string method, object value) => go.BroadcastMessage(method, value);
-        public void BroadcastMessage(string method, object value, SendMessageOptions options) => go.BroadcastMessage(method, value, options);
-        public void SendMessageUpwards(string method) => go.SendMessageUpwards(method);
-        public void SendMessageUpwards(string method, object value) => go.SendMessageUpwards(method, value);
         public Rigidbody rigidbody => go.rigidbody;
-        public AudioSource audio => go.audio;
         public Camera camera => go.camera;
         public Renderer renderer => go.renderer;
-        public ParticleSystem particleSystem => go.particleSystem;
-        public Light light => go.light;
-        public Collider collider => go.collider;
-        public Animation animation => go.animation;
-        public GUITexture guiTexture => go.guiTexture;
-        public GUIText guiText => go.guiText;
     }
 
     public class Behaviour : Component
@@ -281,7 +220,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine, null);
@@ -296,16 +234,10 @@ namespace UnityEngine
             return routine == null ? null : EngineLoop.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => EngineLoop.StopCoroutines(this, methodName);
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this, null);
 
-        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-        public bool IsInvoking() => EngineLoop.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
     }
 
     public class Transform : Component, IEnumerable
@@ -332,16 +264,10 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT != null ? Vector3.Scale(parentT.lossyScale, localScl) : localScl;
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = FromTo(Vector3.forward, value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => Children.Count;
-        public Transform GetChild(int i) => Children[i];
-        public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scl = lossyScale;
@@ -358,7 +284,6 @@ namespace UnityEngine
             if (before != gameObject.activeInHierarchy) EngineLoop.ActiveChanged(gameObject, before);
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
-        public void DetachChildren() { foreach (var c in Children.ToList()) c.parent = null; }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -372,39 +297,8 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? rotation * t : t;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo != null ? relativeTo.rotation * t : t;
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 target) { if (target != position) forward = target - position; }
-        static Quaternion FromTo(Vector3 from, Vector3 to)
-        {
-            Vector3 a = from.normalized, b = to.normalized;
-            float d = Vector3.Dot(a, b);
-            if (d < -0.999999f) return Quaternion.AngleAxis(180f, Vector3.up);
-            Vector3 c = Vector3.Cross(a, b);
-            float s = (float)Math.Sqrt((1 + d) * 2);
-            return new Quaternion(c.x / s, c.y / s, c.z / s, s / 2);
-        }
+        public void Translate(Vector3 t) => position += rotation * t;
 
         public Transform Find(string path)
         {
@@ -416,7 +310,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
         public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
     }
 }
