@@ -7,17 +7,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public struct Bounds
     {
         public Vector3 min, max;
         public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
         public Vector3 center => (min + max) / 2;
         public Vector3 size => max - min;
-        public Vector3 extents => size / 2;
         public bool Contains(Vector3 p) => p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
-        public bool Intersects(Bounds b) => Overlap(b, 0f);
         internal bool Overlap(Bounds b, float tolerance) =>
             min.x - tolerance < b.max.x && b.min.x - tolerance < max.x &&
             min.y - tolerance < b.max.y && b.min.y - tolerance < max.y &&
@@ -64,41 +60,15 @@ namespace UnityEngine
         internal override Bounds LocalBox => new Bounds(center, size);
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Bounds LocalBox => new Bounds(center, Vector3.one * radius * 2);
-    }
-
-    public class MeshCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public bool isKinematic;
         public bool useGravity = true;
         public float mass = 1f;
         public float drag;
         public bool detectCollisions = true;
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
-        public void AddRelativeForce(Vector3 force) => AddForce(transform.TransformDirection(force), ForceMode.Force);
-        public void AddRelativeForce(Vector3 force, ForceMode mode) => AddForce(transform.TransformDirection(force), mode);
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void Sleep() => velocity = Vector3.zero;
-        public void WakeUp() { }
+        public void AddRelativeForce(Vector3 force) { if (!isKinematic) velocity += transform.TransformDirection(force) / mass * Time.fixedDeltaTime; }
     }
 
     public struct ContactPoint
@@ -115,8 +85,6 @@ namespace UnityEngine
         public ContactPoint[] contacts;
         public Vector3 relativeVelocity;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -125,36 +93,24 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         static readonly HashSet<int> ignoredLayers = new HashSet<int>();
-        static readonly HashSet<(Collider, Collider)> ignoredPairs = new HashSet<(Collider, Collider)>();
         class Contact { public bool trigger; public Vector3 normal; }
         static Dictionary<(Collider, Collider), Contact> contacts = new Dictionary<(Collider, Collider), Contact>();
         static readonly Dictionary<Collider, Bounds> previous = new Dictionary<Collider, Bounds>();
 
         static int LayerKey(int a, int b) => Math.Min(a, b) * 32 + Math.Max(a, b);
-        public static void IgnoreLayerCollision(int a, int b) => IgnoreLayerCollision(a, b, true);
         public static void IgnoreLayerCollision(int a, int b, bool ignore)
         {
             if (ignore) ignoredLayers.Add(LayerKey(a, b)); else ignoredLayers.Remove(LayerKey(a, b));
         }
         public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains(LayerKey(a, b));
-        public static void IgnoreCollision(Collider a, Collider b) => IgnoreCollision(a, b, true);
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore)
-        {
-            if (ignore) { ignoredPairs.Add((a, b)); ignoredPairs.Add((b, a)); }
-            else { ignoredPairs.Remove((a, b)); ignoredPairs.Remove((b, a)); }
-        }
-        public static void ResetForTests() { ignoredLayers.Clear(); ignoredPairs.Clear(); contacts.Clear(); previous.Clear(); }
+        public static void ResetForTests() { ignoredLayers.Clear(); contacts.Clear(); previous.Clear(); }
 
         static IEnumerable<Collider> Live() =>
             EngineLoop.Scene.Where(g => g.activeInHierarchy && !g.destroyed)
                 .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed);
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) => Raycast(ray.origin, ray.direction, out hit, distance, layerMask);
-        public static bool Raycast(Ray ray, float distance) => Raycast(ray.origin, ray.direction, out _, distance, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Raycast(origin, direction, out _, distance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) => Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
         {
             hit = default;
@@ -205,7 +161,7 @@ namespace UnityEngine
                 {
                     if (a == b || (b.attachedRigidbody != null && b.attachedRigidbody == a.attachedRigidbody)) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() || b.attachedRigidbody == null ? (a, b) : (b, a);
-                    if (now.ContainsKey(key) || ignoredPairs.Contains((a, b))) continue;
+                    if (now.ContainsKey(key)) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool dynamic = Dynamic(a) || Dynamic(b);
