@@ -65,11 +65,8 @@ namespace UnityEngine
         public T Call<T>(string method, params object[] args) => As<T>(Dispatch(method, args, false));
         public void CallStatic(string method, params object[] args) => Dispatch(method, args, true);
         public T CallStatic<T>(string method, params object[] args) => As<T>(Dispatch(method, args, true));
-        public T Get<T>(string field) => As<T>(Fields.TryGetValue(field, out var v) ? v : null);
-        public void Set<T>(string field, T value) => Fields[field] = value;
         public T GetStatic<T>(string field) =>
             JavaClasses.StaticFields.TryGetValue(ClassName + "." + field, out var v) ? As<T>(v) : As<T>(Dispatch(field, new object[0], true));
-        public void SetStatic<T>(string field, T value) => JavaClasses.StaticFields[ClassName + "." + field] = value;
         public void Dispose() { }
         public override string ToString() => Text ?? ClassName + (Fields.Count == 0 ? "" : " {" + string.Join(", ", Fields.Select(f => f.Key + "=" + f.Value)) + "}");
     }

@@ -13,26 +13,9 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        internal readonly List<(string field, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
         public void AddField(string name, string value) => fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
         public void AddField(string name, int value) => AddField(name, value.ToString());
-        public void AddBinaryData(string name, byte[] data) => AddBinaryData(name, data, "file.dat", "application/octet-stream");
-        public void AddBinaryData(string name, byte[] data, string fileName) => AddBinaryData(name, data, fileName, "application/octet-stream");
-        public void AddBinaryData(string name, byte[] data, string fileName, string mime) => files.Add((name, data, fileName, mime));
-        internal HttpContent Content()
-        {
-            if (files.Count == 0) return new FormUrlEncodedContent(fields);
-            var m = new MultipartFormDataContent();
-            foreach (var f in fields) m.Add(new StringContent(f.Value), f.Key);
-            foreach (var f in files)
-            {
-                var b = new ByteArrayContent(f.data);
-                b.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(f.mime ?? "application/octet-stream");
-                m.Add(b, f.field, f.file);
-            }
-            return m;
-        }
-        public byte[] data => Content().ReadAsByteArrayAsync().Result;
+        internal HttpContent Content() => new FormUrlEncodedContent(fields);
     }
 
     public class WWW : IDisposable
@@ -50,11 +33,6 @@ namespace UnityEngine
         {
             this.url = url;
             task = Run(() => form == null ? new HttpRequestMessage(HttpMethod.Get, Target(url)) : new HttpRequestMessage(HttpMethod.Post, Target(url)) { Content = form.Content() });
-        }
-        public WWW(string url, byte[] postData)
-        {
-            this.url = url;
-            task = Run(() => new HttpRequestMessage(HttpMethod.Post, Target(url)) { Content = new ByteArrayContent(postData ?? new byte[0]) });
         }
 
         static Uri Target(string url)
@@ -88,9 +66,6 @@ namespace UnityEngine
             if (!task.IsCompleted && failure == null) failure = "Request timeout";
             return true;
         }
-        public bool isDone => WaitDone();
-        public float progress => isDone ? 1f : 0f;
-        public float uploadProgress => progress;
         public string error { get { WaitDone(); return failure; } }
         public byte[] bytes { get { WaitDone(); return raw ?? new byte[0]; } }
         public string text { get { WaitDone(); return body ?? (body = raw == null ? "" : Encoding.UTF8.GetString(raw)); } }
@@ -103,9 +78,7 @@ namespace UnityEngine
                 return t;
             }
         }
-        public void LoadImageIntoTexture(Texture2D t) { if (error == null) t.LoadImage(bytes); }
         public void Dispose() { }
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
     }
 }
