@@ -313,18 +313,12 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.Where(c => c.owner == owner && (method == null || c.method == method))) c.done = true;
         }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner && c.stack.Contains(routine))) c.done = true;
-        }
 
         // ---- Invoke --------------------------------------------------------------------------------------------
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate) =>
             invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, rate = rate });
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == owner && (method == null || i.method == method));
         static void RunInvokes()
         {
             foreach (var i in invokes.OrderBy(i => i.at).ToList())

@@ -17,8 +17,4 @@ namespace UnityScript.Lang
         public static IEnumerator GetEnumerator(object obj) => obj is IEnumerable e ? e.GetEnumerator() : new[] { obj }.GetEnumerator();
         public static void Update(IEnumerator e, object newValue) { }
     }
-
-    public class Array : ArrayList
-    {
-    }
 }

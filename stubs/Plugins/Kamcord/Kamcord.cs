@@ -2,7 +2,6 @@
 // kamcordViewDidAppear / kamcordViewDidDisappear events. Kamcord works from Android API 16 (read from
 // SystemInfo.operatingSystem). The view stays up until the host calls Kamcord.CloseView() (the player closes it).
 using System;
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -11,11 +10,9 @@ public static class Kamcord
     internal static void Forget() { recording = viewShowing = false; }
     static bool recording, viewShowing;
     static float recordStart;
-    static readonly Dictionary<string, string> settings = new Dictionary<string, string>();
     static void Log(string s) => Debug.Log("[Kamcord] " + s);
 
     public static event Action kamcordViewDidAppear, kamcordViewDidDisappear;
-    public static IReadOnlyDictionary<string, string> Settings => settings;
     public static float LastVideoSeconds { get; private set; }
 
     public static bool IsEnabled()
@@ -41,7 +38,7 @@ public static class Kamcord
         recording = false;
     }
 
-    static void Set(string key, string value) { settings[key] = value; Log(key + ": " + value); }
+    static void Set(string key, string value) => Log(key + ": " + value);
     public static void SetVideoTitle(string title) => Set("video title", title);
     public static void SetYouTubeSettings(string description, string tags) { Set("YouTube description", description); Set("YouTube tags", tags); }
     public static void SetFacebookDescription(string description) => Set("Facebook description", description);

@@ -9,7 +9,6 @@ using UnityEngine;
 public class GooglePurchase
 {
     public string productId, orderId, purchaseToken, signature, originalJson;
-    public GooglePurchase() { }
     // A purchase record as Google sends it; originalJson is built from the fields. Nobody signs it here.
     public GooglePurchase(string productId, string orderId, string purchaseToken)
     {
@@ -41,7 +40,6 @@ public static class GoogleIAB
     static string publicKey;
     static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
     static void Log(string s) => Debug.Log("[GoogleIAB] " + s);
-    public static IReadOnlyList<GooglePurchase> Owned => owned;
 
     public static void init(string key)
     {

@@ -1,7 +1,6 @@
 // Shared by the plug-in stand-ins: the phone's plug-ins answer on a later frame, in real time (a game paused with
 // timeScale 0 still gets answers). The runner object survives LoadLevel and is remade after an engine reset.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -27,8 +26,6 @@ internal sealed class PluginCallbacks : MonoBehaviour
 
     internal static void Later(float seconds, Action action) =>
         Runner.due.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + seconds, action));
-
-    internal static void Run(IEnumerator routine) => Runner.StartCoroutine(routine);
 
     void Update()
     {
