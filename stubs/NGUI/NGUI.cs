@@ -45,7 +45,6 @@ public class UITexture : UIWidget
 public class UIPanel : MonoBehaviour
 {
     public float alpha = 1f;
-    public void Refresh() { }
 }
 
 public class UIPanelAlpha : MonoBehaviour

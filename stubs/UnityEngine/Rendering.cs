@@ -151,7 +151,6 @@ namespace UnityEngine
         public int particleCount { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Stop(bool withChildren) => isPlaying = false;
         public void Clear() => particleCount = 0;
     }
 
@@ -160,7 +159,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public string playing;
         public bool Play(string name) { isPlaying = true; playing = name; return true; }
-        public void Stop() => isPlaying = false;
     }
 
     public class GUIElement : Behaviour { }
