@@ -154,10 +154,6 @@ public partial class Server
         return f;
     }
 
-    // The client's DS_Encrypt.scrambleJson, for tests.
-    public static string EncodePayload(string json) =>
-        Convert.ToBase64String(Encoding.UTF8.GetBytes(json)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-
     // ---- the side endpoints ----
 
     // uploads.example/store_picture.php: bd = base64 picture (or a file part), un = name, e = extension, c = upload key.
