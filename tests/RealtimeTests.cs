@@ -143,18 +143,21 @@ public class RealtimeTests
 
     [Theory]
     [InlineData(10, "game failed", 0)]
-    [InlineData(31, "you win", 100)]
-    public void ARivalWhoLeavesTheRaceFailsItBefore30SecondsAndSurrendersAfter(float time, string verdict, int prize)
+    [InlineData(31, "you win", 40)]
+    public void ARivalWhoLeavesTheRaceFailsItBefore30SecondsAndSurrendersAfter(float time, string verdict, int credits)
     {
         using var b = new Backend();
         var (car, rival) = Duel(b);
-        int cash = Cash;
+        rival.Send("score", 40);
+        Phone.Wait(0.5f);
+        int cash = Cash, before = CryptoPlayerPrefs.GetInt("c");
         car.timerFloat = time;
         rival.Leave();
         Phone.Wait(0.5f);
         Assert.Equal(0, car.playing);
         Assert.Equal(verdict, Verdict);
-        Assert.Equal(cash + prize, Cash);
+        Assert.Equal(cash, Cash);
+        Assert.Equal(before + credits, CryptoPlayerPrefs.GetInt("c"));
     }
 
     [Fact]

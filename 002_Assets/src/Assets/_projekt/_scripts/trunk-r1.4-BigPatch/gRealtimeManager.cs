@@ -146,8 +146,9 @@ public class gRealtimeManager : MonoBehaviour {
 	}
 
 	void calculatePrize () {
-		int prize = Mathf.Max(100, rivalScore);
-		CryptoPlayerPrefs.SetInt("cash", CryptoPlayerPrefs.GetInt("cash") + prize);
+		int prize = rivalScore;
+		string wallet = prize < 100 ? "c" : "cash";
+		CryptoPlayerPrefs.SetInt(wallet, CryptoPlayerPrefs.GetInt(wallet) + prize);
 		mainSteering.realtimePrizeValue(prize);
 	}
 
