@@ -112,7 +112,7 @@ public class SocialTests : IDisposable
         Phone.Wait(0.1f);
         string sent = log.Single(l => l.Contains("startActivity"));
         Assert.True(File.Exists(sent.Split("STREAM=file://")[1].Split(',')[0]));
-        Assert.Contains("type=image/png", sent);
+        Assert.Contains("type=text/plain", sent);
 
         Commands.Click("facebook");
         Assert.Equal(new[] { "sharing..." }, Shown("sharingLabel"));

@@ -223,7 +223,7 @@ public class sharingIntent : MonoBehaviour {
 		
 		
 		// set intent type
-		intentObject.Call<AndroidJavaObject>("setType","image/png");
+		intentObject.Call<AndroidJavaObject>("setType","text/plain");
 		
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
