@@ -14,24 +14,6 @@ public class BackendTests
         Phone.Wait(seconds);
     }
 
-    static string Returning(Backend b, string folder = null)
-    {
-        folder ??= Phone.NewFolder();
-        Launch(folder, b.Url);
-        Launch(folder, b.Url);
-        return folder;
-    }
-
-    static DataspinServer.User Me(Backend b) => b.Server.Users[PlayerPrefs.GetInt("uid")];
-
-    static string Label(string name) => Phone.Find(name).GetComponent<UILabel>().text;
-
-    static void Ahead(GameObject prefab, float z)
-    {
-        var car = Phone.Get<mainSteering>().transform.position;
-        Object.Instantiate(prefab, new Vector3(car.x, car.y, car.z + z), Quaternion.identity);
-    }
-
     static string Url(string json) => "http://vr2.dataspin.io/entrypoint.php?data=" + DS_Encrypt.scrambleJson(json);
 
     [Fact]
@@ -39,8 +21,8 @@ public class BackendTests
     {
         using var b = new Backend();
         PlayGameServices.SetAccount("g777");
-        Returning(b);
-        var me = Me(b);
+        Phone.Returning(b);
+        var me = Phone.Account(b);
         Assert.Equal(2, b.Server.Sessions.Count(s => s.Uid == me.Uid));
         Assert.Null(b.Server.Sessions.Last().Ended);
 
@@ -62,48 +44,47 @@ public class BackendTests
         using var b = new Backend();
         string folder = Phone.NewFolder();
         Launch(folder, b.Url);
-        Assert.Equal(10, Me(b).Credits);
+        Assert.Equal(10, Phone.Account(b).Credits);
         Assert.Equal(1, PlayerPrefs.GetInt("ad"));
 
-        Me(b).Credits = 25;
+        Phone.Account(b).Credits = 25;
         Launch(folder, b.Url);
         Assert.Equal(25, CryptoPlayerPrefs.GetInt("c"));
-        Assert.Equal(25, Me(b).Credits);
+        Assert.Equal(25, Phone.Account(b).Credits);
     }
 
     [Fact]
     public void B3_ShopPurchaseHarvestAndFinishedRunChangeTheServerTotals()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         Commands.Click("gottaShop");
         Phone.Wait(2);
         Commands.Click("shield_shop");
         Phone.Wait(1);
-        Assert.Equal(7, Me(b).Credits);
+        Assert.Equal(7, Phone.Account(b).Credits);
         Assert.Equal(7, CryptoPlayerPrefs.GetInt("c"));
         Assert.Equal(3, b.Server.Purchases.Single(p => p.InternalId == "shield").Charged);
 
-        if (GameObject.Find("gPlusSocialListener") == null) Gra.Child(null, "gPlusSocialListener"); // the social part's object
         Commands.Click("start");
         Phone.Wait(1);
         var car = Phone.Get<mainSteering>();
-        Ahead(car.points_gameobject, 40);
-        Ahead(car.harvest_gameobject, 80);
+        Run.Ahead(car.points_gameobject, 40);
+        Run.Ahead(car.harvest_gameobject, 80);
         for (int i = 0; i < 60 && !car.isGameover; i++) Phone.Wait(1);
         Phone.Wait(1);
         var race = b.Server.Races.Single();
         Assert.True(car.score >= 500);
         Assert.Equal((car.score, (int)car.distance), ((int)race.S, (int)race.D));
-        Assert.Equal(car.score, Me(b).Vs);
-        Assert.Equal(8, Me(b).Credits);
+        Assert.Equal(car.score, Phone.Account(b).Vs);
+        Assert.Equal(8, Phone.Account(b).Credits);
     }
 
     [Fact]
     public void B3_KamcordAndNvidiaEventsReachTheServer()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         Commands.Click("kamcordUI");
         Commands.Click("kamcordUI");
         Phone.Get<nvidiaVisibilityTime>().submitInfo(new List<int> { 1, 2, 3, 4, 5 });
@@ -116,7 +97,7 @@ public class BackendTests
     public void B4_OfflineReportIsTapedAndReplayedOnce()
     {
         using var b = new Backend();
-        string folder = Returning(b);
+        string folder = Phone.Returning(b);
         int uid = PlayerPrefs.GetInt("uid"), sessions = b.Server.Sessions.Count;
 
         Launch(folder, null);
@@ -124,17 +105,17 @@ public class BackendTests
         Assert.False(Phone.Get<DataspinPrices>().connectionEstablished);
         Commands.Click("start");
         Phone.Wait(1);
-        Ahead(Phone.Get<mainSteering>().harvest_gameobject, 40);
+        Run.Ahead(Phone.Get<mainSteering>().harvest_gameobject, 40);
         Phone.Wait(2);
         Assert.Equal(11, CryptoPlayerPrefs.GetInt("c"));
         Assert.Single(CryptoPlayerPrefs.GetString("tape", "").Split('\n'));
         Assert.Equal(sessions, b.Server.Sessions.Count);
 
         Launch(folder, b.Url);
-        Assert.Equal(11, Me(b).Credits);
+        Assert.Equal(11, Phone.Account(b).Credits);
         Assert.Null(CryptoPlayerPrefs.GetString("tape", null));
         Launch(folder, b.Url);
-        Assert.Equal(11, Me(b).Credits);
+        Assert.Equal(11, Phone.Account(b).Credits);
         Assert.Equal(0, Debug.ExceptionCount);
     }
 
@@ -142,34 +123,34 @@ public class BackendTests
     public void TapeDropsWhatTheServerTookAndKeepsWhatItRefused()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         string refused = Url("{\"action\" : \"addcoins\",\"uid\" : \"999\",\"coins\" : \"5\",\"source\" : \"DEVG\"}");
-        string taken = Url("{\"action\" : \"addcoins\",\"uid\" : \"" + Me(b).Uid + "\",\"coins\" : \"5\",\"source\" : \"DEVG\"}");
+        string taken = Url("{\"action\" : \"addcoins\",\"uid\" : \"" + Phone.Account(b).Uid + "\",\"coins\" : \"5\",\"source\" : \"DEVG\"}");
         var dataspin = Phone.Find("DataspinManager");
         dataspin.SendMessage("addRequest", refused);
         dataspin.SendMessage("addRequest", taken);
         dataspin.SendMessage("openTape");
         Phone.Wait(0.5f);
         Assert.Equal(refused, CryptoPlayerPrefs.GetString("tape", null));
-        Assert.Equal(15, Me(b).Credits);
+        Assert.Equal(15, Phone.Account(b).Credits);
     }
 
     [Fact]
     public void DataSyncRaisesTheLowerSide()
     {
         using var b = new Backend();
-        Returning(b);
-        Me(b).Vs = 5000;
+        Phone.Returning(b);
+        Phone.Account(b).Vs = 5000;
         Commands.Click("data_sync");
         Phone.Wait(1);
         Assert.Equal(5000, CryptoPlayerPrefs.GetInt("cash"));
-        Assert.Equal("V$ 5,000", Label("vsLabel"));
+        Assert.Equal("V$ 5,000", Phone.Label("vsLabel"));
 
-        Me(b).Vs = 1200;
+        Phone.Account(b).Vs = 1200;
         Commands.Click("data_sync");
         Phone.Wait(1);
-        Assert.Equal(5000, Me(b).Vs);
-        Assert.Equal("success!", Label("dataSyncInfo"));
+        Assert.Equal(5000, Phone.Account(b).Vs);
+        Assert.Equal("success!", Phone.Label("dataSyncInfo"));
     }
 
     [Fact]
@@ -190,10 +171,10 @@ public class BackendTests
         Commands.Click("cloud_save");
         Phone.Wait(2);
         Commands.Click("lastSaveLabel");
-        Assert.Equal("Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastSaveDate")), Label("lastSaveLabel"));
+        Assert.Equal("Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastSaveDate")), Phone.Label("lastSaveLabel"));
         Assert.True(PlayerPrefs.GetInt("lastSaveDate") > 0);
         int uid = PlayerPrefs.GetInt("uid");
-        Assert.Equal(7000, Me(b).Vs);
+        Assert.Equal(7000, Phone.Account(b).Vs);
 
         string second = Phone.NewFolder();
         PlayGameServices.SetAccount("g555");   // the same Google account on another phone
@@ -204,8 +185,8 @@ public class BackendTests
         Assert.Equal(uid, PlayerPrefs.GetInt("uid"));
         Commands.Click("cloud_load");
         Phone.Wait(1);
-        Assert.Contains("invulnerability level: 4", Label("progressInfo"));
-        Assert.Contains("cash: 7,000 V$", Label("progressInfo"));
+        Assert.Contains("invulnerability level: 4", Phone.Label("progressInfo"));
+        Assert.Contains("cash: 7,000 V$", Phone.Label("progressInfo"));
         Commands.Click("load_progress");
         Phone.Wait(4);
         Assert.Equal(4, CryptoPlayerPrefs.GetInt("immune_level"));
@@ -217,12 +198,12 @@ public class BackendTests
     public void B5_RegisterAnEmail()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         Commands.Run("type mailSendToDS.label player@example.com");
         Commands.Click("mailSendToDS");
         Phone.Wait(0.1f);
-        Assert.Equal("player@example.com", Me(b).Email);
-        Assert.Equal("player@example.com", Label("accountLabel"));
+        Assert.Equal("player@example.com", Phone.Account(b).Email);
+        Assert.Equal("player@example.com", Phone.Label("accountLabel"));
     }
 
     [Fact]
@@ -241,7 +222,7 @@ public class BackendTests
         Directory.CreateDirectory(now);
         File.Copy(Path.Combine(old, "device_id"), Path.Combine(now, "device_id"));
         b.Server.NotificationPackage = "com.new.voxelrush";
-        Returning(b, now);
+        Phone.Returning(b, now);
         Phone.Wait(2);
         Assert.Equal(4321, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal(2, CryptoPlayerPrefs.GetInt("slowmo_level"));
@@ -255,18 +236,18 @@ public class BackendTests
         var shield = b.Server.Items.Single(i => i.InternalId == "shield");
         (shield.Price, shield.Promo) = (5, 4);
         b.Server.Coinpacks.Single(p => p.CoinpackId == "small_pack").Amount = 12;
-        string folder = Returning(b);
+        string folder = Phone.Returning(b);
         Assert.Equal(0, PlayerPrefs.GetInt("qwerty"));
-        b.Server.Orders.Add(new DataspinServer.Order { OrderId = "o1", Uid = Me(b).Uid, CoinpackId = "small_pack" });
+        b.Server.Orders.Add(new DataspinServer.Order { OrderId = "o1", Uid = Phone.Account(b).Uid, CoinpackId = "small_pack" });
         Launch(folder, b.Url);
         Assert.Equal(1, PlayerPrefs.GetInt("qwerty"));
 
         Commands.Click("gottaShop");
         Phone.Wait(2);
-        Assert.Equal("4 credits", Label("shield_shop/price"));
+        Assert.Equal("4 credits", Phone.Label("shield_shop/price"));
         Assert.Equal(4, Phone.Get<shieldPurchase>().cost);
-        Assert.Equal("only now! 4 credits!", Label("shield_promo/price"));
-        Assert.Equal("12 credits", Label("small_pack/reward"));
-        Assert.Equal("30 credits", Label("3d_module/cost"));
+        Assert.Equal("only now! 4 credits!", Phone.Label("shield_promo/price"));
+        Assert.Equal("12 credits", Phone.Label("small_pack/reward"));
+        Assert.Equal("30 credits", Phone.Label("3d_module/cost"));
     }
 }

@@ -5,14 +5,6 @@ using Xunit;
 
 public class GameOverTests
 {
-    // Drives into an obstacle and lets the shield dialog's countdown run out.
-    static mainSteering Crash(mainSteering car)
-    {
-        Run.Ahead(car.obstacle.gameObject, 20);
-        Phone.Wait(3);
-        return car;
-    }
-
     [Fact]
     public void AGameOverShowsSavesAndReportsTheRunAndPlayAgainStartsANewOne()
     {
@@ -26,7 +18,7 @@ public class GameOverTests
         Run.Clear();
         Input.acceleration = new Vector3(0, 0, -1);
         Phone.Wait(2);
-        Crash(car);
+        Run.Crash(car.obstacle);
         Assert.True(car.isGameover);
         int score = car.score;
         Assert.True(score > 100);
@@ -51,7 +43,7 @@ public class GameOverTests
         Phone.Wait(2);
         Assert.Equal(0, car.score);
         Assert.False(car.isGameover);
-        Crash(car);
+        Run.Crash(car.obstacle);
         Commands.Click("reset");
         Phone.Wait(1);
         Assert.True(car.loginPanel.GetComponent<UIPanel>().enabled);
@@ -60,7 +52,7 @@ public class GameOverTests
         Assert.Equal(1, car.playing);
         Assert.Equal(1000 + score, car.cash);
 
-        Crash(car);
+        Run.Crash(car.obstacle);
         Commands.Click("gottaShop");
         Phone.Wait(3);
         Assert.True(Phone.Find("shop").activeSelf);
@@ -75,7 +67,7 @@ public class GameOverTests
         Phone.Wait(1);
         car.scoreUsed = car.expUsed = true;
         car.score = 100;
-        Crash(car);
+        Run.Crash(car.obstacle);
         Phone.Wait(1);
         Assert.Equal(200, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal((int)(car.distance * 2), PlayerPrefs.GetInt("experience"));

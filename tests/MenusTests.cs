@@ -6,36 +6,22 @@ using Xunit;
 
 public class MenusTests
 {
-    // A returning player's phone at the title screen (a new process: the menu state starts at 0).
-    static escapeHW Returning(string server = null)
-    {
-        applicationVariable.state = 0;
-        string folder = Phone.NewFolder();
-        Phone.Start(folder, server);
-        PlayerPrefs.SetInt("the_first_play", 1);
-        PlayerPrefs.Flush();
-        Phone.Start(folder, server);
-        Phone.Wait(3);
-        return Phone.Get<escapeHW>();
-    }
-
     static void Key(string key, float wait = 1) { Commands.Run("key " + key); Phone.Wait(wait); }
 
     static void Click(string name, float wait = 1) { Commands.Click(name); Phone.Wait(wait); }
 
-    static UIPanel Panel(string name) => Phone.Find(name).GetComponent<UIPanel>();
-
     [Fact]
     public void BackLeadsUpThePanelsBackToTheMenuAfterTheShopAndQuitsFromTheTitle()
     {
-        var esc = Returning();
+        Phone.Returning();
+        var esc = Phone.Get<escapeHW>();
         Click("menuButton");
         Assert.Equal(1, esc.activePanel);
         Click("settingsButton");
         Assert.Equal(3, esc.activePanel);
         Key("Escape");
         Assert.Equal(1, esc.activePanel);
-        Assert.False(Panel("settings_panel").enabled);
+        Assert.False(Phone.Panel("settings_panel").enabled);
         Click("multiplayerButton");
         Assert.Equal(20, esc.activePanel);
         Key("Escape");
@@ -45,11 +31,11 @@ public class MenusTests
         Key("Escape", 2);
         esc = Phone.Get<escapeHW>();
         Assert.Equal(1, esc.activePanel);
-        Assert.True(Panel("menu_panel").enabled);
+        Assert.True(Phone.Panel("menu_panel").enabled);
         Assert.Equal(0, applicationVariable.state);
         Key("Escape");
         Assert.Equal(0, esc.activePanel);
-        Assert.True(Panel("Start_Panel").enabled);
+        Assert.True(Phone.Panel("Start_Panel").enabled);
         Key("Escape", 2);
         Assert.True(EngineLoop.QuitRequested);
         Assert.Equal(0, Debug.ExceptionCount);
@@ -58,7 +44,8 @@ public class MenusTests
     [Fact]
     public void EscapeHWsTableTakesEachPanelToItsParentAndCancelsTheRequests()
     {
-        var esc = Returning();
+        Phone.Returning();
+        var esc = Phone.Get<escapeHW>();
         var challenges = Phone.Get<getChallenges>();
         foreach (var (from, to, cancels) in new[] { (2, 1, false), (3, 1, false), (4, 1, false), (5, 2, false), (8, 2, false), (9, 2, false),
             (10, 1, false), (11, 1, false), (20, 1, false), (21, 100, true), (22, 100, true), (23, 21, false), (24, 21, false), (31, 100, true),
@@ -80,7 +67,7 @@ public class MenusTests
     [Fact]
     public void PanelScriptsShowHideAndMoveTheirPanelsTheToastPrintsAndTheCircleSpins()
     {
-        Returning();
+        Phone.Returning();
         var circle = Phone.Find("startHejka").GetComponent<UISprite>();
         float fill = circle.fillAmount;
         Phone.Wait(0.5f);
@@ -92,14 +79,14 @@ public class MenusTests
         Assert.Equal(fill, circle.fillAmount);
         Assert.Equal(0, circle.alpha);
         Click("showHidePanel");
-        Assert.True(Panel("showHidePanel.panel").enabled);
+        Assert.True(Phone.Panel("showHidePanel.panel").enabled);
         Click("onClickGameObjectEnable");
         Assert.False(Phone.Find("gameobject").activeSelf);
         Click("panelMoveVector3");
         Assert.Equal(-500, Phone.Find("panelMoveVector3.co").transform.localPosition.y);
         Click("wyjazdZPanelem");
         Assert.Equal(-500, Phone.Find("wyjazdZPanelem.co").transform.localPosition.x, 1);
-        Assert.False(Panel("wyjazdZPanelem.co").enabled);
+        Assert.False(Phone.Panel("wyjazdZPanelem.co").enabled);
         Click("onClickShowToast");
         Assert.Equal("coming soon", EtceteraAndroid.LastToast);
     }
@@ -112,7 +99,7 @@ public class MenusTests
     public void AdsArePreloadedAndShownOnEvenPlaysUntilAPurchase()
     {
         using var b = new Backend();
-        Returning(b.Url);
+        Phone.Returning(b);
         Phone.Wait(9);
         var log = new List<string>();
         Debug.Printed += log.Add;
@@ -131,9 +118,9 @@ public class MenusTests
             Click("reset", 2);
             UnityEngine.Random.seed = Seed((r, house) => r % 4 == 0 && house % 4 == 0);
             Click("reset");
-            Assert.True(Panel("house_1").enabled);
+            Assert.True(Phone.Panel("house_1").enabled);
             Click("house_1_button");
-            Assert.False(Panel("house_1").enabled);
+            Assert.False(Phone.Panel("house_1").enabled);
             Assert.Contains("[phone] open URL: market://details?id=house.ad.1", log);
             PlayerPrefs.SetInt("qwerty", 1);
             Click("reset", 2);
@@ -154,7 +141,7 @@ public class MenusTests
         using var b = new Backend();
         long start = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7200;
         b.Server.Challenges.First(c => c.PlatformChallenge == 1).StartTime = start;
-        Returning(b.Url);
+        Phone.Returning(b);
         Phone.Wait(2);
         Click("notificationCheckbox");
         int id = PlayerPrefs.GetInt("pwNotificationId");
@@ -172,7 +159,8 @@ public class MenusTests
         Input.joystickNames = new[] { "NVIDIA Controller v01.01" };
         try
         {
-            var esc = Returning();
+            Phone.Returning();
+            var esc = Phone.Get<escapeHW>();
             Assert.False(Phone.Find("sensitivity_bar").activeSelf);
             Key("DPadDown");
             Assert.True(Phone.Find("menuButton").GetComponent<UIButton>().isHovered);
@@ -185,8 +173,8 @@ public class MenusTests
             Assert.Equal(10, esc.activePanel);
             Commands.Run("stick shieldHorizontal 1");
             Phone.Wait(1);
-            Assert.True(Panel("howToPlay_2").enabled);
-            Assert.False(Panel("howToPlay_1").enabled);
+            Assert.True(Phone.Panel("howToPlay_2").enabled);
+            Assert.False(Phone.Panel("howToPlay_1").enabled);
             Commands.Run("stick shieldHorizontal 0");
             Key("Escape");
             Click("shopButton", 4);
@@ -210,7 +198,7 @@ public class MenusTests
         Debug.Printed += log.Add;
         try
         {
-            Returning();
+            Phone.Returning();
             Gra.Child(null, "lerpTest", typeof(lerpTest));
             Phone.Wait(2);
             Assert.Contains("Virtual Machine: dalvik", log);

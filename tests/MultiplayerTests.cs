@@ -9,26 +9,6 @@ using Xunit;
 
 public class MultiplayerTests
 {
-    // A returning player (no tutorial) with a fresh account on the server.
-    static string Returning(Backend b, string folder = null)
-    {
-        folder ??= Phone.NewFolder();
-        Phone.Start(folder, b.Url);
-        PlayerPrefs.SetInt("the_first_play", 1);
-        Phone.Wait(3);
-        return folder;
-    }
-
-    static User Me(Backend b) => b.Server.Users[PlayerPrefs.GetInt("uid")];
-
-    // The car meets an obstacle head-on; the 2-s second-chance countdown runs out.
-    static void Crash(Object prefab = null)
-    {
-        var car = Phone.Get<mainSteering>();
-        Object.Instantiate(prefab ?? Phone.Get<MultiplayerRez>().multiPlayerObstacle, car.transform.position + new Vector3(0, 0, 40), Quaternion.identity);
-        Phone.Wait(3);
-    }
-
     static void Tap(GameObject g)
     {
         g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -37,8 +17,6 @@ public class MultiplayerTests
 
     // The list's row of that challenge (its background button is named after the chid).
     static Transform Row(string chid) => Phone.Find("challengesPanel").GetComponentsInChildren<startChallenge>().First(s => s.name == chid).transform.parent;
-
-    static string Text(string name) => Phone.Find(name).GetComponent<UILabel>().text;
 
     static void AddPlayer(Backend b, int uid, string nick, int chid, long score, string platform = "")
     {
@@ -53,19 +31,19 @@ public class MultiplayerTests
     public void NicknameIsRegisteredAndATakenOneIsRefused()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         Commands.Run("type nicknameLabel Zenek");
         Commands.Click("nicknameOk");
         Phone.Wait(1);
-        Assert.Equal("nickname set", Text("responseLabel"));
+        Assert.Equal("nickname set", Phone.Label("responseLabel"));
         Assert.Equal("Zenek", PlayerPrefs.GetString("multinickname"));
-        Assert.Equal("Zenek", Me(b).Nick);
+        Assert.Equal("Zenek", Phone.Account(b).Nick);
 
-        Returning(b);
+        Phone.Returning(b);
         Commands.Run("type nicknameLabel Zenek");
         Commands.Click("nicknameOk");
         Phone.Wait(1);
-        Assert.Equal("nickname is already taken", Text("responseLabel"));
+        Assert.Equal("nickname is already taken", Phone.Label("responseLabel"));
         Assert.False(PlayerPrefs.HasKey("multinickname"));
         Assert.Equal(0, Debug.ExceptionCount);
     }
@@ -75,7 +53,7 @@ public class MultiplayerTests
     {
         using var b = new Backend();
         for (int i = 1; i <= 6; i++) AddPlayer(b, 100 + i, "racer" + i, 1, 1000 * i);
-        Returning(b);
+        Phone.Returning(b);
         int before = EtceteraAndroid.ScheduledNotifications.Count;
         Commands.Click("multiplayer");
         Phone.Wait(2);
@@ -118,18 +96,18 @@ public class MultiplayerTests
     {
         using var b = new Backend();
         AddPlayer(b, 100, "racer", 2, 10000);
-        Returning(b);
+        Phone.Returning(b);
         Commands.Click("multiplayer");
         Phone.Wait(2);
         Tap(Row("2").Find("2").gameObject);
         var first = Course(4.5f);
         Assert.Equal(0, Phone.Find("challengesPanel").GetComponent<UIPanel>().alpha);
-        Crash();
+        Run.Crash();
         var car = Phone.Get<mainSteering>();
         Assert.Equal(2345678, car.theseed);
-        Assert.Equal(car.distance.ToString("f0") + " meters", Text("multiYourScore"));
-        Assert.Equal("10000", Text("multiGoal"));
-        Assert.EndsWith("% of target", Text("multiPercentageGoal"));
+        Assert.Equal(car.distance.ToString("f0") + " meters", Phone.Label("multiYourScore"));
+        Assert.Equal("10000", Phone.Label("multiGoal"));
+        Assert.EndsWith("% of target", Phone.Label("multiPercentageGoal"));
         Phone.Wait(0.5f);
         var entry = b.Server.Entries.Single(e => e.Uid == PlayerPrefs.GetInt("uid"));
         Assert.Equal((2, (long)(int)car.distance), (entry.Chid, entry.Score));
@@ -138,7 +116,7 @@ public class MultiplayerTests
         var again = Course(4.5f);
         Assert.True(first.Length > 10);
         Assert.Equal(first, again);
-        Crash();
+        Run.Crash();
         Phone.Wait(0.5f);
         Assert.Equal(2, b.Server.Entries.Count(e => e.Uid == PlayerPrefs.GetInt("uid") && e.Chid == 2));
         Assert.Equal(0, Debug.ExceptionCount);
@@ -148,13 +126,7 @@ public class MultiplayerTests
     public void DuringTheNvidiaEventTheShopShowsTheSponsorAndAChallengeRunsSponsoredCubesAreTimedOnScreen()
     {
         using var b = new Backend();
-        string folder = Phone.NewFolder();
-        StandInSettings.DataFolder = folder;
-        PlayerPrefs.Reload();
-        CryptoPlayerPrefs.setSalt(2316115); // the game's salt (mainSteering)
-        CryptoPlayerPrefs.SetInt("nvidia_event", 667);
-        PlayerPrefs.Flush();
-        Returning(b, folder);
+        Phone.Returning(b, Phone.PrefsBeforeLaunch(() => CryptoPlayerPrefs.SetInt("nvidia_event", 667)));
         Assert.True(Phone.Find("nvidiaSponsored").activeSelf);
         Assert.False(Phone.Find("score_doubler_credits").activeSelf);
         Commands.Click("multiplayer");
@@ -174,20 +146,20 @@ public class MultiplayerTests
     {
         using var b = new Backend();
         AddPlayer(b, 100, "iracer", 5, 3000, "ios");
-        string folder = Returning(b);
+        string folder = Phone.Returning(b);
         Commands.Click("warButton");
         Phone.Wait(2);
-        Assert.Equal("Prize: 500 credits!", Text("platformPrize"));
-        Assert.Equal("1", Text("iAttempts"));
-        Assert.Equal("0", Text("aAttempts"));
+        Assert.Equal("Prize: 500 credits!", Phone.Label("platformPrize"));
+        Assert.Equal("1", Phone.Label("iAttempts"));
+        Assert.Equal("0", Phone.Label("aAttempts"));
         Commands.Click("5");
         Phone.Wait(2);
-        Crash();
+        Run.Crash();
         Phone.Wait(0.5f);
         var car = Phone.Get<mainSteering>();
         var entry = b.Server.Entries.Single(e => e.Uid == PlayerPrefs.GetInt("uid"));
         Assert.Equal((5, "android", (long)car.score), (entry.Chid, entry.Platform, entry.Score));
-        Assert.Equal("+" + przecinek.Dodaj(car.score), Text("platformWarYourScore"));
+        Assert.Equal("+" + przecinek.Dodaj(car.score), Phone.Label("platformWarYourScore"));
         AddPlayer(b, 101, "droid", 5, 1000, "android");
 
         Phone.Start(folder, b.Url);
@@ -198,7 +170,7 @@ public class MultiplayerTests
         Commands.Click("warButton");
         Phone.Wait(2);
         Assert.Equal(balance, Phone.Find("dominationBar").GetComponent<UISlider>().sliderValue, 3);
-        Assert.Equal("2", Text("aAttempts"));
+        Assert.Equal("2", Phone.Label("aAttempts"));
         Assert.Equal(0, Debug.ExceptionCount);
     }
 
@@ -207,7 +179,7 @@ public class MultiplayerTests
     {
         using var b = new Backend();
         lock (b.Server.Gate) b.Server.Challenges.First(c => c.PlatformChallenge == 1).StartTime = b.Server.Now + 7200;
-        string folder = Returning(b);
+        string folder = Phone.Returning(b);
         var widget = Phone.Get<fasterGetWar>();
         Assert.StartsWith("Start in: 1h", widget.noPWStatusLabel.text);
         Assert.Equal(0, widget.pwCheckbox.alpha);
@@ -230,7 +202,7 @@ public class MultiplayerTests
     // A creates a duel from the menu (stake: 5 credits, distance) and runs first; B takes it and runs longer.
     static (string creator, string taker) Duel(Backend b, float takerRun)
     {
-        string creator = Returning(b);
+        string creator = Phone.Returning(b);
         CryptoPlayerPrefs.SetInt("c", 10);   // what the server holds (the starter credits)
         Commands.Click("cr");
         Commands.Run("slide prizeSlider 0.4");
@@ -238,16 +210,16 @@ public class MultiplayerTests
         Commands.Run("type customType distance");
         Commands.Click("createButton");
         Phone.Wait(2);
-        Crash();
+        Run.Crash();
         Phone.Wait(0.5f);
 
-        string taker = Returning(b);
+        string taker = Phone.Returning(b);
         CryptoPlayerPrefs.SetInt("c", 10);
         Commands.Click("duelsButton");
         Phone.Wait(2);
         Tap(Phone.Find("multiCustomChal_panel").GetComponentInChildren<startDuel>().gameObject);
         Phone.Wait(takerRun);
-        Crash();
+        Run.Crash();
         Phone.Wait(0.5f);
         return (creator, taker);
     }
@@ -262,7 +234,7 @@ public class MultiplayerTests
         Assert.True(duel.TakerScore > duel.CreatorScore);
         Assert.Equal("you won!", Phone.Get<mainSteering>().customLoseOrWinLabel.text);
         Assert.Equal(10 - 5 + 8, CryptoPlayerPrefs.GetInt("c"));
-        Assert.Equal(10 - 5 + 8, Me(b).Credits);
+        Assert.Equal(10 - 5 + 8, Phone.Account(b).Credits);
         Assert.Equal(5, b.Server.Users[duel.CreatorUid].Credits);
         Assert.Equal(0, Debug.ExceptionCount);
 
@@ -280,7 +252,7 @@ public class MultiplayerTests
         Assert.True(duel.TakerScore < duel.CreatorScore);
         Assert.Equal("you lost", Phone.Get<mainSteering>().customLoseOrWinLabel.text);
         Assert.Equal(5, CryptoPlayerPrefs.GetInt("c"));
-        Assert.Equal(5, Me(b).Credits);
+        Assert.Equal(5, Phone.Account(b).Credits);
         Assert.Equal(5 + 8, b.Server.Users[duel.CreatorUid].Credits);
     }
 
@@ -288,14 +260,14 @@ public class MultiplayerTests
     public void DuelFromAFinishedRunTakesItsSeedAndScoreAndAStakeInVs()
     {
         using var b = new Backend();
-        Returning(b);
-        lock (b.Server.Gate) Me(b).Vs = 60000;
+        Phone.Returning(b);
+        lock (b.Server.Gate) Phone.Account(b).Vs = 60000;
         CryptoPlayerPrefs.SetInt("cash", 60000);
         Commands.Click("start");
         Phone.Wait(3);
         var car = Phone.Get<mainSteering>();
         int seed = car.seed;
-        Crash(car.obstacle);
+        Run.Crash(car.obstacle);
         Commands.Run("slide prizeSlider 0.2");
         Commands.Run("slide customMaxSkill 0.5");
         var challenges = Phone.Get<getChallenges>();
@@ -303,7 +275,7 @@ public class MultiplayerTests
         Phone.Wait(2);
         var duel = b.Server.Duels.Single();
         Assert.Equal(("open", seed, 50000L, 1, (long)car.score), (duel.State, (int)duel.Seed, duel.Amount, duel.Currency, duel.CreatorScore.Value));
-        Assert.Equal(10000, Me(b).Vs);
+        Assert.Equal(10000, Phone.Account(b).Vs);
         Assert.Equal(10000, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal("duel created!", challenges.fromSingleLabel.text);
     }
@@ -316,7 +288,7 @@ public class MultiplayerTests
             for (int i = 0; i < 26; i++)
                 b.Server.Duels.Add(new Duel { Chid = 100 + i, CreatorUid = 999, Amount = 2, Currency = i % 2, Type = "score", Name = "5", LevelMax = "99999999",
                                               Seed = 1234567, StartTime = b.Server.Now - 10, EndTime = b.Server.Now + 3600 + i, CreatorScore = 500, State = "open" });
-        Returning(b);
+        Phone.Returning(b);
         Commands.Click("duelsButton");
         Phone.Wait(2);
         var list = Phone.Find("multiCustomChal_panel");
@@ -335,7 +307,7 @@ public class MultiplayerTests
     public void SkillAboveTheChallengesLimitIsRefused()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         PlayerPrefs.SetInt("total_score", 60000000);
         PlayerPrefs.SetInt("total_plays", 100);
         Commands.Click("duelsButton");   // the duel list works out the player's skill: 600000 / 100
@@ -343,7 +315,7 @@ public class MultiplayerTests
         Commands.Click("challengesButton");
         Phone.Wait(2);
         Tap(Row("2").Find("2").gameObject);
-        Assert.Equal("Skill lower than 5000 required to join", Text("tooLowSkillLabel"));
+        Assert.Equal("Skill lower than 5000 required to join", Phone.Label("tooLowSkillLabel"));
         Assert.Equal(0, Phone.Get<mainSteering>().multiplayerGame);
         Tap(Row("1").Find("1").gameObject);
         Assert.Equal(1, Phone.Get<mainSteering>().multiplayerGame);
@@ -353,11 +325,11 @@ public class MultiplayerTests
     public void StakesAboveTheBalanceAreRefused()
     {
         using var b = new Backend();
-        Returning(b);
+        Phone.Returning(b);
         CryptoPlayerPrefs.SetInt("c", 10);
         Commands.Click("cr");
         Commands.Run("slide prizeSlider 0.8");
-        Assert.Equal("25 credits", Text("prizeSlider.label"));
+        Assert.Equal("25 credits", Phone.Label("prizeSlider.label"));
         Assert.False(Phone.Find("createButton").activeSelf);
         Assert.True(Phone.Find("notEnoughMoney").activeSelf);
 
@@ -369,7 +341,7 @@ public class MultiplayerTests
         Tap(Phone.Find("multiCustomChal_panel").GetComponentInChildren<startDuel>().gameObject);
         Phone.Wait(0.5f);
         Assert.Equal("not enough money", Phone.Get<getChallenges>().customLoadingJoinInfo.text);
-        Assert.Equal(("open", 10L), (b.Server.Duels.Single().State, Me(b).Credits));
+        Assert.Equal(("open", 10L), (b.Server.Duels.Single().State, Phone.Account(b).Credits));
         Assert.Equal(10, CryptoPlayerPrefs.GetInt("c"));
     }
 }

@@ -31,6 +31,38 @@ public static class Phone
     public static T Get<T>() where T : Component => Gra.Get<T>();
 
     public static GameObject Find(string name) => Commands.Find(name);
+
+    public static string Label(string name) => Find(name).GetComponent<UILabel>().text;
+
+    public static UIPanel Panel(string name) => Find(name).GetComponent<UIPanel>();
+
+    // A returning player's phone at the title screen: its first launch (the tutorial), then the app started again as a
+    // new process (the menu state back at 0). Returns its data folder.
+    public static string Returning(Backend b = null, string folder = null)
+    {
+        folder ??= NewFolder();
+        Start(folder, b?.Url);
+        Wait(4);
+        applicationVariable.state = 0;
+        Start(folder, b?.Url);
+        Wait(4);
+        return folder;
+    }
+
+    // A new phone's data folder with prefs written before its first launch (the encrypted ones with the game's salt).
+    public static string PrefsBeforeLaunch(Action write)
+    {
+        string folder = NewFolder();
+        StandInSettings.DataFolder = folder;
+        PlayerPrefs.Reload();
+        CryptoPlayerPrefs.setSalt(2316115); // the game's salt (mainSteering)
+        write();
+        PlayerPrefs.Flush();
+        return folder;
+    }
+
+    // The phone's player on the stand-in server.
+    public static DataspinServer.User Account(Backend b) => b.Server.Users[PlayerPrefs.GetInt("uid")];
 }
 
 // The Dataspin stand-in server, started in-process on a free loopback port for a test.
@@ -79,5 +111,13 @@ public static class Run
     {
         var car = Phone.Get<mainSteering>().transform.position;
         return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(car.x + x, 0, car.z + z), Quaternion.identity);
+    }
+
+    // The car meets an obstacle head-on (the multiplayer one unless another is given); the 2-s second-chance countdown runs out.
+    public static void Crash(UnityEngine.Object prefab = null)
+    {
+        var car = Phone.Get<mainSteering>();
+        UnityEngine.Object.Instantiate(prefab ?? Phone.Get<MultiplayerRez>().multiPlayerObstacle, car.transform.position + new Vector3(0, 0, 40), Quaternion.identity);
+        Phone.Wait(3);
     }
 }

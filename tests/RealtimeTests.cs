@@ -64,15 +64,6 @@ public class RealtimeTests
         return (Phone.Get<mainSteering>(), rival);
     }
 
-    static void Crash(mainSteering car)
-    {
-        car.multiplayerRez.StopRezzing();
-        car.dieObstacles();
-        Run.Ahead(car.multiplayerRez.multiPlayerObstacle, 30);
-        Phone.Wait(3);
-        Assert.Equal(0, car.playing);
-    }
-
     [Fact]
     public void TheDuelJoinsTwoPlayersAndTheOneAheadWinsWhenItsOwnRunEnds()
     {
@@ -98,7 +89,7 @@ public class RealtimeTests
         Assert.Equal(1, car.playing);
         Assert.Equal("", Verdict);
         int cash = Cash;
-        Crash(car);
+        Run.Crash();
         Assert.Equal("you win!", Verdict);
         Assert.Equal("V$ won: ", car.realtimePrizeWonLabel.text);
         Assert.Equal("110", car.realtimePrizeLabel.text);
@@ -115,7 +106,7 @@ public class RealtimeTests
         using var b = new Backend();
         var (car, rival) = Duel(b);
         int cash = Cash;
-        Crash(car);
+        Run.Crash();
         Assert.Equal("", Verdict);
         rival.Send("gameOverScore", car.score + more);
         Phone.Wait(0.5f);
@@ -128,7 +119,7 @@ public class RealtimeTests
     {
         using var b = new Backend();
         var (car, rival) = Duel(b);
-        Crash(car);
+        Run.Crash();
         for (int i = 0; i < 4; i++)
         {
             rival.Send("score", 300);

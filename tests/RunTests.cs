@@ -128,15 +128,20 @@ public class RunTests
     }
 
     [Fact]
-    public void EveryEventPlaysAndSurvivingOneAddsItsBonus()
+    public void TheTimerStartsAnEventEveryEventPlaysAndSurvivingOneAddsItsBonus()
     {
-        Run.Start();
-        var car = Run.Clear();
+        var car = Run.Start();
+        foreach (var spawner in new[] { "Rez", "zmien_trudnosc", "Bonus_Rez" }) car.CancelInvoke(spawner);
+        car.dieObstacles();
+        Phone.Wait(car.event_interval + 1);
+        Assert.True(car.isEventInProgress);
+        Run.Clear();
+        string[] announcements = { "Tunnel of Death", "Total Collapse", "crushers", "Earthquake", "Inversion", "growing voxels", "Twister" };
         for (int e = 0; e < 7; e++)
         {
             car.StartCoroutine(car.EventAnnounce(e));
             Phone.Wait(0.5f);
-            Assert.NotEqual("", car.event_now_label.text);
+            Assert.Equal(announcements[e], car.event_now_label.text);
         }
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("event_cube"));
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<GameObject>(), g => g.name == "big_cubes(Clone)");
@@ -144,16 +149,6 @@ public class RunTests
         Phone.Wait(12);
         Assert.True(PlayerPrefs.GetInt("total_e_srv") > survived);
         Assert.StartsWith("+5000", car.event_points_label.text);
-    }
-
-    [Fact]
-    public void TheEventTimerAnnouncesEventsDuringARun()
-    {
-        var car = Run.Start();
-        foreach (var spawner in new[] { "Rez", "zmien_trudnosc", "Bonus_Rez" }) car.CancelInvoke(spawner);
-        car.dieObstacles();
-        Phone.Wait(car.event_interval + 1);
-        Assert.True(car.isEventInProgress || PlayerPrefs.GetInt("total_e_srv") > 0);
     }
 
     // The crash dispatch and the shield choices.

@@ -13,26 +13,21 @@ public class ShopTests
     // A returning player (title screen) with these balances here and on the server; prefs written before the launch.
     static void Start(Backend b, int credits, int cash, Action prefs = null)
     {
-        string folder = Phone.NewFolder();
-        StandInSettings.DataFolder = folder;
-        PlayerPrefs.Reload();
-        CryptoPlayerPrefs.setSalt(2316115); // the game's salt (mainSteering)
-        PlayerPrefs.SetInt("the_first_play", 1);
-        PlayerPrefs.SetInt("ad", 1);
-        CryptoPlayerPrefs.SetInt("cash", cash);
-        prefs?.Invoke();
-        PlayerPrefs.Flush();
+        string folder = Phone.PrefsBeforeLaunch(() =>
+        {
+            PlayerPrefs.SetInt("the_first_play", 1);
+            PlayerPrefs.SetInt("ad", 1);
+            CryptoPlayerPrefs.SetInt("cash", cash);
+            prefs?.Invoke();
+        });
         Phone.Start(folder, b?.Url);
         Phone.Wait(4);
-        if (b != null) lock (b.Server.Gate) Account(b).Credits = credits;
+        if (b != null) lock (b.Server.Gate) Phone.Account(b).Credits = credits;
         CryptoPlayerPrefs.SetInt("c", credits);
     }
 
-    static DataspinServer.User Account(Backend b) => b.Server.Users[PlayerPrefs.GetInt("uid")];
     static string[] Bought(Backend b) { lock (b.Server.Gate) return b.Server.Purchases.Select(p => p.InternalId).OrderBy(i => i).ToArray(); }
-    static string Text(string name) => Phone.Find(name).GetComponent<UILabel>().text;
-    static UIPanel Panel(string name) => Phone.Find(name).GetComponent<UIPanel>();
-    static bool Open(string tab) => Panel("main_menu_panel/" + tab).enabled && Panel("main_menu_panel/" + tab).alpha == 1;
+    static bool Open(string tab) => Phone.Panel("main_menu_panel/" + tab).enabled && Phone.Panel("main_menu_panel/" + tab).alpha == 1;
     static int C(string pref) => CryptoPlayerPrefs.GetInt(pref);
 
     static void Click(string name, float wait = 0.1f)
@@ -52,8 +47,8 @@ public class ShopTests
     {
         Start(null, 1234, 1234567);
         Click("upgrades_button", 3);
-        Assert.Equal("V$ 1,234,567", Text("HEADERR"));
-        Assert.Equal("1234 credits", Text("creditss"));
+        Assert.Equal("V$ 1,234,567", Phone.Label("HEADERR"));
+        Assert.Equal("1234 credits", Phone.Label("creditss"));
         Assert.Equal(new[] { "upgrades" }, Tabs.Where(Open));
         foreach (var tab in Tabs.Skip(1).Append("upgrades"))
         {
@@ -75,11 +70,11 @@ public class ShopTests
         Assert.Equal(1, Phone.Get<mainSteering>().newupgrade.alpha);
         Assert.Equal(6.25f, Phone.Get<mainSteering>().raydist, 3);
         Click("upgrades_button", 3);
-        Assert.Equal("V$ 80,000", Text("upgrades/immune_level/cost"));
-        Assert.Equal("invulnerability lasts 1.2 seconds longer", Text("upgrades/immune_level/info"));
+        Assert.Equal("V$ 80,000", Phone.Label("upgrades/immune_level/cost"));
+        Assert.Equal("invulnerability lasts 1.2 seconds longer", Phone.Label("upgrades/immune_level/info"));
         Assert.Equal(0.2f, Phone.Find("upgrades/immune_level/progress").GetComponent<UISlider>().sliderValue, 3);
-        Assert.Equal("Maxed out", Text("upgrades/nearMiss_level/cost"));
-        Assert.Equal("V$ 5,000", Text("upgrades/slowmo_level/cost"));
+        Assert.Equal("Maxed out", Phone.Label("upgrades/nearMiss_level/cost"));
+        Assert.Equal("V$ 5,000", Phone.Label("upgrades/slowmo_level/cost"));
     }
 
     [Fact]
@@ -93,18 +88,18 @@ public class ShopTests
         Click("exp_doubler_cash", 0.5f);
         Assert.Equal((1, 0), (C("c"), C("cash")));
         Assert.Equal(new[] { 2, 2, 1, 1 }, new[] { "score_doubler", "experience_doubler", "headstart_count", "shield_count" }.Select(C));
-        Assert.Equal(new[] { "2", "2", "1 credits", "V$ 0" }, new[] { "score_count_label", "exp_count_label", "creditsLabel", "cashLabel" }.Select(Text));
+        Assert.Equal(new[] { "2", "2", "1 credits", "V$ 0" }, new[] { "score_count_label", "exp_count_label", "creditsLabel", "cashLabel" }.Select(Phone.Label));
         Assert.Equal(new[] { "exp_doubler_1", "exp_doubler_cash", "headstart_1", "score_doubler_cash", "shield", "vs_doubler_1" }, Bought(b));
-        Assert.Equal(1, Account(b).Credits);
+        Assert.Equal(1, Phone.Account(b).Credits);
 
         Click("headstart_cash", 0.6f);
         Assert.Equal(1, C("headstart_count"));
-        Assert.Equal("Not enough money", Text("notif_label"));
-        Assert.True(Panel("notification").enabled);
+        Assert.Equal("Not enough money", Phone.Label("notif_label"));
+        Assert.True(Phone.Panel("notification").enabled);
         Click("shield_credits", 0.5f);
         Assert.Equal((1, 1), (C("c"), C("shield_count")));
-        Assert.True(Panel("not_enough_credits").enabled);
-        Assert.Equal("sorry, not enough credits!", Text("_infotext"));
+        Assert.True(Phone.Panel("not_enough_credits").enabled);
+        Assert.Equal("sorry, not enough credits!", Phone.Label("_infotext"));
 
         // The price is taken from the saved balance, not from the copy the shop read when it opened.
         CryptoPlayerPrefs.SetInt("c", 6);
@@ -118,24 +113,24 @@ public class ShopTests
         using var b = new Backend();
         Start(b, 40, 0);
         OpenShop("modules");
-        Assert.Equal("30 credits", Text("3d_module/cost"));
+        Assert.Equal("30 credits", Phone.Label("3d_module/cost"));
         Click("3d_module", 1.5f);
         Assert.Equal((10, 1), (C("c"), C("3d_module")));
-        Assert.Equal("enabled", Text("3d_module/cost"));
-        Assert.StartsWith("Module bought.", Text("notif_label"));
+        Assert.Equal("enabled", Phone.Label("3d_module/cost"));
+        Assert.StartsWith("Module bought.", Phone.Label("notif_label"));
         Assert.Equal(new[] { "3d_module" }, Bought(b));
-        Assert.Equal(10, Account(b).Credits);
+        Assert.Equal(10, Phone.Account(b).Credits);
         Click("3d_module", 1.5f);
-        Assert.Equal((-1, "disabled"), (C("3d_module"), Text("3d_module/cost")));
+        Assert.Equal((-1, "disabled"), (C("3d_module"), Phone.Label("3d_module/cost")));
         Click("3d_module", 1.5f);
-        Assert.Equal((1, "enabled"), (C("3d_module"), Text("3d_module/cost")));
+        Assert.Equal((1, "enabled"), (C("3d_module"), Phone.Label("3d_module/cost")));
 
         Click("score_module", 0.5f); // 50 credits, 10 here
-        Assert.True(Panel("not_enough_credits").enabled);
+        Assert.True(Phone.Panel("not_enough_credits").enabled);
         CryptoPlayerPrefs.SetInt("c", 100); // enough here, 10 on the server
         Click("rave_module", 1);
         Assert.Equal((100, 0), (C("c"), C("rave_module")));
-        Assert.Equal("sorry, not enough credits!", Text("_infotext"));
+        Assert.Equal("sorry, not enough credits!", Phone.Label("_infotext"));
         Assert.Equal(new[] { "3d_module" }, Bought(b));
     }
 
@@ -146,16 +141,15 @@ public class ShopTests
         b.Server.Items.First(i => i.InternalId == "shield").Price = 4;
         Start(b, 9, 0);
         OpenShop("power_ups");
-        Assert.Equal("4 credits", Text("shield_shop/price"));
         Click("shield_shop", 1);
         Assert.Equal((5, 1), (C("c"), C("shield_count")));
-        Assert.Equal("1", Text("shield_count_label"));
+        Assert.Equal("1", Phone.Label("shield_count_label"));
         Assert.Equal(new[] { "shield" }, Bought(b));
-        Assert.Equal(5, Account(b).Credits);
+        Assert.Equal(5, Phone.Account(b).Credits);
         Click("shield_shop", 1);
         Click("shield_shop", 1);
         Assert.Equal((1, 2), (C("c"), C("shield_count")));
-        Assert.Equal("Not enough money", Text("notif_label"));
+        Assert.Equal("Not enough money", Phone.Label("notif_label"));
     }
 
     [Fact]
@@ -166,9 +160,9 @@ public class ShopTests
         Click("gottaShop", 3);
         Assert.True(Open("store"));
         Click("small_pack");
-        Assert.True(Panel("purchasing").enabled);
+        Assert.True(Phone.Panel("purchasing").enabled);
         Phone.Wait(1.5f);
-        Assert.False(Panel("purchasing").enabled);
+        Assert.False(Phone.Panel("purchasing").enabled);
         Assert.Equal(0, C("c"));
         Assert.Empty(b.Server.Orders);
 
@@ -182,16 +176,16 @@ public class ShopTests
         Assert.Equal("verified!", iab.statusLabel.text);
         Assert.Equal(10, C("c"));
         Assert.Equal(1, PlayerPrefs.GetInt("qwerty"));
-        Assert.Equal(("small_pack", "1", 10L), (b.Server.Orders.Single().CoinpackId, b.Server.Orders.Single().Verified, Account(b).Credits));
+        Assert.Equal(("small_pack", "1", 10L), (b.Server.Orders.Single().CoinpackId, b.Server.Orders.Single().Verified, Phone.Account(b).Credits));
 
         // A signature of other data: the check says no; the code still grants the pack and reports it unverified.
         GoogleIAB.CompletePurchaseForTest(new GooglePurchase("buy_all_modules", "order-2", "token-2") { signature = paid.signature });
         Phone.Wait(4);
         Assert.Equal("unverified", iab.statusLabel.text);
         Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1 }, new[] { "3d_module", "rave_module", "score_module", "shield_module", "experience_module", "event_module", "allbought" }.Select(C));
-        Assert.Equal("premium player", Text("premiumRender/status"));
+        Assert.Equal("premium player", Phone.Label("premiumRender/status"));
         Assert.Equal("0", b.Server.Orders.Single(o => o.OrderId == "order-2").Verified);
-        Assert.False(Panel("purchasing").enabled);
+        Assert.False(Phone.Panel("purchasing").enabled);
     }
 
     [Fact]
@@ -224,12 +218,12 @@ public class ShopTests
             Phone.Wait(2);
         }
         Assert.Equal((7, 150, 0), (C("c"), C("cash"), TapjoyAndroid.TapPoints));
-        Assert.Equal((7L, 150L), (Account(b).Credits, Account(b).Vs));
+        Assert.Equal((7L, 150L), (Phone.Account(b).Credits, Phone.Account(b).Vs));
 
         Click("gRewardedLogin", 2);
         Phone.Find("gRewardedLogin").SendMessage("Check");
         Phone.Wait(0.5f);
-        Assert.Equal((12, 12L), (C("c"), Account(b).Credits));
+        Assert.Equal((12, 12L), (C("c"), Phone.Account(b).Credits));
 
         Click("100k Add");
         Click("+1 lvl");

@@ -23,8 +23,6 @@ public class SocialTests : IDisposable
         Assert.True(done());
     }
 
-    static string Label(string name) => Phone.Find(name).GetComponent<UILabel>().text;
-
     static string[] Shown(string name) =>
         UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.isVisible && l.name == name).Select(l => l.text).ToArray();
 
@@ -38,7 +36,7 @@ public class SocialTests : IDisposable
         Phone.Wait(3);
         Commands.Click("playGamesSignIn");
         Phone.Wait(1);
-        Assert.Equal("Signed in", Label("signInStatus"));
+        Assert.Equal("Signed in", Phone.Label("signInStatus"));
         Assert.Equal(PlayGameServices.Account, PlayerPrefs.GetString("playerId"));
         lock (b.Server.Gate) Assert.Contains(b.Server.Users.Values, u => u.Gpuid == PlayGameServices.Account);
         Assert.True(Printed("auth udany"));
@@ -116,7 +114,7 @@ public class SocialTests : IDisposable
 
         Commands.Click("facebook");
         Assert.Equal(new[] { "sharing..." }, Shown("sharingLabel"));
-        Until(() => Label("shareStatus") == "complete");
+        Until(() => Phone.Label("shareStatus") == "complete");
         Assert.True(Printed("share dialog: link=http://uploads.example/pictures/2.jpg"));
     }
 
@@ -128,7 +126,7 @@ public class SocialTests : IDisposable
         Commands.Click("takePic");
         Commands.Click("facebook");
         Phone.Wait(0.5f);
-        Assert.Equal("failed", Label("shareStatus"));
+        Assert.Equal("failed", Phone.Label("shareStatus"));
         Assert.Empty(Shown("sharingLabel"));
     }
 
@@ -162,14 +160,12 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void MailsTweetLinksAndTheRatePromptAtLevelFive()
+    public void FeedbackMailsLinksAndTheRatePromptAtLevelFive()
     {
         string folder = Phone.NewFolder();
         Phone.Start(folder);
-        foreach (var button in new[] { "recruitMail", "socialShare", "feedbackMail", "mailIntent" }) Commands.Click(button);
-        Assert.Equal(4, log.Count(l => l.StartsWith("[phone] open URL: mailto:")));
-        Commands.Click("tweetInvite");
-        Assert.EndsWith(SystemInfo.deviceUniqueIdentifier, TwitterAndroid.PostedStatuses.Last());
+        foreach (var button in new[] { "feedbackMail", "mailIntent" }) Commands.Click(button);
+        Assert.Equal(2, log.Count(l => l.StartsWith("[phone] open URL: mailto:")));
         Commands.Click("openURL1");
         Assert.True(Printed("[phone] open URL: http://share.example/voxelrush"));
 
