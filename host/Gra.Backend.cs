@@ -12,18 +12,11 @@ public static partial class Gra
         var cloud = Child(uiRoot, "cloud_save_panel", typeof(UIPanel));
         Child(cloud, "cloud_save", typeof(cloudButton));
         Child(cloud, "data_sync", typeof(cloudButton)).GetComponent<cloudButton>().sync = true;
-        BackendButton(cloud, "cloud_load", dataspin, "CloudLoad");
-        BackendButton(Child(uiRoot, "cloud_ProgressLoadedPanel", typeof(UIPanel)), "load_progress", dataspin, "LoadProgress");
+        ButtonMessage(Child(cloud, "cloud_load"), dataspin, "CloudLoad");
+        ButtonMessage(Child(Child(uiRoot, "cloud_ProgressLoadedPanel", typeof(UIPanel)), "load_progress"), dataspin, "LoadProgress");
 
         together["notify"] = "firstRun";
         Child(uiRoot, "migration_panel", typeof(UIPanel));
         Child(uiRoot, "migrationAssistant", typeof(migrationAssistant)).GetComponent<migrationAssistant>().status = "wczytaj";
-    }
-
-    static void BackendButton(GameObject parent, string name, GameObject target, string function)
-    {
-        var b = Child(parent, name, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
-        b.target = target;
-        b.functionName = function;
     }
 }

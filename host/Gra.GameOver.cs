@@ -36,10 +36,7 @@ public static partial class Gra
         Get<mainSteering>().briefingWyjazd = slide;
         foreach (var panel in new[] { "house_1", "house_2", "house_3", "house_4", "loginPanel" })
         {
-            var g = Child(uiRoot, panel, typeof(UIPanel));
-            g.GetComponent<UIPanel>().enabled = false;
-            g.GetComponent<UIPanel>().alpha = 0;
-            Send(Child(g, panel + "_play"), car, "StartRestart");
+            Send(Child(ShutPanel(Child(uiRoot, panel, typeof(UIPanel))), panel + "_play"), car, "StartRestart");
         }
 
         var name = Child(uiRoot, "UIInput_label", typeof(UILabel), typeof(UIInput)).GetComponent<UIInput>();

@@ -12,13 +12,10 @@ public static partial class Gra
     {
         var g = EngineLoop.Scene.FirstOrDefault(x => x.name == name);
         if (g != null) return g;
-        g = Child(parent ?? uiRoot, name, typeof(UIPanel));
-        g.GetComponent<UIPanel>().enabled = false;
-        g.GetComponent<UIPanel>().alpha = 0;
-        return g;
+        return ShutPanel(Child(parent ?? uiRoot, name, typeof(UIPanel)));
     }
 
-    static T Add<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
+    static T GetOrAdd<T>(GameObject g) where T : Component => g.GetComponent<T>() ?? g.AddComponent<T>();
 
     // The ids escapeHW gets when the panel shows and when it hides.
     static void Ids(GameObject panel, int shown, int hidden)
@@ -62,9 +59,7 @@ public static partial class Gra
         hideTitle.panel = Panel("Start_Panel");
         hideTitle.czy_schowac = true;
         var menu = Panel("menu_panel");
-        var multi = Button(menu, "multiplayerButton", typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
-        multi.target = esc.gameObject;
-        multi.functionName = "hideCurrentPanel";
+        ButtonMessage(Button(menu, "multiplayerButton"), esc.gameObject, "hideCurrentPanel");
         foreach (var name in new[] { "multi_menu_1", "multi_menu_2", "multi_menu_3", "multi_menu_4", "multi_menu_5" }) Panel(name);
         Ids(Panel("multi_menu_1"), 20, 1);
 
@@ -74,10 +69,10 @@ public static partial class Gra
         Button(menu, "shopButton", typeof(upgrades), typeof(setAppState)).GetComponent<setAppState>().i = 1;
         Ids(Panel("main_menu_panel"), 6, 1);
         var first = EngineLoop.Scene.FirstOrDefault(x => x.name == "firstRun") ?? Child(uiRoot, "firstRun", typeof(firstRun));
-        Add<loadMenu>(first).activePanel = 1;
+        GetOrAdd<loadMenu>(first).activePanel = 1;
 
         // The gamepad: the menu's buttons, the shop's tabs and its upgrades list.
-        Add<UIButton>(Commands.Find("start"));
+        GetOrAdd<UIButton>(Commands.Find("start"));
         foreach (var panel in new[] { Panel("Start_Panel"), menu })
         {
             var pad = panel.AddComponent<buttonsController>();
@@ -91,15 +86,13 @@ public static partial class Gra
         shopPad.buttons = tabs.Select(t => new[] { t }).ToArray();
         shopPad.currentButton = tabs[0];
         var cells = Panel("upgrades").transform.Cast<Transform>().Select(t => t.gameObject).ToList();
-        for (int i = 0; i < cells.Count; i++) Add<UIButton>(cells[i]).transform.localPosition = new Vector3(0, -100 * i, 0);
-        Panel("upgrades").GetComponent<UIPanel>().enabled = false;
-        Panel("upgrades").GetComponent<UIPanel>().alpha = 0;
-        var scroll = Panel("upgrades").AddComponent<shieldUIScroll>();
+        for (int i = 0; i < cells.Count; i++) GetOrAdd<UIButton>(cells[i]).transform.localPosition = new Vector3(0, -100 * i, 0);
+        var scroll = ShutPanel(Panel("upgrades")).AddComponent<shieldUIScroll>();
         scroll.buttons = cells;
         scroll.currentButton = cells[0];
         scroll.scrollMultiper = 1;
         Child(uiRoot, "disableComponentsOnNvidia", typeof(disableComponentsOnNvidia)).GetComponent<disableComponentsOnNvidia>().comps =
-            new[] { "sensitivity_bar", "sensitivity_bar2" }.Select(n => (Component)Add<UISlider>(EngineLoop.Scene.FirstOrDefault(x => x.name == n) ?? Child(uiRoot, n))).ToArray();
+            new[] { "sensitivity_bar", "sensitivity_bar2" }.Select(n => (Component)GetOrAdd<UISlider>(EngineLoop.Scene.FirstOrDefault(x => x.name == n) ?? Child(uiRoot, n))).ToArray();
         var camera = EngineLoop.Scene.First(x => x.name == "Game_Camera");
         camera.AddComponent<nvidiaVisibilityTime>();
         camera.GetComponent<nvidiaCameraVisibilityTool>().refreshRate = 0.1f;

@@ -15,12 +15,12 @@ public static partial class Gra
         things.GetComponent<getChallenges>().platform = "android";
 
         var button = Child(uiRoot, "multiplayer", typeof(nickname), typeof(getChallengesButton));
-        MultiButton(Child(uiRoot, "nicknameOk"), button, "OnNicknameEntered");
+        ButtonMessage(Child(uiRoot, "nicknameOk"), button, "OnNicknameEntered");
         var menu = Child(uiRoot, "multimenu_panel", typeof(UIPanel));
-        MultiButton(Child(menu, "challengesButton"), things, "GetChallenges");
-        MultiButton(Child(menu, "duelsButton"), things, "GetCusthallenges");
+        ButtonMessage(Child(menu, "challengesButton"), things, "GetChallenges");
+        ButtonMessage(Child(menu, "duelsButton"), things, "GetCusthallenges");
         Child(menu, "warButton", typeof(getWar));
-        MultiButton(Child(menu, "createButton"), things, "CreateCustomChallenge");
+        ButtonMessage(Child(menu, "createButton"), things, "CreateCustomChallenge");
 
         // One row of the challenge list and of the duel list, as getChallenges fills them in by their children's names.
         var g = things.GetComponent<getChallenges>();
@@ -46,7 +46,7 @@ public static partial class Gra
         // fasterGetWar shares firstRun's object (it answers firstRun's "load"); its checkbox subscribes to the war's start.
         var menuWidget = EngineLoop.Scene.FirstOrDefault(o => o.name == "firstRun") ?? Child(uiRoot, "firstRun");
         together["firstRun"] = "firstRun";
-        MultiButton(Child(uiRoot, "notificationCheckbox"), menuWidget, "subscribeForWarNotification");
+        ButtonMessage(Child(uiRoot, "notificationCheckbox"), menuWidget, "subscribeForWarNotification");
 
         // The duel's stake (six steps) and the opponents' skill limit; the type label; V$ or credits.
         var stake = Child(uiRoot, "prizeSlider", typeof(UISlider), typeof(sliderValues)).GetComponent<UISlider>();
@@ -56,13 +56,6 @@ public static partial class Gra
         Child(uiRoot, "customType", typeof(UILabel)).GetComponent<UILabel>().text = "score";
         var currency = Child(uiRoot, "vsOrCr", typeof(vsOrCr));
         Child(currency, "vs", typeof(UILabel));
-        MultiButton(Child(currency, "cr", typeof(UILabel)), currency, "CR");
-    }
-
-    static void MultiButton(GameObject button, GameObject target, string function)
-    {
-        var m = button.AddComponent<UIButtonMessage>();
-        m.target = target;
-        m.functionName = function;
+        ButtonMessage(Child(currency, "cr", typeof(UILabel)), currency, "CR");
     }
 }

@@ -12,10 +12,7 @@ public static partial class Gra
         var loading = Panel("realtimeLoadingPanel");
         Ids(loading, 50, 100);
         Child(loading, "realtimeLoadingLabel", typeof(UILabel)).GetComponent<UILabel>().text = "looking for a rival...";
-        var button = Child(Panel("Start_Panel"), "realtime", typeof(panelpokasz), typeof(UIButtonMessage));
-        button.GetComponent<panelpokasz>().panel = loading;
-        button.GetComponent<UIButtonMessage>().target = manager;
-        button.GetComponent<UIButtonMessage>().functionName = "startQuickGame";
+        ButtonMessage(Child(Panel("Start_Panel"), "realtime", typeof(panelpokasz)), manager, "startQuickGame").GetComponent<panelpokasz>().panel = loading;
         Prefab("rivalCar", "realtimeObstacle", ObstacleLayer, false).transform.localScale = new Vector3(2, 1, 4);
         under["realtimeInGameRivalScore"] = "UI";
         under["timerLabel"] = Panel("timerPanel").name;

@@ -32,22 +32,13 @@ public static partial class Gra
             var click = Child(uiRoot, cell, typeof(powerUpClick)).GetComponent<powerUpClick>();
             click.type = type;
         }
-        Button("skipGrab", car, "SkipGrab");
-        Button("useShield", car, "BoughtSecondChance");
+        ButtonMessage(Child(uiRoot, "skipGrab"), car, "SkipGrab");
+        ButtonMessage(Child(uiRoot, "useShield"), car, "BoughtSecondChance");
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })
         {
             var slider = Child(uiRoot, bar, typeof(UISlider)).GetComponent<UISlider>();
             slider.eventReceiver = car;
             slider.functionName = handler;
         }
-    }
-
-    // A button that the scene wires to a method of another object.
-    static GameObject Button(string name, GameObject target, string function)
-    {
-        var button = Child(uiRoot, name, typeof(UIButtonMessage));
-        button.GetComponent<UIButtonMessage>().target = target;
-        button.GetComponent<UIButtonMessage>().functionName = function;
-        return button;
     }
 }

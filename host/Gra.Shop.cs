@@ -103,13 +103,5 @@ public static partial class Gra
         aliases["claimer"] = "claimCrWithObject";
     }
 
-    static GameObject ShutPanel(GameObject g)
-    {
-        var panel = g.GetComponent<UIPanel>();
-        panel.enabled = false;
-        panel.alpha = 0;
-        return g;
-    }
-
     static void SetField(Component c, string field, object value) => c.GetType().GetField(field).SetValue(c, value);
 }

@@ -12,19 +12,12 @@ public static partial class Gra
         const string StoreLink = "http://goo.gl/TXpSNa", RefLink = "http://prod.dataspin.io/iu.php?a=YOUR_DATASPIN_APP_ID&d=",
             ShareText = "Just played Voxel Rush. Awesome! Check it out. #voxelrush";
         static T Add<T>(GameObject parent, string name) where T : Component => Child(parent, name, typeof(T)).GetComponent<T>();
-        static void Hidden(GameObject panel)
-        {
-            panel.GetComponent<UIPanel>().enabled = false;
-            panel.GetComponent<UIPanel>().alpha = 0;
-        }
 
         // X1: the sign-in button and the automatic sign-in show the state on one label; a button asks with the alert.
         var signedIn = Add<UILabel>(uiRoot, "signInStatus");
         Add<playGamesSignIn>(uiRoot, "playGamesSignIn").statusLabel = signedIn;
         Add<gPlusStuff>(uiRoot, "gPlusStuff").statusLabel = signedIn;
-        var ask = Add<UIButtonMessage>(uiRoot, "showAlert");
-        ask.target = Child(uiRoot, "alertListener", typeof(alertListener));
-        ask.functionName = "showAlert";
+        ButtonMessage(Child(uiRoot, "showAlert"), Child(uiRoot, "alertListener", typeof(alertListener)), "showAlert");
 
         // X2: the listener the Google+ plug-in answers, its friends' grid (a cell: the avatar, the name under it to tap;
         // then the "fetch more" cell), the upload status, the share buttons.
@@ -42,8 +35,7 @@ public static partial class Gra
         friends.parentCell = cell;
         friends.fetchMoreCell = Child(prefabs, "zfetchMore", typeof(UILabel), typeof(fetchMore));
         friends.fetchMoreCell.GetComponent<UILabel>().text = "fetch more";
-        var upload = Child(uiRoot, "panel_c", typeof(UIPanel));
-        Hidden(upload);
+        var upload = ShutPanel(Child(uiRoot, "panel_c", typeof(UIPanel)));
         friends.panel_c = upload;
         friends.statusLabel = Add<UILabel>(upload, "uploadStatus");
         Add<gplusinit>(uiRoot, "uruchamiaczSharowania");
@@ -59,8 +51,7 @@ public static partial class Gra
 
         // X3: the screenshot's panel (hidden until a picture is taken) with its buttons; the game-over share of the
         // score with a screenshot (mainSteering.gPlusShareScoreButton); the share status on "SocialListener".
-        var sharePic = Child(uiRoot, "sharePicPanel", typeof(UIPanel));
-        Hidden(sharePic);
+        var sharePic = ShutPanel(Child(uiRoot, "sharePicPanel", typeof(UIPanel)));
         Add<UITexture>(sharePic, "preview");
         aliases["ramka"] = "preview";
         Add<screenShotSave>(sharePic, "saveToGallery");
@@ -99,8 +90,7 @@ public static partial class Gra
         Add<recruitMail>(uiRoot, "recruitMail").link = "http://prod.dataspin.io/iu.php?a=YOUR_DATASPIN_APP_ID%26d=";
         Add<socialShare>(uiRoot, "socialShare").link = RefLink;
         Add<tweetInvite>(uiRoot, "tweetInvite").message = ShareText + " " + RefLink;
-        var rate = Child(uiRoot, "ratePanel", typeof(UIPanel));
-        Hidden(rate);
+        var rate = ShutPanel(Child(uiRoot, "ratePanel", typeof(UIPanel)));
         Add<pleaseRate>(uiRoot, "pleaseRate").panel = rate;
         var rateUs = Add<openURL>(rate, "rateUs");
         rateUs.url = StoreLink;

@@ -69,6 +69,24 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         return g;
     }
 
+    // A button that the scene wires to a method of another object (NGUI's UIButtonMessage).
+    static GameObject ButtonMessage(GameObject button, GameObject target, string function)
+    {
+        var m = button.AddComponent<UIButtonMessage>();
+        m.target = target;
+        m.functionName = function;
+        return button;
+    }
+
+    // A panel hidden until the game shows it.
+    static GameObject ShutPanel(GameObject g)
+    {
+        var panel = g.GetComponent<UIPanel>();
+        panel.enabled = false;
+        panel.alpha = 0;
+        return g;
+    }
+
     // The car, its camera, the music, the UI's roots, and the prefabs.
     static void BuildWorld()
     {
@@ -97,7 +115,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         Child(table, "hajskory", typeof(UIPanelAlpha));
         for (int i = 0; i < 10; i++) Child(table, "score_" + i, typeof(UILabel));
         var start = Child(uiRoot, "Start_Panel", typeof(UIPanel));
-        Button("start", vehicle, "StartGry").AddComponent<start>().transform.SetParent(start.transform, false);
+        ButtonMessage(Child(start, "start"), vehicle, "StartGry").AddComponent<start>();
         Upgrades();
         BuildPrefabs();
     }
