@@ -36,9 +36,7 @@ public static partial class Gra
         Get<mainSteering>().briefingWyjazd = slide;
         foreach (var panel in new[] { "house_1", "house_2", "house_3", "house_4", "loginPanel" })
         {
-            var g = Child(uiRoot, panel, typeof(UIPanel));
-            g.GetComponent<UIPanel>().enabled = false;
-            g.GetComponent<UIPanel>().alpha = 0;
+            var g = ShutPanel(Child(uiRoot, panel, typeof(UIPanel)));
             var play = Child(g, panel + "_play", typeof(panelpokasz));
             Send(play, car, "StartRestart");
             (play.GetComponent<panelpokasz>().panel, play.GetComponent<panelpokasz>().czy_schowac) = (g, true);   // and hides its panel

@@ -36,8 +36,8 @@ public static partial class Gra
         foreach (var panel in new[] { "QuickShopPanel", "quickShopPanel" })   // the quick shops' pack (IABManager's quick-shop sku)
             Child(Named(null, panel, null), "medium_pack_steroids", typeof(IABClick)).GetComponent<IABClick>().sku = "medium_pack_steroids";
         Panel("tutorialthrottle").AddComponent<tutorialThrottle>();   // on the tutorial's throttle panel: it writes the HUD's throttle while on
-        Button("skipGrab", car, "SkipGrab");
-        Button("useShield", car, "BoughtSecondChance");
+        ButtonMessage(Child(uiRoot, "skipGrab"), car, "SkipGrab");
+        ButtonMessage(Child(uiRoot, "useShield"), car, "BoughtSecondChance");
         foreach (var (bar, handler) in new[] { ("sensitivity_bar", "OnSliderChange"), ("sensitivity_bar2", "OnSliderChangeTwo") })
         {
             var slider = Child(uiRoot, bar, typeof(UISlider)).GetComponent<UISlider>();
@@ -45,14 +45,5 @@ public static partial class Gra
             slider.eventReceiver = car;
             slider.functionName = handler;
         }
-    }
-
-    // A button that the scene wires to a method of another object.
-    static GameObject Button(string name, GameObject target, string function)
-    {
-        var button = Child(uiRoot, name, typeof(UIButtonMessage));
-        button.GetComponent<UIButtonMessage>().target = target;
-        button.GetComponent<UIButtonMessage>().functionName = function;
-        return button;
     }
 }

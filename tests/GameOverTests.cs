@@ -5,14 +5,6 @@ using Xunit;
 
 public class GameOverTests
 {
-    // Drives into an obstacle and lets the shield dialog's countdown run out.
-    static mainSteering Crash(mainSteering car)
-    {
-        Run.Ahead(car.obstacle.gameObject, 20);
-        Phone.Wait(3);
-        return car;
-    }
-
     [Fact]
     public void AGameOverShowsSavesAndReportsTheRunAndPlayAgainStartsANewOne()
     {
@@ -28,7 +20,7 @@ public class GameOverTests
         Phone.Wait(2);
         string day = System.DateTime.Now.DayOfYear + "_" + System.DateTime.Now.Year;
         foreach (var counter in Phone.Get<dailyChallenge>().counters) PlayerPrefs.SetInt(counter + day, 10);
-        Crash(car);
+        Run.Crash(car.obstacle);
         Assert.True(car.isGameover);
         int score = car.score;
         Assert.True(score > 100);
@@ -53,7 +45,7 @@ public class GameOverTests
         Phone.Wait(2);
         Assert.Equal(0, car.score);
         Assert.False(car.isGameover);
-        Crash(car);
+        Run.Crash(car.obstacle);
         Commands.Click("reset");
         Phone.Wait(1);
         Assert.True(car.loginPanel.GetComponent<UIPanel>().enabled);
@@ -63,7 +55,7 @@ public class GameOverTests
         Assert.Equal(1000 + score + 5000, car.cash);
         Assert.Equal(3, PlayerPrefs.GetInt("total_plays"));
 
-        Crash(car);
+        Run.Crash(car.obstacle);
         Commands.Click("gottaShop");
         Phone.Wait(3);
         Assert.True(Phone.Find("shop").activeSelf);
@@ -78,7 +70,7 @@ public class GameOverTests
         Phone.Wait(1);
         car.scoreUsed = car.expUsed = true;
         car.score = 100;
-        Crash(car);
+        Run.Crash(car.obstacle);
         Phone.Wait(1);
         Assert.Equal(200, CryptoPlayerPrefs.GetInt("cash"));
         Assert.Equal(200, Phone.Get<highscores>().wyniki[0]);

@@ -64,15 +64,6 @@ public class RealtimeTests
         return (Phone.Get<mainSteering>(), rival);
     }
 
-    static void Crash(mainSteering car)
-    {
-        car.multiplayerRez.StopRezzing();
-        car.dieObstacles();
-        Run.Ahead(car.multiplayerRez.multiPlayerObstacle, 30);
-        Phone.Wait(3);
-        Assert.Equal(0, car.playing);
-    }
-
     [Fact]
     public void TheDuelJoinsTwoPlayersAndTheOneAheadWinsWhenItsOwnRunEnds()
     {
@@ -98,7 +89,7 @@ public class RealtimeTests
         Assert.Equal(1, car.playing);
         Assert.Equal("", Verdict);
         int cash = Cash;
-        Crash(car);
+        Run.Crash();
         Assert.Equal("you win!", Verdict);
         Assert.Equal("V$ won: ", car.realtimePrizeWonLabel.text);
         Assert.Equal("110", car.realtimePrizeLabel.text);
@@ -120,7 +111,7 @@ public class RealtimeTests
         }
         Assert.InRange(car.score, score - 500, score);
         rival.Send("gameOverScore", score - 500);   // the rival drove as far, paid for the same touch and crashed there
-        Crash(car);
+        Run.Crash();
         Assert.Equal("you win!", Verdict);
     }
 
@@ -132,7 +123,7 @@ public class RealtimeTests
         using var b = new Backend();
         var (car, rival) = Duel(b);
         int cash = Cash;
-        Crash(car);
+        Run.Crash();
         Assert.Equal("", Verdict);
         rival.Send("gameOverScore", car.score + more);
         Phone.Wait(0.5f);
@@ -145,7 +136,7 @@ public class RealtimeTests
     {
         using var b = new Backend();
         var (car, rival) = Duel(b);
-        Crash(car);
+        Run.Crash();
         for (int i = 0; i < 4; i++)
         {
             rival.Send("score", 300);
@@ -160,18 +151,21 @@ public class RealtimeTests
 
     [Theory]
     [InlineData(10, "game failed", 0)]
-    [InlineData(31, "you win", 100)]
-    public void ARivalWhoLeavesTheRaceFailsItBefore30SecondsAndSurrendersAfter(float time, string verdict, int prize)
+    [InlineData(31, "you win", 40)]
+    public void ARivalWhoLeavesTheRaceFailsItBefore30SecondsAndSurrendersAfter(float time, string verdict, int credits)
     {
         using var b = new Backend();
         var (car, rival) = Duel(b);
-        int cash = Cash;
+        rival.Send("score", 40);
+        Phone.Wait(0.5f);
+        int cash = Cash, before = CryptoPlayerPrefs.GetInt("c");
         car.timerFloat = time;
         rival.Leave();
         Phone.Wait(0.5f);
         Assert.Equal(0, car.playing);
         Assert.Equal(verdict, Verdict);
-        Assert.Equal(cash + prize, Cash);
+        Assert.Equal(cash, Cash);
+        Assert.Equal(before + credits, CryptoPlayerPrefs.GetInt("c"));
     }
 
     [Fact]
