@@ -172,6 +172,17 @@ public class ShopTests
         Assert.Equal("Not enough money", Phone.Label("notif_label"));
     }
 
+    // The test's own completed Google Play purchase of that sku (order-1), signed with a key the IABManager is given.
+    static GooglePurchase PaidByGoogle(string sku)
+    {
+        var google = RSA.Create(2048);
+        Phone.Get<IABManager>().key = Convert.ToBase64String(google.ExportSubjectPublicKeyInfo());
+        var paid = new GooglePurchase(sku, "order-1", "token-1");
+        paid.signature = Convert.ToBase64String(google.SignData(Encoding.UTF8.GetBytes(paid.originalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+        GoogleIAB.CompletePurchaseForTest(paid);
+        return paid;
+    }
+
     [Fact]
     public void S6_RealMoneyPacksAreGrantedOnlyWhenPaidAndReportTheCheck()
     {
@@ -187,11 +198,7 @@ public class ShopTests
         Assert.Empty(b.Server.Orders);
 
         var iab = Phone.Get<IABManager>();
-        var google = RSA.Create(2048);
-        iab.key = Convert.ToBase64String(google.ExportSubjectPublicKeyInfo());
-        var paid = new GooglePurchase("small_pack", "order-1", "token-1");
-        paid.signature = Convert.ToBase64String(google.SignData(Encoding.UTF8.GetBytes(paid.originalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
-        GoogleIAB.CompletePurchaseForTest(paid);
+        var paid = PaidByGoogle("small_pack");
         Phone.Wait(2);
         Assert.Equal("verified!", iab.statusLabel.text);
         Assert.Equal(10, C("c"));
@@ -221,12 +228,7 @@ public class ShopTests
         Assert.Equal(0, C("c"));
         Assert.Empty(b.Server.Orders);
 
-        var iab = Phone.Get<IABManager>();
-        var google = RSA.Create(2048);
-        iab.key = Convert.ToBase64String(google.ExportSubjectPublicKeyInfo());
-        var paid = new GooglePurchase("medium_pack_steroids", "order-1", "token-1");
-        paid.signature = Convert.ToBase64String(google.SignData(Encoding.UTF8.GetBytes(paid.originalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
-        GoogleIAB.CompletePurchaseForTest(paid);
+        PaidByGoogle("medium_pack_steroids");
         Phone.Wait(5);
         var car = Phone.Get<mainSteering>();
         Assert.True(car.expUsed);
