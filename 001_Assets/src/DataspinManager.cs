@@ -361,23 +361,11 @@ public class DataspinManager : MonoBehaviour
 				Debug.Log("za malo lokalnie");
 				
 				CryptoPlayerPrefs.SetInt("cash", total_coins_b);
-				if(isManual == y)
-				{
-					dataSyncInfo.text = "success!";
-					dataSyncCircle.Stop();
-					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
-				}
 			}
 			else if(kasa == total_coins_b)
 			{
 				Debug.Log("rowno");
 				cashWidget.SetVS(kasa);
-				if(isManual == y)
-				{
-					dataSyncInfo.text = "success!";
-					dataSyncCircle.Stop();
-					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
-				}
 			}
 			else
 			{		
@@ -439,6 +427,12 @@ public class DataspinManager : MonoBehaviour
 						TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
 					}
 				}
+			}
+			if(isManual == y && kasa <= total_coins_b)
+			{
+				dataSyncInfo.text = "success!";
+				dataSyncCircle.Stop();
+				TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
 			}
 		}	
 		else

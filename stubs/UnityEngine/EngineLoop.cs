@@ -135,7 +135,10 @@ namespace UnityEngine
             RunInvokes();
             CallAll("LateUpdate");
             foreach (var r in Scene.Select(g => g.GetComponent<Renderer>()).Where(r => r != null && r.isVisible != r.wasVisible).ToList())
-                if (r.wasVisible = r.isVisible) r.gameObject.SendMessage("OnBecameVisible", SendMessageOptions.DontRequireReceiver);   // came into view
+            {
+                r.wasVisible = r.isVisible;
+                if (r.isVisible) r.gameObject.SendMessage("OnBecameVisible", SendMessageOptions.DontRequireReceiver);   // came into view
+            }
             CallAll("OnGUI");
             Resume(c => c.wait is WaitForEndOfFrame);
             foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList())

@@ -295,7 +295,7 @@ public virtual IEnumerator OnClick (  )  {
         store_handler.RenderCash();
     }
     else
-    StartCoroutine(notif.ShowNotif("Not enough money", 3));
+        StartCoroutine(notif.ShowNotif("Not enough money", 3));
     yield return new WaitForSeconds (0.2f);
     StartCoroutine ( Render (  )  ) ;
 }
