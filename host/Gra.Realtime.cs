@@ -8,7 +8,7 @@ public static partial class Gra
 {
     static partial void Realtime()
     {
-        var manager = Child(uiRoot, "gRealtimeManager", typeof(gRealtimeManager));
+        var manager = Child(uiRoot, "gRealtimeManager", typeof(gRealtimeManager), typeof(thisAddDsBalance));
         var loading = Panel("realtimeLoadingPanel");
         Ids(loading, 50, 100);
         Child(loading, "realtimeLoadingLabel", typeof(UILabel)).GetComponent<UILabel>().text = "looking for a rival...";

@@ -64,8 +64,11 @@ public class RealtimeTests
         return (Phone.Get<mainSteering>(), rival);
     }
 
-    [Fact]
-    public void TheDuelJoinsTwoPlayersAndTheOneAheadWinsWhenItsOwnRunEnds()
+    // The winner is paid the rival's score, never below 0: over 100 in V$, else in credits.
+    [Theory]
+    [InlineData(110, "V$ won: ", "cash", 110)]
+    [InlineData(-700, "credits won: ", "c", 0)]
+    public void TheDuelJoinsTwoPlayersAndTheOneAheadWinsWhenItsOwnRunEnds(int rivalScore, string won, string wallet, int prize)
     {
         using var b = new Backend();
         var (car, rival) = Duel(b);
@@ -84,16 +87,16 @@ public class RealtimeTests
         Phone.Wait(0.5f);
         Assert.Equal("1,234", Phone.Find("realtimeInGameRivalScore").GetComponent<UILabel>().text);
         Assert.Contains(EngineLoop.Scene, g => g.tag == "realtimeObstacle" && g.activeInHierarchy);
-        rival.Send("gameOverScore", 110);
+        rival.Send("gameOverScore", rivalScore);
         Phone.Wait(1);
         Assert.Equal(1, car.playing);
         Assert.Equal("", Verdict);
-        int cash = Cash;
+        int before = CryptoPlayerPrefs.GetInt(wallet);
         Run.Crash();
         Assert.Equal("you win!", Verdict);
-        Assert.Equal("V$ won: ", car.realtimePrizeWonLabel.text);
-        Assert.Equal("110", car.realtimePrizeLabel.text);
-        Assert.Equal(cash + 110, Cash);
+        Assert.Equal(won, car.realtimePrizeWonLabel.text);
+        Assert.Equal(prize.ToString(), car.realtimePrizeLabel.text);
+        Assert.Equal(before + prize, CryptoPlayerPrefs.GetInt(wallet));
         Phone.Wait(0.5f);
         Assert.Contains(rival.Poll(), m => m.action == "gameOverScore" && m.number == car.score);
     }
@@ -159,6 +162,7 @@ public class RealtimeTests
         rival.Send("score", 40);
         Phone.Wait(0.5f);
         int cash = Cash, before = CryptoPlayerPrefs.GetInt("c");
+        long server = Phone.Account(b).Credits;
         car.timerFloat = time;
         rival.Leave();
         Phone.Wait(0.5f);
@@ -166,6 +170,8 @@ public class RealtimeTests
         Assert.Equal(verdict, Verdict);
         Assert.Equal(cash, Cash);
         Assert.Equal(before + credits, CryptoPlayerPrefs.GetInt("c"));
+        Phone.Wait(1);
+        Assert.Equal(server + credits, Phone.Account(b).Credits);
     }
 
     [Fact]

@@ -10,7 +10,8 @@ using MiniJSON;
 // waits; when the room connects both send a draw and the higher one seeds the course (miniJsonTests' message and coin
 // flip), then mainSteering's race runs. Its position, score and game over go to the rival; the rival's come back: its
 // car (a "realtimeObstacle") where it drives, its score on the HUD, its game over, its leaving. The winner's prize is
-// the rival's score in V$, at least 100.
+// the rival's score, never below 0, paid by thisAddDsBalance beside it ("Add"): over 100 in V$, else in credits, here
+// and on the server.
 public class gRealtimeManager : MonoBehaviour {
 	public mainSteering mainSteering;
 	public GameObject realtimeLoadingPanel;
@@ -147,9 +148,8 @@ public class gRealtimeManager : MonoBehaviour {
 	}
 
 	void calculatePrize () {
-		int prize = rivalScore;
-		string wallet = prize < 100 ? "c" : "cash";
-		CryptoPlayerPrefs.SetInt(wallet, CryptoPlayerPrefs.GetInt(wallet) + prize);
+		int prize = Mathf.Max(rivalScore, 0);
+		gameObject.SendMessage("Add", prize);
 		mainSteering.realtimePrizeValue(prize);
 	}
 
