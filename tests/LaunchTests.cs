@@ -26,6 +26,7 @@ public class LaunchTests
         float z = car.transform.position.z;
         Phone.Wait(2);
         Assert.False(car.isTutorial);
+        Assert.Equal("agressive 50.00% / passive 50.00%", car.agressive_label.text);
         Assert.True(Phone.Find("Start_Panel").GetComponent<UIPanel>().enabled);
         Assert.True(car.transform.position.z > z + 100);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Obstacle"), o => o.transform.position.z > car.transform.position.z);

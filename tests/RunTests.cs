@@ -57,6 +57,10 @@ public class RunTests
         Assert.StartsWith("High Speed!", car.tp_label.text);
         Assert.True(car.score >= score + 90);
         Assert.True(car.fwd_speed > speed);
+        score = car.score;
+        Input.acceleration = new Vector3(0, -0.375f, -0.927f);   // 8° past the calibration: 0.8 points a frame
+        Phone.Wait(1);
+        Assert.True(car.score >= score + 35);
         Commands.Run("slide sensitivity_bar 0.8");
         Assert.Equal(0.8f, car.sensitivity, 3);
         Assert.Equal(0.8f, car.sensitivity_bar2.GetComponent<UISlider>().sliderValue, 3);
@@ -133,8 +137,10 @@ public class RunTests
         var car = Run.Start();
         foreach (var spawner in new[] { "Rez", "zmien_trudnosc", "Bonus_Rez" }) car.CancelInvoke(spawner);
         car.dieObstacles();
+        car.ostatnio_wylosowana = 3;   // the draw can't be the earthquake, a new player's first event
         Phone.Wait(car.event_interval + 1);
         Assert.True(car.isEventInProgress);
+        Assert.Equal("Earthquake", car.event_now_label.text);
         Run.Clear();
         string[] announcements = { "Tunnel of Death", "Total Collapse", "crushers", "Earthquake", "Inversion", "growing voxels", "Twister" };
         for (int e = 0; e < 7; e++)

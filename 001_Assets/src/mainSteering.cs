@@ -17,6 +17,7 @@ public int playing;
 public int zasieg;
 public int paused;
 public int score;
+public float score_reszta; // what the tilt's points leave below a whole point, kept for the next frames
 public double distance;
 public int a_invert;
 public GameObject highscore_label;
@@ -458,7 +459,7 @@ public virtual IEnumerator Start()
   StartCoroutine(InitCryptoPrefs());
   double agressive = PlayerPrefs.GetInt("agressiveee");
   double passive = PlayerPrefs.GetInt("passiveee");
-  character = (float) (agressive*1f/((agressive + passive)*1f));
+  character = agressive + passive > 0 ? (float) (agressive*1f/((agressive + passive)*1f)) : 0.5f;
   ((UISlider) agressive_bar.GetComponent(typeof(UISlider))).sliderValue = character;
   agressive_label.text = "agressive "+(character*100f).ToString("f2")+"% / passive "+((1-character)*100f).ToString("f2")+"%";
   StartCoroutine(OnCheckbox());
@@ -619,12 +620,16 @@ public virtual void Update()
         tp_label.alpha = 1;
         if(crooked == 0)
         {
-          score = (int)(score+((angle+accel_level)/10));
+          score_reszta += (angle+accel_level)/10;
+          score = (int)(score+score_reszta);
+          score_reszta -= (int)score_reszta;
           tp_points += ((angle+accel_level)/10);
           evolvePoints += ((angle+accel_level)/10);
         } else
         {
-          score = (int)(score+((angle+accel_level)/5));
+          score_reszta += (angle+accel_level)/5;
+          score = (int)(score+score_reszta);
+          score_reszta -= (int)score_reszta;
           tp_points += ((angle+accel_level)/5);
         }
         agressive++;

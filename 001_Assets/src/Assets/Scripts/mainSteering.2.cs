@@ -489,7 +489,7 @@ public partial class mainSteering : MonoBehaviour
 			}
 			ostatnio_wylosowana = b;
 			if (PlayerPrefs.GetInt("total_e_srv") == 0) StartCoroutine_Auto(EventAnnounce(3)); else if (PlayerPrefs.GetInt("total_e_srv") == 1) StartCoroutine_Auto(EventAnnounce(1));
-			StartCoroutine_Auto(EventAnnounce(b));
+			else StartCoroutine_Auto(EventAnnounce(b));
 			isEventInProgress = true;
 			CancelInvoke("InvokeEvents");
 			InvokeRepeating("InvokeEvents", event_interval, event_interval);

@@ -288,7 +288,7 @@ public partial class mainSteering : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("15moveCombo"+data, 1);
 			}
-			else if(near_miss_count == 5){
+			if(near_miss_count == 5){
 				unlockAchievement.Unlock("YOUR_ACHIEVEMENT_ID_NEAR_MISS_5");
 			}
 			else if(near_miss_count == 20){
