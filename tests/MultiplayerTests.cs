@@ -147,6 +147,7 @@ public class MultiplayerTests
         using var b = new Backend();
         AddPlayer(b, 100, "iracer", 5, 3000, "ios");
         string folder = Phone.Returning(b);
+        Assert.Equal(1, Phone.Get<fasterGetWar>().slider.sliderValue);   // no android player yet: the iOS side holds it all
         Commands.Click("warButton");
         Phone.Wait(2);
         Assert.Equal("Prize: 500 credits!", Phone.Label("platformPrize"));

@@ -65,9 +65,9 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                             UnityEngine.Debug.Log("found platform war! its live");
                             this.thereIs = true;
                             NGUITools.SetActive(this.thereIsWarObject, true);
-                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_ios")) * 1f) / (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_ios")));
-                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_android")) * 1f) / (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_android")));
-                            this.slider.sliderValue = (iosSkill * 1f) / ((iosSkill * 1f) + (androidSkill * 1f));
+                            float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_ios")) * 1f) / UnityEngine.Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_ios")));
+                            float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_android")) * 1f) / UnityEngine.Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_android")));
+                            this.slider.sliderValue = (iosSkill + androidSkill > 0) ? (iosSkill * 1f) / ((iosSkill * 1f) + (androidSkill * 1f)) : 0;
                             NGUITools.SetActive(this.loadingObject, false);
                             NGUITools.SetActive(this.noWarObject, false);
                         }

@@ -161,7 +161,7 @@ public partial class mainSteering : MonoBehaviour {
         
         CancelInvoke("InvokeMultiEvents");
         
-        percentage = platformWarAvgScore_1 * 1.0f/(platformWarAvgScore_2 + platformWarAvgScore_1);
+        if(platformWarAvgScore_2 + platformWarAvgScore_1 > 0) percentage = platformWarAvgScore_1 * 1.0f/(platformWarAvgScore_2 + platformWarAvgScore_1);
         
         platformWarBar.GetComponent<UISlider>().sliderValue = percentage;
         
@@ -252,7 +252,7 @@ if(platformWarAvgScore_1 > platformWarAvgScore_2) platformWarMotivationSentence.
         nearMissesLabel.text = "near misses: " + near_miss_count;
         eventsSurvivedLabel.text = "events survived: " + events_survived;
         bonusesGainedLabel.text = "bonuses gained: " + bonusesGained;
-        agresivenessLabel.text = "agressiveness: " + (justInCase * 1.0f/(justInCase + hmmmm) *100) + "%";
+        agresivenessLabel.text = "agressiveness: " + (justInCase * 1.0f/Mathf.Max(1, justInCase + hmmmm) *100) + "%";
         topSpeedLabel.text = "high speed points: " + total_tp_points;
         if(PlayGameServices.isSignedIn() == js) {
             PlayGameServices.submitScore("LEADERBOARD_ID_SCORE",score);

@@ -63,9 +63,9 @@ public class getWarWidget : MonoBehaviour
        {
         this.thereIs = true;
         NGUITools.SetActive(this.thereIsWarObject, true);
-        float iosSkill = UnityBuiltins.parseInt(obj.getString("score_total_ios")) * 1f / UnityBuiltins.parseInt(obj.getString("players_no_ios"));
-        float androidSkill = UnityBuiltins.parseInt(obj.getString("score_total_android")) * 1f / UnityBuiltins.parseInt(obj.getString("players_no_android"));
-        this.slider.sliderValue = iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f);
+        float iosSkill = UnityBuiltins.parseInt(obj.getString("score_total_ios")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(obj.getString("players_no_ios")));
+        float androidSkill = UnityBuiltins.parseInt(obj.getString("score_total_android")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(obj.getString("players_no_android")));
+        this.slider.sliderValue = iosSkill + androidSkill > 0 ? iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f) : 0;
        }
        else
        {

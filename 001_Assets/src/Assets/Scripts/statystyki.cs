@@ -12,7 +12,7 @@ public class statystyki : MonoBehaviour
 		TimeConverter(10000);
 		score = PlayerPrefs.GetInt("total_score");
 		plays = PlayerPrefs.GetInt("total_plays");
-		skill = (float)(score / plays);
+		skill = (float)(score / Mathf.Max(1, plays));
 		skill /= 100;
 		((UILabel)(GetComponent(typeof(UILabel)))).text = ("total distance :" + PlayerPrefs.GetInt("total_distance") + "\ntotal score: " + score + "\ntime played: " + TimeConverter(PlayerPrefs.GetInt("time_played")) + "\nNear misses: " + PlayerPrefs.GetInt("total_misses") + "\nPlays Count: " + plays + "\nSkill: " + skill.ToString("f2"));
 	}

@@ -1170,9 +1170,9 @@ public class getChallenges : MonoBehaviour {
 				mainSteering.platformWarAvgScore_2 = androidSkill;
 				mainSteering.platformWarPrize = RenderPrize(singleChallenge.getString("prize"));
 				
-				dominationBar.GetComponent<UISlider>().sliderValue = (iosSkill/(iosSkill*1f + androidSkill*1f));
-				playersBar.GetComponent<UISlider>().sliderValue = (int.Parse(singleChallenge.getString("players_no_ios"))/(int.Parse(singleChallenge.getString("players_no_ios"))*1f+int.Parse(singleChallenge.getString("players_no_android"))*1f));
-				scoreBar.GetComponent<UISlider>().sliderValue = (iosSkill/(iosSkill*1f + androidSkill*1f));
+				dominationBar.GetComponent<UISlider>().sliderValue = iosSkill + androidSkill > 0 ? (iosSkill/(iosSkill*1f + androidSkill*1f)) : 0;
+				playersBar.GetComponent<UISlider>().sliderValue = (int.Parse(singleChallenge.getString("players_no_ios"))/Mathf.Max(1f, int.Parse(singleChallenge.getString("players_no_ios"))*1f+int.Parse(singleChallenge.getString("players_no_android"))*1f));
+				scoreBar.GetComponent<UISlider>().sliderValue = iosSkill + androidSkill > 0 ? (iosSkill/(iosSkill*1f + androidSkill*1f)) : 0;
 				
 				if(iosSkill > androidSkill) dominatonLabel.GetComponent<UILabel>().text = "Come on droid gamers! igamers are dominating!"; else dominatonLabel.GetComponent<UILabel>().text = "droid gamers are dominating!";
 				} else {
