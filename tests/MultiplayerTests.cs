@@ -285,9 +285,9 @@ public class MultiplayerTests
     public void DuelListShowsTwentyFiveAndLoadMoreTheNext()
     {
         using var b = new Backend();
-        lock (b.Server.Gate)
-            for (int i = 0; i < 26; i++)
-                b.Server.Duels.Add(new Duel { Chid = 100 + i, CreatorUid = 999, Amount = 2, Currency = i % 2, Type = "score", Name = "5", LevelMax = "99999999",
+        lock (b.Server.Gate)   // the first to close takes skills below 0 only: left out of the list
+            for (int i = -1; i < 26; i++)
+                b.Server.Duels.Add(new Duel { Chid = 100 + i, CreatorUid = 999, Amount = 2, Currency = i % 2, Type = "score", Name = "5", LevelMax = i < 0 ? "0" : "99999999",
                                               Seed = 1234567, StartTime = b.Server.Now - 10, EndTime = b.Server.Now + 3600 + i, CreatorScore = 500, State = "open" });
         Phone.Returning(b);
         Commands.Click("duelsButton");

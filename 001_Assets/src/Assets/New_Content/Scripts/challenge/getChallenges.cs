@@ -1267,7 +1267,7 @@ public class getChallenges : MonoBehaviour {
 		
 		if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
 		
-		while(ii < ile){
+		while(jj < ile && ii < this.customChallengesArray.length()){
 			
 			if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
 			
@@ -1311,7 +1311,7 @@ public class getChallenges : MonoBehaviour {
 				   }
 				}
 				if(jj == ile)
-				if(jj != this.customChallengesArray.length()){
+				if(ii + 1 != this.customChallengesArray.length()){
 					Debug.Log("rezuje guwno do loadowania more");
 					GameObject customChallengeLoadMore = null;
 					customChallengeLoadMore = (GameObject)Instantiate(this.customChallengeLoadMore, this.transform.position, Quaternion.identity);
@@ -1339,8 +1339,8 @@ public class getChallenges : MonoBehaviour {
 		TweenAlpha.Begin ( this.customChallengesPanel2, 1f, 1f );
 		this.hideLoading();}
 		
-		challengesPanel.GetComponent<UIGrid>().Reposition();
-		TweenAlpha.Begin ( this.challengesPanel, 1f, 1f );
+		customChallengesPanel.GetComponent<UIGrid>().Reposition();
+		TweenAlpha.Begin ( this.customChallengesPanel, 1f, 1f );
 	}
 	
 	public virtual void calculatePushTime(string chid, int end_time){
