@@ -294,7 +294,7 @@ public virtual IEnumerator OnClick (  )  {
         StartCoroutine(DataspinManager.PurchaseItem(sku, 1));
         store_handler.RenderCash();
     }
-    else
+    else if(prefLevel < 15)
         StartCoroutine(notif.ShowNotif("Not enough money", 3));
     yield return new WaitForSeconds (0.2f);
     StartCoroutine ( Render (  )  ) ;

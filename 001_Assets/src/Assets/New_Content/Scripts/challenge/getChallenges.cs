@@ -792,7 +792,7 @@ public class getChallenges : MonoBehaviour {
 			Debug.Log(w.error);
 			this.fromSingleLoading.Stop();
 			this.customChallengeCreated = -1;
-			this.fromSingleLabel.GetComponent<UILabel>().text = "server error/n try again";
+			this.fromSingleLabel.GetComponent<UILabel>().text = "server error\n try again";
 		}else{
 			
 			json parsed = json.fromString(w.text);
@@ -853,7 +853,7 @@ public class getChallenges : MonoBehaviour {
 			customLoadingCircle.Stop();
 			customLoadingBackLabel.GetComponent<UILabel>().alpha = 1;
 			this.customChallengeCreated = -1;
-			customLoadingInfo.GetComponent<UILabel>().text = "server error/n try again";
+			customLoadingInfo.GetComponent<UILabel>().text = "server error\n try again";
 		}else{
 			
 			json parsed = json.fromString(w.text);
@@ -1350,7 +1350,7 @@ public class getChallenges : MonoBehaviour {
 			 
 			 int mathEndTime = end_time-timeminus;
 		
-			 if(PlayerPrefs.GetInt(chid) == 0){
+			 if(PlayerPrefs.GetInt(chid) == 0 && mathEndTime > timeStamp.TimestampNow()){
 				int marker = (int)(mathEndTime-timeStamp.TimestampNow());
 				EtceteraAndroid.scheduleNotification(marker, "Voxel Rush Challenge!", "Current challenge closes in 3 hours. Hurry!", "Current challenge closes in 3 hours. Hurry!", null);
 				PlayerPrefs.SetInt(chid, 1);
