@@ -792,7 +792,7 @@ public class getChallenges : MonoBehaviour {
 			Debug.Log(w.error);
 			this.fromSingleLoading.Stop();
 			this.customChallengeCreated = -1;
-			this.fromSingleLabel.GetComponent<UILabel>().text = "server error/n try again";
+			this.fromSingleLabel.GetComponent<UILabel>().text = "server error\n try again";
 		}else{
 			
 			json parsed = json.fromString(w.text);
@@ -853,7 +853,7 @@ public class getChallenges : MonoBehaviour {
 			customLoadingCircle.Stop();
 			customLoadingBackLabel.GetComponent<UILabel>().alpha = 1;
 			this.customChallengeCreated = -1;
-			customLoadingInfo.GetComponent<UILabel>().text = "server error/n try again";
+			customLoadingInfo.GetComponent<UILabel>().text = "server error\n try again";
 		}else{
 			
 			json parsed = json.fromString(w.text);
@@ -1170,9 +1170,9 @@ public class getChallenges : MonoBehaviour {
 				mainSteering.platformWarAvgScore_2 = androidSkill;
 				mainSteering.platformWarPrize = RenderPrize(singleChallenge.getString("prize"));
 				
-				dominationBar.GetComponent<UISlider>().sliderValue = (iosSkill/(iosSkill*1f + androidSkill*1f));
-				playersBar.GetComponent<UISlider>().sliderValue = (int.Parse(singleChallenge.getString("players_no_ios"))/(int.Parse(singleChallenge.getString("players_no_ios"))*1f+int.Parse(singleChallenge.getString("players_no_android"))*1f));
-				scoreBar.GetComponent<UISlider>().sliderValue = (iosSkill/(iosSkill*1f + androidSkill*1f));
+				dominationBar.GetComponent<UISlider>().sliderValue = iosSkill + androidSkill > 0 ? (iosSkill/(iosSkill*1f + androidSkill*1f)) : 0;
+				playersBar.GetComponent<UISlider>().sliderValue = (int.Parse(singleChallenge.getString("players_no_ios"))/Mathf.Max(1f, int.Parse(singleChallenge.getString("players_no_ios"))*1f+int.Parse(singleChallenge.getString("players_no_android"))*1f));
+				scoreBar.GetComponent<UISlider>().sliderValue = iosSkill + androidSkill > 0 ? (iosSkill/(iosSkill*1f + androidSkill*1f)) : 0;
 				
 				if(iosSkill > androidSkill) dominatonLabel.GetComponent<UILabel>().text = "Come on droid gamers! igamers are dominating!"; else dominatonLabel.GetComponent<UILabel>().text = "droid gamers are dominating!";
 				} else {
@@ -1267,7 +1267,7 @@ public class getChallenges : MonoBehaviour {
 		
 		if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
 		
-		while(ii < ile){
+		while(jj < ile && ii < this.customChallengesArray.length()){
 			
 			if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
 			
@@ -1311,7 +1311,7 @@ public class getChallenges : MonoBehaviour {
 				   }
 				}
 				if(jj == ile)
-				if(jj != this.customChallengesArray.length()){
+				if(ii + 1 != this.customChallengesArray.length()){
 					Debug.Log("rezuje guwno do loadowania more");
 					GameObject customChallengeLoadMore = null;
 					customChallengeLoadMore = (GameObject)Instantiate(this.customChallengeLoadMore, this.transform.position, Quaternion.identity);
@@ -1339,8 +1339,8 @@ public class getChallenges : MonoBehaviour {
 		TweenAlpha.Begin ( this.customChallengesPanel2, 1f, 1f );
 		this.hideLoading();}
 		
-		challengesPanel.GetComponent<UIGrid>().Reposition();
-		TweenAlpha.Begin ( this.challengesPanel, 1f, 1f );
+		customChallengesPanel.GetComponent<UIGrid>().Reposition();
+		TweenAlpha.Begin ( this.customChallengesPanel, 1f, 1f );
 	}
 	
 	public virtual void calculatePushTime(string chid, int end_time){
@@ -1350,7 +1350,7 @@ public class getChallenges : MonoBehaviour {
 			 
 			 int mathEndTime = end_time-timeminus;
 		
-			 if(PlayerPrefs.GetInt(chid) == 0){
+			 if(PlayerPrefs.GetInt(chid) == 0 && mathEndTime > timeStamp.TimestampNow()){
 				int marker = (int)(mathEndTime-timeStamp.TimestampNow());
 				EtceteraAndroid.scheduleNotification(marker, "Voxel Rush Challenge!", "Current challenge closes in 3 hours. Hurry!", "Current challenge closes in 3 hours. Hurry!", null);
 				PlayerPrefs.SetInt(chid, 1);
