@@ -50,7 +50,7 @@ store_handler UILabel UIPanel|tweener UIPanel|wyjazdZPanelem UIPanel|startHejka 
         foreach (var type in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !notInScene.Contains(t.Name)))
             if (!EngineLoop.Scene.Any(g => g.GetComponent(type) != null))
             {
-                var g = together.TryGetValue(type.Name, out var host) ? EngineLoop.Scene.FirstOrDefault(x => x.name == host) ?? Child(uiRoot, host) : Child(uiRoot, type.Name);
+                var g = together.TryGetValue(type.Name, out var host) || together.ContainsValue(host = type.Name) ? EngineLoop.Scene.FirstOrDefault(x => x.name == host) ?? Child(uiRoot, host) : Child(uiRoot, type.Name);
                 if (own.TryGetValue(type.Name, out var kinds))
                     foreach (var k in kinds.Split(' ')) g.AddComponent(EngineLoop.FindType(k));
                 g.AddComponent(type);

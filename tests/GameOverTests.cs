@@ -135,6 +135,8 @@ public class GameOverTests
         Commands.Click("uiMusicButton");
         Assert.Equal(1, PlayerPrefs.GetInt("music"));
         Assert.Equal(1, car.audio_camera.GetComponent<AudioSource>().volume);
+        Phone.Get<uiMusicButton>().Refresh();
+        Assert.True(car.audio_camera.GetComponent<AudioSource>().isPlaying);
         Phone.Wait(0.1f);
         Assert.Equal(0.8f, car.musicVolume);
         Application.Quit();

@@ -161,6 +161,11 @@ public class MenusTests
         {
             Phone.Returning();
             var esc = Phone.Get<escapeHW>();
+            Gra.Child(null, "emptyList", typeof(UIPanel), typeof(shieldUIScroll)).GetComponent<shieldUIScroll>().buttons = new List<GameObject>();
+            var tab = Gra.Child(null, "bareTab");
+            var bare = Gra.Child(null, "bareShop", typeof(shieldShopController)).GetComponent<shieldShopController>();
+            (bare.categories, bare.categoriesPanels, bare.shop) = (new[] { tab }, new[] { tab }, tab);
+            var first = Gra.Child(tab, "bareButton", typeof(UIButton));
             Assert.False(Phone.Find("sensitivity_bar").activeSelf);
             Key("DPadDown");
             Assert.True(Phone.Find("menuButton").GetComponent<UIButton>().isHovered);
@@ -186,9 +191,29 @@ public class MenusTests
             Key("DPadDown");
             Assert.Equal(2, Phone.Get<store_handler>().state);
             Key("X");
+            Assert.True(bare.currentButton == first && first.GetComponent<UIButton>().isHovered);
             Assert.Equal(0, Debug.ExceptionCount);
         }
         finally { Input.joystickNames = new string[0]; }
+    }
+
+    [Fact]
+    public void TheCameraMarksTheNearestCubeAheadAndNoneWhenTheyGo()
+    {
+        Phone.Returning();
+        var tool = Phone.Find("Game_Camera").GetComponent<nvidiaCameraVisibilityTool>();
+        tool.cubes.Clear();
+        foreach (float z in new[] { 100f, 180f })
+        {
+            var cube = Gra.Child(null, "cube" + z).transform;
+            cube.position = tool.transform.position + new Vector3(0, 0, z);
+            tool.AddCube(cube);
+        }
+        Phone.Wait(0.3f);
+        Assert.Equal(tool.cubes[0].position, tool.cachedPos);
+        tool.cubes.Clear();
+        Phone.Wait(0.3f);
+        Assert.Equal(Vector3.zero, tool.cachedPos);
     }
 
     [Fact]
@@ -205,6 +230,9 @@ public class MenusTests
             Assert.Contains("deviceModel: StandIn Phone X1", log);
             Assert.Contains(log, l => l.StartsWith("hue: "));
             Assert.Equal(200, EngineLoop.Scene.Count(g => g.name == "plane(Clone)"));
+            var pool = Phone.Get<obstaclesPool>();
+            pool.Rez(Vector3.zero, Quaternion.identity);
+            Assert.Empty(pool.obstacles);
             Click("timeSwitcher");
             Assert.Equal(0, Time.timeScale);
             Click("timescaleOnClick");

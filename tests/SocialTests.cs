@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -110,7 +111,12 @@ public class SocialTests : IDisposable
         Phone.Wait(0.1f);
         string sent = log.Single(l => l.Contains("startActivity"));
         Assert.True(File.Exists(sent.Split("STREAM=file://")[1].Split(',')[0]));
-        Assert.Contains("type=text/plain", sent);
+        Assert.Contains("type=image/png", sent);
+        var eq = Phone.Find("Game_Camera").GetComponent<eq>();
+        eq.res = 8;
+        eq.Take();
+        Phone.Wait(0.1f);
+        Assert.All(new[] { "rt", "screenShot" }, f => Assert.True(typeof(eq).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(eq) as UnityEngine.Object == null));
 
         Commands.Click("facebook");
         Assert.Equal(new[] { "sharing..." }, Shown("sharingLabel"));
@@ -187,6 +193,8 @@ public class SocialTests : IDisposable
     {
         Phone.Start(Phone.NewFolder());
         Phone.Wait(1);
+        Phone.Find("kamcordUI").SetActive(false);
+        Phone.Find("kamcordUI").SetActive(true);
         Commands.Click("kamcordUI");
         Assert.True(Kamcord.IsRecording());
         Commands.Click("kamcordUI");

@@ -26,7 +26,7 @@ public class uiMusicButton : MonoBehaviour {
 		{
 			dzwieki.audio.volume=1;
 			music.GetComponent<UISprite>().color=Color.white;
-			dzwieki.audio.Pause();
+			dzwieki.audio.Play();
 		}
 		else
 		{

@@ -24,6 +24,8 @@ public class hiResSnapshot : MonoBehaviour {
          RenderTexture.active = null;
          byte[] bytes = screenShot.EncodeToPNG();
          System.IO.File.WriteAllBytes(ScreenShotName(resWidth, resHeight), bytes);
+         Destroy(rt);
+         Destroy(screenShot);
      }
   }
 

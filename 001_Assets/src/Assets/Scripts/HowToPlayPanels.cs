@@ -68,7 +68,10 @@ public class HowToPlayPanels : MonoBehaviour
     {
         TweenAlpha.Begin(go, 0.5f, 0f);
         yield return new UnityEngine.WaitForSeconds(0.5f);
-        (go.GetComponent(typeof(UIPanel)) as UIPanel).enabled = false;
+        if ((go != this.categories[this.activePanelIndex]))
+        {
+            (go.GetComponent(typeof(UIPanel)) as UIPanel).enabled = false;
+        }
     }
 
     public virtual void Show(GameObject go)

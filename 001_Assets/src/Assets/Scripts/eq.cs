@@ -35,5 +35,7 @@ public partial class eq : MonoBehaviour
   string name = String.Format("{0}/screen_{1}x{1}_{2}.png", Application.persistentDataPath, this.res, System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
   System.IO.File.WriteAllBytes(name, this.screenShot.EncodeToPNG());
   Debug.Log("screenshot: " + name);
+  UnityEngine.Object.Destroy(this.rt);
+  UnityEngine.Object.Destroy(this.screenShot);
  }
 }

@@ -12,6 +12,7 @@ public class labelzmiana : MonoBehaviour
 
  public void OnEnable()
  {
+  this.CancelInvoke("gunwo");
   this.InvokeRepeating("gunwo", this.freq * 2, this.freq * 2);
  }
 

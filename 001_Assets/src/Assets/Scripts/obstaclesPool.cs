@@ -44,7 +44,6 @@ public class obstaclesPool : MonoBehaviour
         {
             UnityEngine.Debug.Log(RuntimeServices.op_Addition("Not enough obstacles in pool! Adding new one. Total: ", this.obstaclesTotal));
             GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.refChild, pos, Quaternion.identity);
-            this.obstacles.Push(gameObject.transform);
             gameObject.transform.parent = this.transform;
             gameObject.SendMessage("Create");
             this.obstaclesTotal++;

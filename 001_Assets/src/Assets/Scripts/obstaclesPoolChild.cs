@@ -12,7 +12,6 @@ public class obstaclesPoolChild : MonoBehaviour
 
     public virtual void Start()
     {
-        this.isUsed = false;
         this.myTransform = this.transform;
         if ((this.pool == null))
         {

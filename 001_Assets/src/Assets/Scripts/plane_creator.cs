@@ -21,7 +21,7 @@ public class plane_creator : MonoBehaviour
 			{
 				Instantiate(plane, new Vector3(step * (j-2), -1, i *step), Quaternion.identity);
 				j=j +1;
-				yield return typeof(WaitForFixedUpdate);
+				yield return new WaitForFixedUpdate();
 			}
 			i=i +1;
 		}

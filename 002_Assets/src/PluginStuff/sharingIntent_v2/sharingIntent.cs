@@ -191,6 +191,7 @@ public class sharingIntent : MonoBehaviour {
 		screenshot.Apply();
 		
 		byte[] bytes = screenshot.EncodeToPNG();
+		Destroy(screenshot);
 		string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png"); 
 		System.IO.File.WriteAllBytes(destination, bytes);
 		
@@ -223,7 +224,7 @@ public class sharingIntent : MonoBehaviour {
 		
 		
 		// set intent type
-		intentObject.Call<AndroidJavaObject>("setType","text/plain");
+		intentObject.Call<AndroidJavaObject>("setType","image/png");
 		
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

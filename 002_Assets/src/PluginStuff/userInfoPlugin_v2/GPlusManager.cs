@@ -186,7 +186,7 @@ public class GPlusManager : MonoBehaviour {
 
 	public void ShowPlusOne(Vector2 vector){
 		AndroidJavaClass manager = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
-		manager.CallStatic("showGPlusOneButton", 1, Screen.width/2 - 19, Screen.height/2);
+		manager.CallStatic("showGPlusOneButton", 1, (int)vector.x, (int)vector.y);
 	}
 
 	public void HidePlusOne(){

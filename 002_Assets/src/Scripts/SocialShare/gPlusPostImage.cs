@@ -12,6 +12,8 @@ using UnityEngine;
             AndroidJavaObject activity = null;
                 activity = activityClass.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
             activity.CallStatic("sharePictureOnGooglePlus", bytes,msg);
+            activity.Dispose();
+            activityClass.Dispose();
         }
 
     }

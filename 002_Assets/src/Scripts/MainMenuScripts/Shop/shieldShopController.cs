@@ -56,6 +56,16 @@ public class shieldShopController : MonoBehaviour {
 
 		isShown = false;
 
+		//a jagged array isn't serialized: each category's buttons are the children of its panel
+		if (buttons == null){
+			buttons = new GameObject[categoriesPanels.Length][];
+			for (int i = 0; i < categoriesPanels.Length; i++){
+				buttons[i] = new GameObject[categoriesPanels[i].transform.childCount];
+				int j = 0;
+				foreach (Transform child in categoriesPanels[i].transform) buttons[i][j++] = child.gameObject;
+			}
+		}
+
 		if (Input.GetJoystickNames().Length > 0){
 			isDebug = false;
 			isConsole = true;
@@ -123,6 +133,9 @@ public class shieldShopController : MonoBehaviour {
 		if (isConsole || isDebug){
 			if (shop.active){
 				isActive = true;
+			}
+			else{
+				isActive = false;
 			}
 
 			if (isActive){

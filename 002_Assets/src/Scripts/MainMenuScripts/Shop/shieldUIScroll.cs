@@ -47,7 +47,7 @@ public class shieldUIScroll : MonoBehaviour {
 			if (currentButton == null && buttons.Count>0){
 				currentButton = buttons[0];
 			}
-			currentButton.SendMessage("OnHover",true,SendMessageOptions.DontRequireReceiver);
+			if (currentButton != null) currentButton.SendMessage("OnHover",true,SendMessageOptions.DontRequireReceiver);
 		}
 		else{
 			isConsole = false;
@@ -73,7 +73,7 @@ public class shieldUIScroll : MonoBehaviour {
 	void selectButton(Direction dir){
 		if (isActive){
 
-			if (currentButton == null) currentButton = buttons[0];
+			if (currentButton == null && buttons.Count>0) currentButton = buttons[0];
 
 			GameObject closest = null;
 			float dist = 0;
@@ -171,6 +171,7 @@ public class shieldUIScroll : MonoBehaviour {
 	}
 
 	void click(){
+		if (currentButton == null) return;
 		Transform[] listers = currentButton.GetComponentsInChildren<Transform>();
 
 		foreach(Transform trans in listers){
@@ -197,10 +198,10 @@ public class shieldUIScroll : MonoBehaviour {
 				isActive = true;
 				if (!isShown){
 					isShown = true;
-					if (currentButton == null){
+					if (currentButton == null && buttons.Count>0){
 						currentButton = buttons[0];
 					}
-					sendMessageToAllChildren("OnHover",currentButton,true);
+					if (currentButton != null) sendMessageToAllChildren("OnHover",currentButton,true);
 				}
 			}
 			else{
@@ -277,12 +278,12 @@ public class shieldUIScroll : MonoBehaviour {
 					//second coupler
 					if (padC.getAnalog(ControllerAnalogs.RightStickX) >= 0.5	&& !secondReachedX){
 						secondReachedX = true;
-						selectButton(Direction.up);
+						selectButton(Direction.right);
 					}
 					else if (padC.getAnalog(ControllerAnalogs.RightStickX) <= -0.5 && !secondReachedX){
 						
 						secondReachedX = true;
-						selectButton(Direction.down);
+						selectButton(Direction.left);
 					}
 					else if (padC.getAnalog(ControllerAnalogs.RightStickX) > -0.1  &&
 					         padC.getAnalog(ControllerAnalogs.RightStickX) < 0.1     ){

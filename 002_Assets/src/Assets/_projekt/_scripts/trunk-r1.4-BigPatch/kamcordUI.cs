@@ -7,7 +7,7 @@ public class kamcordUI : MonoBehaviour {
 	public GameObject vehicle;
 	public GameObject dataspin;
 	
-    void Awake() {
+    void OnEnable() {
 		Kamcord.kamcordViewDidAppear += kamcordAppeared;
 		Kamcord.kamcordViewDidDisappear += kamcordDisappeared;
 		StartCoroutine("setFacebookID");	
@@ -37,7 +37,7 @@ public class kamcordUI : MonoBehaviour {
 	void stop() {
 		StopCoroutine("tweening");
 		sprite.alpha = 1;
-		if(!Kamcord.IsEnabled() && !Kamcord.IsWhitelisted()) gameObject.GetComponent<UISprite>().alpha = 0;
+		if(!Kamcord.IsEnabled() || !Kamcord.IsWhitelisted()) gameObject.GetComponent<UISprite>().alpha = 0;
 	}
 
 	void OnClick () {

@@ -37,11 +37,11 @@ public class nvidiaCameraVisibilityTool : MonoBehaviour {
 	}
 
 	IEnumerator FindNearest () {
-		isFound = false;
-		Vector3 cPos = Vector3.zero;
 		while(true) {
+			isFound = false;
+			Vector3 cPos = Vector3.zero;
+			nearestDistance = 200;
 			foreach(Transform t in cubes) {
-				nearestDistance = 200;
 				if(t != null) {
 					float dist = Vector3.Distance(t.position, myTransform.position);
 					Debug.Log("distance: " + dist);

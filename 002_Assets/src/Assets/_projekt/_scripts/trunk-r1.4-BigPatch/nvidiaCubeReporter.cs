@@ -6,6 +6,7 @@ public class nvidiaCubeReporter : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
-		GameObject.Find("Game_Camera").GetComponent<nvidiaCameraVisibilityTool>().RemoveCube(transform);
+		GameObject cam = GameObject.Find("Game_Camera");
+		if(cam != null) cam.GetComponent<nvidiaCameraVisibilityTool>().RemoveCube(transform);
 	}
 }
