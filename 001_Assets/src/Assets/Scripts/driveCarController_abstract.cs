@@ -30,7 +30,6 @@ public partial class mainSteering : MonoBehaviour {
         TweenAlpha.Begin(near_miss_panel,0.2f,0);
         this.multiplayerRez.StopRezzing();
         this.playing = 0;
-        PlayerPrefs.SetInt("total_plays",PlayerPrefs.GetInt("total_plays") + 1);	
         
         this.isGameover = true;
         this.vehicle.rigidbody.isKinematic = true;

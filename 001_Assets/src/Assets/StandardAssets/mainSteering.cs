@@ -476,7 +476,6 @@ public partial class mainSteering : MonoBehaviour
 		this.isGameover = true;
 		this.playing = 0;
 		double challengePercentage = default(double);
-		PlayerPrefs.SetInt("total_plays", (PlayerPrefs.GetInt("total_plays") + 1));
 		PlayerPrefs.SetInt("total_score", (PlayerPrefs.GetInt("total_score") + this.score));
 		this.StopCoroutine("RenderGameUI");
 		this.CancelInvoke("InvokeMultiEvents");
