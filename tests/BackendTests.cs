@@ -155,6 +155,15 @@ public class BackendTests
         Commands.Click("data_sync");
         Phone.Wait(1.5f);
         Assert.Equal(0, Phone.Find("dataSyncPanel").GetComponent<UIPanel>().alpha);
+
+        var me = Phone.Account(b);
+        lock (b.Server.Gate) b.Server.Users.Remove(me.Uid);   // the balance query answers an error code
+        Commands.Click("data_sync");
+        Phone.Wait(1);
+        lock (b.Server.Gate) b.Server.Users[me.Uid] = me;
+        Phone.Wait(4);
+        Assert.Equal(5000, me.Vs);
+        Assert.Equal("there was a uncommon problem, please try again later", Phone.Label("dataSyncInfo"));
     }
 
     [Fact]
@@ -177,8 +186,13 @@ public class BackendTests
         Commands.Click("lastSaveLabel");
         Assert.Equal("Last save date: " + timeStamp.timestampToDate(PlayerPrefs.GetInt("lastSaveDate")), Phone.Label("lastSaveLabel"));
         Assert.True(PlayerPrefs.GetInt("lastSaveDate") > 0);
-        int uid = PlayerPrefs.GetInt("uid");
+        int uid = PlayerPrefs.GetInt("uid"), saved = PlayerPrefs.GetInt("lastSaveDate");
         Assert.Equal(7000, Phone.Account(b).Vs);
+        StandInSettings.ServerUrl = "http://127.0.0.1:1";   // the save's requests fail with a network error
+        Commands.Click("cloud_save");
+        Phone.Wait(2);
+        Assert.StartsWith("there was a network related problem", Phone.Label("cloudSaveInfoLabel"));
+        Assert.Equal(saved, PlayerPrefs.GetInt("lastSaveDate"));
 
         string second = Phone.NewFolder();
         PlayGameServices.SetAccount("g555");   // the same Google account on another phone

@@ -80,6 +80,9 @@ public class SocialTests : IDisposable
         Commands.Click("zfetchMore");
         Assert.Equal(60, Shown("friendName").Length);
         Assert.Single(Shown("zfetchMore"));
+        Commands.Click("gPlusLogin");   // the circles a second time: the first fifty again
+        Phone.Wait(1);
+        Assert.Equal(Enumerable.Range(1, 50).Select(i => "Friend " + i), Shown("friendName"));
 
         Commands.Click("friendName");
         Assert.True(Printed("shareOnGooglePlus to Friend 1 (" + PlayGameServices.Account + "-1)"));
@@ -128,6 +131,12 @@ public class SocialTests : IDisposable
         Phone.Wait(0.5f);
         Assert.Equal("failed", Phone.Label("shareStatus"));
         Assert.Empty(Shown("sharingLabel"));
+        Until(() => !Phone.Panel("panel_c").enabled);   // the picture's upload failed: said, then its panel closes
+        Assert.Equal("fail!", Phone.Label("uploadStatus"));
+        Commands.Click("gPlusSharePic");                 // Google+'s upload of it alike
+        Assert.True(Phone.Panel("panel_c").enabled);
+        Until(() => !Phone.Panel("panel_c").enabled);
+        Assert.Equal("fail!", Phone.Label("uploadStatus"));
     }
 
     [Fact]

@@ -27,6 +27,7 @@ public class DataspinManager : MonoBehaviour
 	public UILabel cloudSaveInfoLabel;
 	
 	public float saveProgress		= 0;
+	public bool saveFailed			= false;
 	
 	public json purchasesArray;
 	
@@ -107,7 +108,7 @@ public class DataspinManager : MonoBehaviour
 		jsonstring += DataspinManager.CreateJson("device_id", SystemInfo.deviceUniqueIdentifier, 1);
 		jsonstring += DataspinManager.CreateJson("device_type", SystemInfo.deviceModel, 1);
 		
-		if(PlayerPrefs.GetString("gcm")!=null)
+		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("gcm")))
 		{
 			jsonstring += DataspinManager.CreateJson("GCM_device_id", PlayerPrefs.GetString("gcm"), 1);
 			Debug.Log("GCM_device_id: " + PlayerPrefs.GetString("gcm"));
@@ -118,7 +119,7 @@ public class DataspinManager : MonoBehaviour
 			jsonstring += DataspinManager.CreateJson("ip", Network.player.ipAddress, 1);
 		}
 		
-		if(PlayerPrefs.GetString("playerId")!=null)
+		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId")))
 		{
 			jsonstring += DataspinManager.CreateJson("gpuid", PlayerPrefs.GetString("playerId"), 1);
 		}
@@ -348,6 +349,8 @@ public class DataspinManager : MonoBehaviour
 					yield return new WaitForSeconds(3);
 					TweenAlpha.Begin(dataSyncPanel, 0.5f, 0);
 				}
+			
+				yield break;
 			}
 		
 			int kasa;
@@ -452,6 +455,7 @@ public class DataspinManager : MonoBehaviour
 		bool a = true;
 		
 		saveProgress = 0;
+		saveFailed = false;
 	
 		if(Application.internetReachability != NetworkReachability.NotReachable)
 		{
@@ -481,10 +485,18 @@ public class DataspinManager : MonoBehaviour
 			
 			if(isManual == a)
 			{
-				while(saveProgress <= 1)
+				while(saveProgress <= 1 && !saveFailed)
 				{
 					cloudSaveInfoLabel.text = "progress: "+saveProgress*100+"%";
 					yield return new WaitForSeconds(0.1f);
+				}
+				
+				if(saveFailed)
+				{
+					cloudSaveInfoLabel.text = "there was a network related problem, please check your internet connection and try again later";
+					yield return new WaitForSeconds(3);
+					TweenAlpha.Begin(cloudSaveSuccessPanel, 0.5f, 0);
+					yield break;
 				}
 			
 				cloudSaveInfoLabel.text = "save complete";
@@ -660,6 +672,12 @@ public class DataspinManager : MonoBehaviour
 				}
 		
 				parsed = json.fromString(w.text);
+		
+				if(parsed.getNumber("error_code")!=0)
+				{
+					progressLoading.Stop();
+					yield break;
+				}
 		
 				coins_b = (int)float.Parse(parsed.getString("total_coins_B"), CultureInfo.InvariantCulture.NumberFormat);
 		
@@ -1112,6 +1130,7 @@ public class DataspinManager : MonoBehaviour
 		
 		if (!string.IsNullOrEmpty(w.error))
 		{
+			saveFailed = true;
 			yield break;
 		}
 		
@@ -1182,6 +1201,7 @@ public class DataspinManager : MonoBehaviour
 		if (!string.IsNullOrEmpty(w.error))
 		{
 			print("Error: "+w.error);
+			saveFailed = true;
 			yield break;
 		}
 		
@@ -1191,7 +1211,7 @@ public class DataspinManager : MonoBehaviour
 	
 	public static IEnumerator RegisterID()
 	{
-		if(PlayerPrefs.GetString("playerId")!=null)
+		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId")))
 		{
 			log("gpgs register...");
 			string jsonstring = "{";
@@ -1219,7 +1239,7 @@ public class DataspinManager : MonoBehaviour
 	
 	public IEnumerator nonStaticRegisterID()
 	{
-		if(PlayerPrefs.GetString("playerId")!=null)
+		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("playerId")))
 		{
 			log("gpgs register...");
 			string jsonstring = "{";

@@ -51,6 +51,7 @@ public class gPlusJSListener : MonoBehaviour
 		{
 			Destroy(ui);
 		}
+		this.i=0;
 		
 		ShowItems(50);
 		
@@ -102,6 +103,10 @@ public class gPlusJSListener : MonoBehaviour
 		if(!String.IsNullOrEmpty(w.error)) 
 		{
 			print(w.error);
+			this.statusLabel.text="fail!";
+			yield return StartCoroutine(WaitInTimescaleZero(2));
+			(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = false;
+			(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 0;
 		}
 		else{
 			print(w.text);

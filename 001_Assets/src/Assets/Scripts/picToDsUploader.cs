@@ -36,6 +36,10 @@ public class picToDsUploader : MonoBehaviour
 		if (!(string.IsNullOrEmpty(w.error)))
 		{
 			print(w.error);
+			statusLabel.text = "fail!";
+			yield return StartCoroutine(WaitInTimescaleZero(2f));
+			((UIPanel)(panel_c.GetComponent(typeof(UIPanel)))).enabled = false;
+			((UIPanel)(panel_c.GetComponent(typeof(UIPanel)))).alpha = 0f;
 		}
 		else
 		{
