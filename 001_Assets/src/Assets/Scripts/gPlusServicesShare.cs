@@ -22,7 +22,7 @@ public class gPlusServicesShare : MonoBehaviour
 		{
 			shareMsg="Just played Voxel Rush. Awesome! Check it out. #voxelrush";
 		}
-		if(los==1)
+		else if(los==1)
 		{
 			shareMsg ="Wow! Rush indeed! A must-play game! #voxelrush";
 		}else{

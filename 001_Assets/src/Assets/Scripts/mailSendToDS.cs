@@ -13,7 +13,7 @@ public class mailSendToDS : UnityEngine.MonoBehaviour
     string url = null;
     url = "http://prod.dataspin.io/entrypoint.php?action=register_email";
     url += "&email=";
-    url += label.text;
+    url += UnityEngine.WWW.EscapeURL(label.text);
     url += "&device_id=";
     url += UnityEngine.SystemInfo.deviceUniqueIdentifier;
     UnityEngine.WWW w = new UnityEngine.WWW(url);

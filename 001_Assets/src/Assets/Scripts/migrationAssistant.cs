@@ -21,6 +21,7 @@ public class migrationAssistant : MonoBehaviour {
 		if(status == "wpisz"){
 			path = Application.persistentDataPath;
 			index = path.IndexOf("com.");
+			if(index == -1) { print("index -1, .com not found"); yield break; }
 			sciezka = path.Substring(0, index);
 			Debug.Log((string)(sciezka));
 			data = "voxel rush migration assistant";

@@ -18,6 +18,10 @@ public class shareStart : MonoBehaviour
 			{
 				print("internet Connection: OK");
 			}
+			else
+			{
+				GameObject.Find("SocialListener").SendMessage("ShareFailed");
+			}
 
 		}
 		else
