@@ -43,7 +43,7 @@ public partial class Server
         switch (F("action"))   // actions that also answer an unknown sender
         {
             case "getuid": return GetUid();
-            case "getcoinsamount": // an unknown user still gets the numeric strings: GetBalance and CloudLoad parse them unchecked
+            case "getcoinsamount": // an unknown user still gets the numeric strings: GetBalance parses them unchecked
                 return u == null ? Err("unknown user", new object[] { "device_id", 0 }.Concat(Balances(null)).ToArray()) : Ok(Balances(u));
             case "getappitems": return AppItems(u);
             case "register_email": return RegisterEmail(u);
