@@ -23,56 +23,56 @@ public class migrationAssistant : MonoBehaviour {
 			index = path.IndexOf("com.");
 			if(index == -1) { print("index -1, .com not found"); yield break; }
 			sciezka = path.Substring(0, index);
-			Debug.Log((string)(sciezka));
+			Debug.Log(sciezka);
 			data = "voxel rush migration assistant";
-			data = (string)(data) + "\n";
-			data = (string)(data) + SystemInfo.deviceUniqueIdentifier.ToString();
-			data = (string)(data) + "\n";
-			data = (string)(data) + CryptoWriteToData("cash");
+			data += "\n";
+			data += SystemInfo.deviceUniqueIdentifier.ToString();
+			data += "\n";
+			data += CryptoWriteToData("cash");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + WriteToData("total_score");
-			data = (string)(data) + WriteToData("total_plays");
-			data = (string)(data) + WriteToData("total_distance");
-			data = (string)(data) + WriteToData("time_played");
-			data = (string)(data) + WriteToData("total_misses");
-			data = (string)(data) + CryptoWriteToData("immune_level");
+			data += WriteToData("total_score");
+			data += WriteToData("total_plays");
+			data += WriteToData("total_distance");
+			data += WriteToData("time_played");
+			data += WriteToData("total_misses");
+			data += CryptoWriteToData("immune_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("slowmo_level");
+			data += CryptoWriteToData("slowmo_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("freq_level");
+			data += CryptoWriteToData("freq_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("points_level");
+			data += CryptoWriteToData("points_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("accel_level");
+			data += CryptoWriteToData("accel_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("rebirth_level");
+			data += CryptoWriteToData("rebirth_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("event_f_level");
+			data += CryptoWriteToData("event_f_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + CryptoWriteToData("event_b_level");
+			data += CryptoWriteToData("event_b_level");
 			yield return new WaitForSeconds(0.1f);
-			data = (string)(data) + PlayerPrefs.GetString("hello_cheater");
-			print((object)(data));
-			System.IO.File.WriteAllText((string)((string)(sciezka) + "VR_migration.txt"), (string)(data));
-			print((object)("wrting ended"));
+			data += PlayerPrefs.GetString("hello_cheater");
+			print(data);
+			System.IO.File.WriteAllText(sciezka + "VR_migration.txt", data);
+			print("wrting ended");
 		}
 		else {
 			if(status == "wczytaj") {
-				if((int)(CryptoPlayerPrefs.GetInt("migrated")) == 0) {
+				if(CryptoPlayerPrefs.GetInt("migrated") == 0) {
 					path = Application.persistentDataPath;
 					index = path.IndexOf("com.");
-					if((int)(index) != -1) {
+					if(index != -1) {
 						sciezka = path.Substring(0, index);
-						if(System.IO.File.Exists((string)((string)(sciezka) + "VR_migration.txt"))) {
-							print((object)("migration file detected. Reading..."));
-							((Behaviour)((UIPanel)(GameObject.Find("migration_panel").GetComponent(typeof(UIPanel))))).enabled = true;
-							TweenAlpha.Begin((GameObject)(GameObject.Find("migration_panel")), (float)(0.5f), (float)(1));
+						if(System.IO.File.Exists(sciezka + "VR_migration.txt")) {
+							print("migration file detected. Reading...");
+							((UIPanel)GameObject.Find("migration_panel").GetComponent(typeof(UIPanel))).enabled = true;
+							TweenAlpha.Begin(GameObject.Find("migration_panel"), 0.5f, 1);
 							migrationInfo.text = "our system detected \nthat you were playing voxel rush before.\nyour progress is being transferred...";
-							dataRead = System.IO.File.ReadAllLines((string)((string)(sciezka) + "VR_migration.txt"));
-							if((string)(dataRead[0]) == "voxel rush migration assistant") {
-								print((object)(dataRead[0]));
-								if((string)(dataRead[1]) == SystemInfo.deviceUniqueIdentifier) {
-									print((object)("Correct device. Transfering progress to new client."));
+							dataRead = System.IO.File.ReadAllLines(sciezka + "VR_migration.txt");
+							if(dataRead[0] == "voxel rush migration assistant") {
+								print(dataRead[0]);
+								if(dataRead[1] == SystemInfo.deviceUniqueIdentifier) {
+									print("Correct device. Transfering progress to new client.");
 									CryptoPlayerPrefs.SetInt("cash", int.Parse(dataRead[2]));
 									PlayerPrefs.SetInt("total_score", int.Parse(dataRead[3]));
 									PlayerPrefs.SetInt("total_plays", int.Parse(dataRead[4]));
@@ -87,52 +87,49 @@ public class migrationAssistant : MonoBehaviour {
 									CryptoPlayerPrefs.SetInt("rebirth_level", int.Parse(dataRead[13]));
 									CryptoPlayerPrefs.SetInt("event_f_level", int.Parse(dataRead[14]));
 									CryptoPlayerPrefs.SetInt("event_b_level", int.Parse(dataRead[15]));
-									print((object)("migration ended"));
+									print("migration ended");
 									CryptoPlayerPrefs.SetInt("migrated", 1);
 									migrationInfo.text = "So you've played Voxel Rush before?\nWe're glad you're enjoying the game!\nYour scores and purchases \nhave been transferred successfully. ";
 								}
 								else {
-									print((object)("wrong device id"));
+									print("wrong device id");
 									migrationInfo.text = "our system detected \nthat you were playing voxel rush before.\nERROR: wrong device_id";
 								}
 							}
 							else {
-								print((object)("file corrupted"));
+								print("file corrupted");
 								migrationInfo.text = "our system detected \nthat you were playing voxel rush before.\nError: file corrupted";
 							}
 						}
-						else print((object)("File does not exist."));
+						else print("File does not exist.");
 					}
-					else print((object)("index -1, .com not found"));
+					else print("index -1, .com not found");
 				}
-				else print((object)("arleady migrated"));
+				else print("arleady migrated");
 			}
 		}
-		yield break;
 	}
 	
 	public virtual string WriteToData( string playerPref ) {
 		
-		string returnData = (string)(null);
-		returnData = System.Convert.ToInt32(PlayerPrefs.GetInt(playerPref)).ToString();
-		returnData = (string)(returnData) + "\n";
+		string returnData = System.Convert.ToInt32(PlayerPrefs.GetInt(playerPref)).ToString();
+		returnData += "\n";
 		return returnData;
 	}
 	
 	public virtual string CryptoWriteToData( string playerPref ) {
 		
-		string returnData = (string)(null);
-		returnData = System.Convert.ToInt32(CryptoPlayerPrefs.GetInt(playerPref)).ToString();
-		returnData = (string)(returnData) + "\n";
+		string returnData = System.Convert.ToInt32(CryptoPlayerPrefs.GetInt(playerPref)).ToString();
+		returnData += "\n";
 		return returnData;
 	}
 	
 	public virtual void PrintData( string[]  dataRead ) {
 		
 		int i= 0;
-		for (; (int)(i) < 17; i++) {
+		for (; i < 17; i++) {
 			
-			print((object)(dataRead[i]));
+			print(dataRead[i]);
 		}
 	}
 	
