@@ -33,7 +33,6 @@ public class getWarWidget : MonoBehaviour
 
  public IEnumerator Start()
  {
-  bool b = true;
   if (!(this.downloaded))
   {
    int i = 0;
@@ -55,27 +54,26 @@ public class getWarWidget : MonoBehaviour
      this.challengesArray = parsed.getArray("challenges");
      while (i < this.challengesArray.length())
      {
-      json obj = null;
-      obj = this.challengesArray.getObject(i);
-      if (obj.getString("platform_challenge") == "1")
+      json challenge = this.challengesArray.getObject(i);
+      if (challenge.getString("platform_challenge") == "1")
       {
-       if (UnityBuiltins.parseInt(obj.getString("start_time")) <= timeStamp.TimestampNow())
+       if (UnityBuiltins.parseInt(challenge.getString("start_time")) <= timeStamp.TimestampNow())
        {
         this.thereIs = true;
         NGUITools.SetActive(this.thereIsWarObject, true);
-        float iosSkill = UnityBuiltins.parseInt(obj.getString("score_total_ios")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(obj.getString("players_no_ios")));
-        float androidSkill = UnityBuiltins.parseInt(obj.getString("score_total_android")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(obj.getString("players_no_android")));
+        float iosSkill = UnityBuiltins.parseInt(challenge.getString("score_total_ios")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(challenge.getString("players_no_ios")));
+        float androidSkill = UnityBuiltins.parseInt(challenge.getString("score_total_android")) * 1f / Mathf.Max(1, UnityBuiltins.parseInt(challenge.getString("players_no_android")));
         this.slider.sliderValue = iosSkill + androidSkill > 0 ? iosSkill * 1f / (iosSkill * 1f + androidSkill * 1f) : 0;
        }
        else
        {
         this.foundButDidNotStarted = true;
-        this.warStartDate = UnityBuiltins.parseInt(obj.getString("start_time"));
+        this.warStartDate = UnityBuiltins.parseInt(challenge.getString("start_time"));
         NGUITools.SetActive(this.thereIsWarObject, true);
         NGUITools.SetActive(this.noWarObject, true);
         NGUITools.SetActive(this.warObject, false);
         TweenPosition.Begin(this.thereIsWarObject, 1f, this.toPosition);
-        this.toStartDateLabel.text = timeStamp.timeToWarStart(UnityBuiltins.parseInt(obj.getString("start_time")));
+        this.toStartDateLabel.text = timeStamp.timeToWarStart(UnityBuiltins.parseInt(challenge.getString("start_time")));
         break;
        }
       }
@@ -85,7 +83,7 @@ public class getWarWidget : MonoBehaviour
 
      if (!(this.thereIs))
      {
-      if (this.foundButDidNotStarted == b)
+      if (this.foundButDidNotStarted)
       {
        NGUITools.SetActive(this.thereIsWarObject, true);
        NGUITools.SetActive(this.noWarObject, true);
