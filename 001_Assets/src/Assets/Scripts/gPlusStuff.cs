@@ -34,14 +34,13 @@ public class gPlusStuff : MonoBehaviour
 		string mojeNick=PlayerPrefs.GetString("yourname");
 		foreach(GameObject ui in nicki)
 		{
-			(ui.GetComponent<UILabel>() as UILabel).text=mojeNick;
+			ui.GetComponent<UILabel>().text=mojeNick;
 		}
 	}
 
 	public virtual void OnSignedIn ()
 	{
-		bool cyc=true;
-		if(PlayGameServices.isSignedIn()==cyc)
+		if(PlayGameServices.isSignedIn())
 		{
 			this.statusLabel.text="Signed in";
 			log("signed in!");
@@ -82,15 +81,14 @@ public class gPlusStuff : MonoBehaviour
 
 	public virtual IEnumerator AuthFailed (string msg)
 	{
-		bool cyc=true;//typu true
 		log("auth failed");
 		WWW testPing=new WWW("http://www.google.com");
 		yield return testPing;
-		if(string.IsNullOrEmpty(testPing.error)==cyc)
+		if(string.IsNullOrEmpty(testPing.error))
 		{
 			testPing=new WWW("http://www.dataspin.io");
 			yield return testPing;
-			if(string.IsNullOrEmpty(testPing.error)==cyc)
+			if(string.IsNullOrEmpty(testPing.error))
 			{
 				print("internet Connection: OK");
 			}
