@@ -8,9 +8,7 @@ public class checkPromo : MonoBehaviour {
 	
 	public virtual void Start () {
 	
-		bool ok = true;
-		
-		if(DataspinPrices.connectionEstablished == ok)
+		if(DataspinPrices.connectionEstablished)
 		{
 		
 			if(DataspinPrices.isPromo(sku) != 0)

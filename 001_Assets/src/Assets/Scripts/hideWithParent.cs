@@ -10,10 +10,9 @@ public class hideWithParent : MonoBehaviour
 
     public virtual void Update()
     {
-        bool a = true;
         if (!((this.parent.GetComponent(typeof(UIPanel)) as UIPanel).alpha >= 0.95f))
         {
-            if ((this.dissappeared == a))
+            if (this.dissappeared)
             {
                 return;
             }
@@ -24,8 +23,6 @@ public class hideWithParent : MonoBehaviour
         {
             this.dissappeared = false;
         }
-
-        return;
     }
 
     public virtual IEnumerator Hide()

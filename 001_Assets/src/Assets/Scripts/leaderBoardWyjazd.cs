@@ -56,10 +56,8 @@ dragging = true;
   }
 
 
-public void OnPress (bool p) {
-bool pp = true;
-
-  if(p == pp)
+public void OnPress (bool isPressed) {
+  if(isPressed)
   {
   fbTouchArea.SendMessage("Check");
   }
