@@ -37,9 +37,7 @@ id = prefix+i;
 
 
 public void SubmitScore (string name, int wynik) {
-int i;
-
-i = 0;
+int i = 0;
 lastpos = 23;
 
 while (wyniki[i] > wynik) {
@@ -57,8 +55,7 @@ RenderHighscores();
 }
 
 public void PrzesunWdol (int param) {
-int i;
-i = 15;
+int i = 15;
 while (i >= param) {
 wyniki[i+1] = wyniki[i];
 nicki[i+1] = nicki[i];

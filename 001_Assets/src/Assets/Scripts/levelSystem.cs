@@ -89,9 +89,8 @@ public IEnumerator AddExp (int exp) {
   
     rankNameLabel.text = titles[current_level];
     rankNumberLabel.text = current_level.ToString();
-  float progress2;
   
-  progress2 = experience*1f/levelCaps[current_level];
+  float progress2 = experience*1f/levelCaps[current_level];
   
   rankExpBar.sliderValue = progress2;
   rankExpUntil.text = (levelCaps[current_level] - experience).ToString() + " meters until rank up";
@@ -145,8 +144,7 @@ public IEnumerator Render () {
   rank2.text = "Rank " + current_level + " " + titles[current_level];
   rank3.text = "Rank " + current_level + " " + titles[current_level];
   progressLevelUpLabel2.text = experience  + "/" + levelCaps[current_level]+" meters";
-  float progress;
-  progress = experience*1f/levelCaps[current_level];
+  float progress = experience*1f/levelCaps[current_level];
   progressBar.sliderValue = progress;
   progressBar2.sliderValue = progress;
   
@@ -167,8 +165,7 @@ public IEnumerator Disort (int phases, GameObject co) {
 
 public IEnumerator Odlicz (int azDo) {
   int i = 0;
-  float czas;
-  czas = 1f/azDo;
+  float czas = 1f/azDo;
   while(i < azDo)
   {
     i++;

@@ -8,10 +8,9 @@ public class mailSendToDS : UnityEngine.MonoBehaviour
    
    public System.Collections.IEnumerator OnClick() 
    {
-  ((UIWidget)statusLabel).alpha = 0;
+  statusLabel.alpha = 0;
   this.loadingCircle.Hejka();
-    string url = null;
-    url = "http://prod.dataspin.io/entrypoint.php?action=register_email";
+    string url = "http://prod.dataspin.io/entrypoint.php?action=register_email";
     url += "&email=";
     url += UnityEngine.WWW.EscapeURL(label.text);
     url += "&device_id=";
@@ -20,13 +19,13 @@ public class mailSendToDS : UnityEngine.MonoBehaviour
     yield return w;
    if ((!string.IsNullOrEmpty(w.error)))  { 
 
-((UIWidget)statusLabel).alpha = 1;
+statusLabel.alpha = 1;
 UnityEngine.Debug.Log("PROBLEM SZERLOKU");
 statusLabel.text = "there was a problem";
 this.loadingCircle.Stop();
 	} else { 
 
-((UIWidget)statusLabel).alpha = 1;
+statusLabel.alpha = 1;
 statusLabel.text = "submitted\ncheck your mail for confirmation";
 UnityEngine.PlayerPrefs.SetString("cloudAccount",this.label.text);
 this.addDeviceManager.Refresh();
