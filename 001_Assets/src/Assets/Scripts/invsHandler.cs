@@ -19,7 +19,7 @@ public class invsHandler : MonoBehaviour
    if (i != p)
    {
     labels[i].alpha = 0.5f;
-    TweenAlpha.Begin(((GameObject)panels[i]), 0.5f, (float)0);
+    TweenAlpha.Begin(panels[i], 0.5f, 0);
    }
   }
 
@@ -65,11 +65,11 @@ public class invsHandler : MonoBehaviour
   }
  }
 
- public IEnumerator HidePanel(GameObject ga)
+ public IEnumerator HidePanel(GameObject panel)
  {
-  TweenAlpha.Begin(ga, 0.5f, (float)0);
+  TweenAlpha.Begin(panel, 0.5f, 0);
   yield return new WaitForSeconds(0.5f);
-  ((UIPanel)ga.GetComponent(typeof(UIPanel))).enabled = false;
-  NGUITools.SetActive(ga, false);
+  ((UIPanel)panel.GetComponent(typeof(UIPanel))).enabled = false;
+  NGUITools.SetActive(panel, false);
  }
 }

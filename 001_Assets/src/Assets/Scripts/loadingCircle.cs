@@ -7,7 +7,7 @@ public class loadingCircle : UnityEngine.MonoBehaviour
    public int tryb;
    public void  Hejka()
    {
-  ((UIWidget)(UISprite)(object)((UnityEngine.Component)this).gameObject.GetComponent(typeof(UISprite))).alpha = 0.1f;
+  ((UISprite)gameObject.GetComponent(typeof(UISprite))).alpha = 0.1f;
   InvokeRepeating("Anim",timeStep,timeStep);
    }
    
@@ -34,7 +34,7 @@ sprite.fillAmount = (float)fill;
 	} 
    public void  Stop() 
    {
-  ((UIWidget)(UISprite)(object)((UnityEngine.Component)this).gameObject.GetComponent(typeof(UISprite))).alpha = 0;
+  ((UISprite)gameObject.GetComponent(typeof(UISprite))).alpha = 0;
   CancelInvoke("Anim");
   CancelInvoke("Anim");
   CancelInvoke("Anim");

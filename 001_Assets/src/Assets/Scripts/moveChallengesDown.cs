@@ -22,7 +22,7 @@ public class moveChallengesDown : MonoBehaviour {
 	public float czas;
 	
 	public virtual void OnClick() {
-		if((int)(stan) == 0) {
+		if(stan == 0) {
 			Show();
 			stan = 1;
 		}
@@ -34,16 +34,16 @@ public class moveChallengesDown : MonoBehaviour {
 	
 	public virtual void Show() {
 		
-		iTween.MoveTo(thing_a, (System.Collections.Hashtable)(new Hashtable() {{axis,pos_1_a},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}}));
+		iTween.MoveTo(thing_a, new Hashtable() {{axis,pos_1_a},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}});
 		
-		iTween.MoveTo(thing_b, (System.Collections.Hashtable)(new Hashtable() {{axis,pos_1_b},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}}));
+		iTween.MoveTo(thing_b, new Hashtable() {{axis,pos_1_b},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}});
 	}
 	
 	public virtual void Hide() {
 		
-		iTween.MoveTo(thing_a, (System.Collections.Hashtable)(new Hashtable() {{axis,pos_2_a},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}}));
+		iTween.MoveTo(thing_a, new Hashtable() {{axis,pos_2_a},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}});
 		
-		iTween.MoveTo(thing_b, (System.Collections.Hashtable)(new Hashtable() {{axis,pos_2_b},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}}));
+		iTween.MoveTo(thing_b, new Hashtable() {{axis,pos_2_b},{"islocal",true},{"ignoretimescale",true},{"easetype","easeInOutCubic"},{"time",czas}});
 	}
 	
 	public virtual void Main() {
