@@ -7,7 +7,7 @@ public class bonux_LGC : MonoBehaviour {
 	public int zaczynom;
 	
 	public virtual int LGC_rand ( int seed ,   int a ,   int c ,   int m ) {
-		if((int)(zaczynom) == 1) x = seed;
+		if(zaczynom == 1) x = seed;
 		
 		zaczynom = 0;
 		
