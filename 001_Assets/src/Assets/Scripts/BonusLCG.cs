@@ -23,6 +23,5 @@ public class BonusLCG : MonoBehaviour
     {
         this.zaczynom = 1;
         this.x = seed;
-        return;
     }
 }

@@ -23,6 +23,5 @@ public class EventLCG : MonoBehaviour
     {
         this.zaczynom = 1;
         this.x = seed;
-        return;
     }
 }

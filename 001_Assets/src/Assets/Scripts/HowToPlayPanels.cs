@@ -29,8 +29,6 @@ public class HowToPlayPanels : MonoBehaviour
             }
 
         }
-
-        return;
     }
 
     public virtual void selectButton(Direction dir)
@@ -60,8 +58,6 @@ public class HowToPlayPanels : MonoBehaviour
             this.Show(this.categories[this.activePanelIndex]);
             this.StartCoroutine(this.Hide(this.categories[a]));
         }
-
-        return;
     }
 
     public virtual IEnumerator Hide(GameObject go)
@@ -78,7 +74,6 @@ public class HowToPlayPanels : MonoBehaviour
     {
         (go.GetComponent(typeof(UIPanel)) as UIPanel).enabled = true;
         TweenAlpha.Begin(go, 0.5f, 1f);
-        return;
     }
 
     public virtual void Update()
@@ -142,8 +137,6 @@ public class HowToPlayPanels : MonoBehaviour
             }
 
         }
-
-        return;
     }
 }
 

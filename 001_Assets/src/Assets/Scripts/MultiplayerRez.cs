@@ -27,7 +27,6 @@ public class MultiplayerRez : MonoBehaviour
         this.InvokeRepeating("Rez", this.rez_freq, this.rez_freq);
         this.InvokeRepeating("BonusRez", 2f, 2f);
         this.InvokeRepeating("IncrementDifficulty", 2.5f, 2.5f);
-        return;
     }
 
     public virtual void StopRezzing()
@@ -35,7 +34,6 @@ public class MultiplayerRez : MonoBehaviour
         this.CancelInvoke("Rez");
         this.CancelInvoke("IncrementDifficulty");
         this.CancelInvoke("BonusRez");
-        return;
     }
 
     public virtual void IncrementDifficulty()
@@ -47,8 +45,6 @@ public class MultiplayerRez : MonoBehaviour
             this.CancelInvoke("Rez");
             this.InvokeRepeating("Rez", this.rez_freq, this.rez_freq);
         }
-
-        return;
     }
 
     public virtual void Rez()
@@ -66,8 +62,6 @@ public class MultiplayerRez : MonoBehaviour
 
             UnityEngine.Object.Instantiate(this.multiPlayerObstacle, this.mainSteering.obecna_pozycja + new Vector3(this.LGC.LGC_rand(this.seed, 13, 7, 817) - 400, (float)0, (float)380), this.kwaternion);
         }
-
-        return;
     }
 
     public virtual void BonusRez()
@@ -79,7 +73,5 @@ public class MultiplayerRez : MonoBehaviour
         {
             UnityEngine.Object.Instantiate(this.nvidia_cube, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 211) - 107, 1.9f, (float)600), Quaternion.identity);
         }
-
-        return;
     }
 }

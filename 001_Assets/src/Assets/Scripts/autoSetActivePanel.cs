@@ -15,7 +15,6 @@ public class autoSetActivePanel : MonoBehaviour
     {
         this.announcedShown = true;
         this.announcedHidden = true;
-        return;
     }
 
     public virtual void Update()
@@ -38,6 +37,5 @@ public class autoSetActivePanel : MonoBehaviour
             this.announcedShown = true;
             this.escapeHW.SetActive(this.shownNumber);
         }
-        return;
     }
 }
