@@ -33,9 +33,8 @@ public class HowToPlayPanels : MonoBehaviour
 
     public virtual void selectButton(Direction dir)
     {
-        Direction direction = dir;
-        int a = this.activePanelIndex;
-        if ((direction != Direction.left))
+        int previousIndex = this.activePanelIndex;
+        if ((dir != Direction.left))
         {
             if ((this.activePanelIndex < this.categories.Length - 1))
             {
@@ -52,11 +51,11 @@ public class HowToPlayPanels : MonoBehaviour
 
         }
 
-        if ((a != this.activePanelIndex))
+        if ((previousIndex != this.activePanelIndex))
         {
             UnityEngine.Debug.Log("category changed");
             this.Show(this.categories[this.activePanelIndex]);
-            this.StartCoroutine(this.Hide(this.categories[a]));
+            this.StartCoroutine(this.Hide(this.categories[previousIndex]));
         }
     }
 
