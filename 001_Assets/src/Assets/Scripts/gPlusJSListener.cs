@@ -84,15 +84,12 @@ public class gPlusJSListener : MonoBehaviour
 		(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = true;
 		(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 1;
 		this.statusLabel.text="Uploading...";
-		Texture2D texture=null;
-		texture=screenshot;
+		Texture2D texture=screenshot;
 		JPGEncoder encoder= new JPGEncoder(texture, 80f);
 		while (!encoder.isDone) yield return null;
 		byte[] bytes=encoder.GetBytes();
-		string ciong=null;
-		ciong=Convert.ToBase64String(bytes);
-		string url=null;
-		url="http://uploads.example/store_picture.php";
+		string ciong=Convert.ToBase64String(bytes);
+		string url="http://uploads.example/store_picture.php";
 		WWWForm form= new WWWForm();
 		form.AddField("bd",ciong);
 		form.AddField("un",UnityEngine.Random.Range(0,10000000)+"_"+SystemInfo.deviceUniqueIdentifier);
@@ -110,17 +107,15 @@ public class gPlusJSListener : MonoBehaviour
 		}
 		else{
 			print(w.text);
-			json m=null;
-			string s=null;
-			m=json.fromString(w.text);
+			json m=json.fromString(w.text);
 			if(m.getString("result")=="OK")
 			{
-				s=m.getString("link");
+				string link=m.getString("link");
 				this.statusLabel.text="Uploaded!";
 				yield return StartCoroutine(WaitInTimescaleZero(2));
 				(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = false;
 				(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 0;
-				this.gameObject.SendMessage("recieveLinkToPic",s);
+				this.gameObject.SendMessage("recieveLinkToPic",link);
 				this.gameObject.SendMessage("PublishPic");
 			}else{
 				this.statusLabel.text="fail!";
