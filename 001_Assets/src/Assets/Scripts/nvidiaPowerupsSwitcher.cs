@@ -26,15 +26,13 @@ public class nvidiaPowerupsSwitcher : MonoBehaviour
         {
             ((mainSteering)UnityEngine.Object.FindObjectOfType(typeof(mainSteering))).nvidia_event = true;
             NGUITools.SetActive(this.nvidiaSponsoredGameObject, true);
-            int c = 0;
-            GameObject[] d = this.cells;
-            for (int i = d.Length; c < i; c++)
+            int index = 0;
+            GameObject[] cells = this.cells;
+            for (int count = cells.Length; index < count; index++)
             {
-                GameObject f = d[c];
-                NGUITools.SetActive(f, false);
+                GameObject cell = cells[index];
+                NGUITools.SetActive(cell, false);
             }
         }
-
-        return;
     }
 }
