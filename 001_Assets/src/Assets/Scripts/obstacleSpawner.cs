@@ -21,7 +21,6 @@ public float zBase;
 
 public virtual void Start (  )  {
     StartCoroutine ( "Spawn" ) ;
-    return;
 }
 
 public virtual IEnumerator Spawn (  )  {

@@ -28,7 +28,6 @@ public class obstaclesPool : MonoBehaviour
         }
 
         UnityEngine.Debug.Log(RuntimeServices.op_Addition("Total obstacles: ", this.obstaclesTotal));
-        return;
     }
 
     public virtual void Rez(Vector3 pos, Quaternion rot)
@@ -48,8 +47,6 @@ public class obstaclesPool : MonoBehaviour
             gameObject.SendMessage("Create");
             this.obstaclesTotal++;
         }
-
-        return;
     }
 
     public virtual void ReportAvailability(Transform go) => this.obstacles.Push(go);
@@ -72,6 +69,5 @@ public class obstaclesPool : MonoBehaviour
         }
 
         UnityEngine.Debug.Log(RuntimeServices.op_Addition("reseting pool! total: ", this.obstaclesTotal));
-        return;
     }
 }

@@ -17,8 +17,6 @@ public class obstaclesPoolChild : MonoBehaviour
         {
             this.pool = this.myTransform.parent.GetComponent(typeof(obstaclesPool)) as obstaclesPool;
         }
-
-        return;
     }
 
     public virtual void Die() => this.StopCoroutine("ReportAvailability");
@@ -30,7 +28,6 @@ public class obstaclesPoolChild : MonoBehaviour
         this.losowana = UnityEngine.Random.Range(10, 30);
         this.transform.localScale = new Vector3(this.losowana, UnityEngine.Random.Range(50, 250), this.losowana);
         this.StartCoroutine("ReportAvailability");
-        return;
     }
 
     public virtual IEnumerator ReportAvailability()
@@ -42,35 +39,30 @@ public class obstaclesPoolChild : MonoBehaviour
 
     public virtual void Crook()
     {
-        Vector3 a = new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10));
-        Quaternion b = this.gameObject.transform.rotation;
-        b.eulerAngles = a;
-        this.gameObject.transform.rotation = b;
-        return;
+        Vector3 angles = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10));
+        Quaternion rotation = this.gameObject.transform.rotation;
+        rotation.eulerAngles = angles;
+        this.gameObject.transform.rotation = rotation;
     }
 
     public virtual void Straighten()
     {
         this.gameObject.transform.rotation = Quaternion.identity;
-        return;
     }
 
     public virtual void Castling()
     {
-        bool a = true;
-        if ((this.isUsed == a))
+        if (this.isUsed)
         {
             if ((UnityEngine.Random.Range(0, 100) % 2 == 0))
             {
-                TweenPosition.Begin(this.gameObject, 1f, this.myTransform.localPosition + new Vector3(50, (float)0, (float)0));
+                TweenPosition.Begin(this.gameObject, 1f, this.myTransform.localPosition + new Vector3(50, 0, 0));
             }
             else
             {
-                TweenPosition.Begin(this.gameObject, 1f, this.myTransform.localPosition + new Vector3(-50, (float)0, (float)0));
+                TweenPosition.Begin(this.gameObject, 1f, this.myTransform.localPosition + new Vector3(-50, 0, 0));
             }
 
         }
-
-        return;
     }
 }
