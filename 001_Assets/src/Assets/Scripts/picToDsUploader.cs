@@ -14,18 +14,15 @@ public class picToDsUploader : MonoBehaviour
 		((UIPanel)(panel_c.GetComponent(typeof(UIPanel)))).enabled = true;
 		((UIPanel)(panel_c.GetComponent(typeof(UIPanel)))).alpha = 1f;
 		statusLabel.text = "Uploading...";
-		Texture2D texture = null;
-		texture = screenshot;
+		Texture2D texture = screenshot;
 		JPGEncoder encoder = new JPGEncoder(texture, 80f);
 		while (!(encoder.isDone))
 		{
 			yield return null;
 		}
 		byte[] bytes = encoder.GetBytes();
-		string bytesS = null;
-		bytesS = System.Convert.ToBase64String(bytes);
-		string url = null;
-		url = "http://uploads.example/store_picture.php";
+		string bytesS = System.Convert.ToBase64String(bytes);
+		string url = "http://uploads.example/store_picture.php";
 		WWWForm form = new WWWForm();
 		form.AddField("bd", bytesS);
 		form.AddField("un", (Random.Range(0, 10000000) + "_" + SystemInfo.deviceUniqueIdentifier));
@@ -44,12 +41,10 @@ public class picToDsUploader : MonoBehaviour
 		else
 		{
 			print(w.text);
-			json obj = null;
-			string linkToImg = null;
-			obj = json.fromString(w.text);
-			if (obj.getString("result") == "OK")
+			json response = json.fromString(w.text);
+			if (response.getString("result") == "OK")
 			{
-				linkToImg = obj.getString("link");
+				string linkToImg = response.getString("link");
 				statusLabel.text = "Uploaded!";
 				yield return StartCoroutine(WaitInTimescaleZero(1f));
 				((UIPanel)(panel_c.GetComponent(typeof(UIPanel)))).enabled = false;
