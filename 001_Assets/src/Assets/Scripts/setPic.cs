@@ -22,9 +22,8 @@ public class setPic : MonoBehaviour
 	// Use this for initialization
 	public IEnumerator Start ()
 	{
-		bool b = true;
 		yield return new WaitForSeconds (1);
-		if (PlayGameServices.isSignedIn () == b)
+		if (PlayGameServices.isSignedIn ())
 			SetPic ();
 	}
 

@@ -6,15 +6,14 @@ public class shareStart : MonoBehaviour
 {
 	public IEnumerator OnClick()
 	{
-		bool Zero = true;
 		GameObject.Find("SocialListener").SendMessage("ShareStart");
 		WWW testPing = new WWW("http://www.google.com");
 		yield return testPing;
-		if (string.IsNullOrEmpty(testPing.error) == Zero)
+		if (string.IsNullOrEmpty(testPing.error))
 		{
 			testPing = new WWW("https://www.facebook.com/");
 			yield return testPing;
-			if (string.IsNullOrEmpty(testPing.error) == Zero)
+			if (string.IsNullOrEmpty(testPing.error))
 			{
 				print("internet Connection: OK");
 			}
