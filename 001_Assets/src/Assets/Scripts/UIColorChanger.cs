@@ -77,9 +77,8 @@ public class UIColorChanger : MonoBehaviour
 
     public virtual void Lerp()
     {
-        HSBColor a = new HSBColor();
-        a = new HSBColor((float) UnityEngine.Random.Range((float) 0, 1f), (float) 1, (float) 1);
-        Color col = HSBColor.ToColor(a);
+        HSBColor hsb = new HSBColor(UnityEngine.Random.Range(0f, 1f), 1, 1);
+        Color col = HSBColor.ToColor(hsb);
         foreach (Transform ui in components)
         {
             if (ui.gameObject.GetComponent(typeof(UILabel)) != null)

@@ -9,7 +9,7 @@ public class showHidePanel : MonoBehaviour
 	{
 		if(this.stan==0)
 		{
-			(panel.GetComponent<UIPanel>() as UIPanel).enabled = true;
+			panel.GetComponent<UIPanel>().enabled = true;
 			TweenAlpha.Begin(panel,0.5f,1);
 		}else{
 			TweenAlpha.Begin(panel,0.5f,0);

@@ -7,10 +7,10 @@ public class sliderToSkillVal : MonoBehaviour
 
 	public virtual void Change ()
 	{
-		value = (int)(Mathf.Pow((gameObject.GetComponent<UISlider>() as UISlider).sliderValue, 2.5f) * 100000);
+		value = (int)(Mathf.Pow(gameObject.GetComponent<UISlider>().sliderValue, 2.5f) * 100000);
 		value+=10;
 		label.text=przecinek.Dodaj(value.ToString("f0"));
-		if((gameObject.GetComponent<UISlider>() as UISlider).sliderValue==1)
+		if(gameObject.GetComponent<UISlider>().sliderValue==1)
 		{
 			value=99999999;
 			label.text="infinite";

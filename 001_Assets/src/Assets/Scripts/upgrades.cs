@@ -27,7 +27,7 @@ public class upgrades : MonoBehaviour
   iTween.CameraFadeAdd();
   iTween.CameraFadeTo(iTween.Hash("amount", 1, "time", 2, "ignoretimescale", true));
   yield return new WaitForSeconds(2.25f);
-  ((AudioSource)this.mainSteering.audio_camera.GetComponent(typeof(AudioSource))).pitch = (float)0;
+  ((AudioSource)this.mainSteering.audio_camera.GetComponent(typeof(AudioSource))).pitch = 0;
   ((AudioSource)this.mainSteering.audio_camera.GetComponent(typeof(AudioSource))).Stop();
   ((UIPanel)this.shopMainPanel.GetComponent(typeof(UIPanel))).enabled = true;
   TweenAlpha.Begin(this.shopMainPanel, 1f, 1f);
