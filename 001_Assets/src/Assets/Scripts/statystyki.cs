@@ -19,12 +19,12 @@ public class statystyki : MonoBehaviour
 
 	public string TimeConverter(int czas)
 	{
-		int num_hourc = (czas / 3600);
-		czas -= (num_hourc * 3600);
-		int num_minutesc = (czas / 60);
-		czas -= (num_minutesc * 60);
-		int num_secondsc = czas;
-		return (num_hourc + "h " + num_minutesc + "min " + num_secondsc + " sec");
+		int hours = (czas / 3600);
+		czas -= (hours * 3600);
+		int minutes = (czas / 60);
+		czas -= (minutes * 60);
+		int seconds = czas;
+		return (hours + "h " + minutes + "min " + seconds + " sec");
 	}
 
 	public void Main()
