@@ -47,7 +47,6 @@ public GameObject score_count_label;
 public virtual void executePowerupPack (  )  {
     StartCoroutine ( RenderPowerUps (  )  ) ;
     RenderCash (  ) ;
-    return;
 }
 
 public virtual void Start (  )  {
@@ -57,7 +56,6 @@ public virtual void Start (  )  {
     exp_count = CryptoPlayerPrefs . GetInt ( "experience_doubler" ) ;
     score_count = CryptoPlayerPrefs . GetInt ( "score_doubler" ) ;
     StartCoroutine ( RenderPowerUps (  )  ) ;
-    return;
 }
 
 public virtual IEnumerator RenderPowerUps (  )  {
@@ -76,12 +74,10 @@ public virtual void RenderCash (  )  {
 public virtual void NoElo (  )  {
     state = 0;
     Refresh ( 1 ) ;
-    return;
 }
 
 public virtual void GottaShoppin (  )  {
     Refresh ( 4 ) ;
-    return;
 }
 
 public virtual void Refresh ( int param )  {
@@ -201,8 +197,6 @@ public virtual void Refresh ( int param )  {
         return;
 
     }
-    return;
-
 }
 
 public virtual IEnumerator FadePanel (  )  {

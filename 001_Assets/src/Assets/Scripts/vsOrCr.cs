@@ -16,7 +16,6 @@ public int current;
 
 public virtual void OnClick (  )  {
     VS (  ) ;
-    return;
 }
 
 public virtual void VS (  )  {
@@ -34,7 +33,6 @@ public virtual void CR (  )  {
 public virtual void Start (  )  {
     current = 1;
     VS (  ) ;
-    return;
 }
 
 public virtual void Main (  ) { }

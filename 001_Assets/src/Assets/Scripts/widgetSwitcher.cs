@@ -17,7 +17,6 @@ public virtual void Start (  )  {
         return;
 
     }
-    return;
 }
 
 public virtual void Main (  ) { }

@@ -32,7 +32,6 @@ public virtual void OnClick (  )  {
         stan = 0;
         iTween . MoveTo ( co , iTween . Hash ( "position" , wektor * wartosc_1 , "time" , czas , "islocal" , true , "ignoretimescale" , true , "easetype" , "easeInOutCubic" ) ) ;
     }
-    return;
 }
 
 public virtual void Main (  ) { }
