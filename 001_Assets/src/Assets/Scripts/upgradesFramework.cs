@@ -81,9 +81,7 @@ public virtual IEnumerator Render (  )  {
     else if(unitType == "nearmiss")
     info.text += "near miss chance increased";
     else if(unitType == "sec") {
-        float zm;
-        zm = 0;
-        zm = prefLevel*0.4f;
+        float zm = prefLevel*0.4f;
         info.text += "lasts " + zm.ToString("f1") + " seconds longer";
     }
 }
