@@ -587,8 +587,7 @@ public class getChallenges : MonoBehaviour {
    }
     
     public virtual string RenderPrize(string msg){
-        int marker;
-        marker = msg.IndexOf("=");
+        int marker = msg.IndexOf("=");
 
         return msg.Substring(marker+1, msg.Length-(marker+1));
     }
@@ -604,17 +603,14 @@ public class getChallenges : MonoBehaviour {
 	}
 	
 	public virtual string WezNagrode(int index){
-		json singleChallenge = null;
-		singleChallenge = challengesArray.getObject(index);
+		json singleChallenge = challengesArray.getObject(index);
 	    return RenderPrize(singleChallenge.getString("prize"));
 	}
 	
 	public virtual string WezNick(int index, int pozycja){
-		json singleChallenge = null;
-		string playerNick = null;
-		singleChallenge = challengesArray.getObject(index);
+		json singleChallenge = challengesArray.getObject(index);
 		
-		playerNick = singleChallenge.getString("nick" + pozycja);
+		string playerNick = singleChallenge.getString("nick" + pozycja);
 		
 		if(playerNick != null)  return playerNick;
 		else return "undefined...";
@@ -622,8 +618,7 @@ public class getChallenges : MonoBehaviour {
 	}
 	
 	public virtual string WezRekord(int index, int pozycja){
-		json singleChallenge = null;
-		singleChallenge = challengesArray.getObject(index);
+		json singleChallenge = challengesArray.getObject(index);
 
 	    return singleChallenge.getString("record" + pozycja);
 	}
@@ -734,9 +729,7 @@ public class getChallenges : MonoBehaviour {
 			TweenAlpha.Begin ( this.fromSinglePanel, 1.0f, 1.0f );
 			fromSingleLoading.Hejka();
 			
-			int tryb = 0;
-			
-			tryb =  SetChallengeType(this.customTypeName);
+			int tryb = SetChallengeType(this.customTypeName);
 			StartCoroutine(SendCreateDuelFromSingle());
 			
 			if (tryb == 1)
@@ -938,8 +931,7 @@ public class getChallenges : MonoBehaviour {
 			
 			this.mainSteering.thisIsCustom();
 			
-			int seed;
-			seed = int.Parse(parsed.getString("seed"));
+			int seed = int.Parse(parsed.getString("seed"));
 			StartCoroutine(this.mainSteering.MultiStart(seed));
 			}
 		}
@@ -961,9 +953,7 @@ public class getChallenges : MonoBehaviour {
 		Debug.Log("szukany: " + czid);
 		for(i = 0; i < challengesArray.length(); i++){
 			
-			json singleChallenge = null;
-			
-			singleChallenge = challengesArray.getObject(i);
+			json singleChallenge = challengesArray.getObject(i);
 			
 			
 			if(singleChallenge.getString("chid") == czid){
@@ -1019,9 +1009,7 @@ public class getChallenges : MonoBehaviour {
 		Debug.Log("szukany: " + czid);
 		for(i = 0; i < this.customChallengesArray.length(); i++){
 			
-			json singleChallenge = null;
-			
-			singleChallenge = customChallengesArray.getObject(i);
+			json singleChallenge = customChallengesArray.getObject(i);
 			
 			
 			if(singleChallenge.getString("chid") == czid){
@@ -1134,13 +1122,10 @@ public class getChallenges : MonoBehaviour {
 			 
 			
 			int i;
-			bool thereIs;
-			bool foundButDidNotStarted;
-			thereIs = false;
-			foundButDidNotStarted = false;
+			bool thereIs = false;
+			bool foundButDidNotStarted = false;
 			for(i = 0; i < challengesArray.length(); i++){
-				json singleChallenge = null;
-				singleChallenge = challengesArray.getObject(i);
+				json singleChallenge = challengesArray.getObject(i);
 				if(singleChallenge.getString("platform_challenge") == "1") {
 				if(int.Parse(singleChallenge.getString("start_time")) <= timeStamp.TimestampNow()) {
 				thereIs = true;
@@ -1154,11 +1139,9 @@ public class getChallenges : MonoBehaviour {
 				warTimeLeft.GetComponent<UILabel>().text =  timeStamp.CalcTimeLeft(int.Parse(singleChallenge.getString("end_time")));
 				joinWarButton.name = singleChallenge.getString("chid");
 				
-				float androidSkill = 0f;
-				float iosSkill = 0f;
-				iosSkill = int.Parse(singleChallenge.getString("score_total_ios"))/ (float)int.Parse(singleChallenge.getString("players_no_ios"));
+				float iosSkill = int.Parse(singleChallenge.getString("score_total_ios"))/ (float)int.Parse(singleChallenge.getString("players_no_ios"));
 				Debug.Log(singleChallenge.getString("players_no_ios"));
-				androidSkill = int.Parse(singleChallenge.getString("score_total_android"))/ (float)int.Parse(singleChallenge.getString("players_no_android"));
+				float androidSkill = int.Parse(singleChallenge.getString("score_total_android"))/ (float)int.Parse(singleChallenge.getString("players_no_android"));
 				
 				if(singleChallenge.getString("score_total_ios") == "0") iosSkill = 0;
 				if(singleChallenge.getString("score_total_android") == "0") androidSkill = 0;
@@ -1203,23 +1186,20 @@ public class getChallenges : MonoBehaviour {
 	
 	public virtual void CreateChallengesGUI(){
 		int i = 0;
-		bool foundAny;
-		foundAny = false;
+		bool foundAny = false;
 		for(i = 0; i < challengesArray.length(); i++){
-			json singleChallenge = null;
-			singleChallenge = challengesArray.getObject(i);
+			json singleChallenge = challengesArray.getObject(i);
 			if(singleChallenge.getString("platform_challenge") == "0"){
 			if(allToInt.Parse((singleChallenge.getString("start_time"))) < timeStamp.TimestampNow()){
 			if(allToInt.Parse((singleChallenge.getString("end_time"))) > timeStamp.TimestampNow()){
-				GameObject customChallenge = null;
-				customChallenge = (GameObject)Instantiate(challengeListing, this.transform.position, Quaternion.identity);
-				customChallenge.transform.parent = challengesPanel.transform;
-				customChallenge.transform.localScale = new Vector3(1, 1, 1);
-				customChallenge.transform.localPosition = new Vector3(1, 1, 1);
+				GameObject challenge = (GameObject)Instantiate(challengeListing, this.transform.position, Quaternion.identity);
+				challenge.transform.parent = challengesPanel.transform;
+				challenge.transform.localScale = new Vector3(1, 1, 1);
+				challenge.transform.localPosition = new Vector3(1, 1, 1);
 				
 				foundAny = true;
 				
-				Component[] tsfs = customChallenge.GetComponentsInChildren(typeof(Transform));
+				Component[] tsfs = challenge.GetComponentsInChildren(typeof(Transform));
 				foreach (Transform ui in tsfs) 
 				{
 				 if(ui.gameObject.name == "creditsToWin"){
@@ -1261,8 +1241,7 @@ public class getChallenges : MonoBehaviour {
 	}
 	
 	public virtual void CreateCustomChallengesGUI(){
-		bool foundAny;
-		foundAny = false;
+		bool foundAny = false;
 		Debug.Log("rezuje custów: " + this.ile + ", ilosc czelendzow: " + this.customChallengesArray.length());
 		
 		if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
@@ -1271,16 +1250,14 @@ public class getChallenges : MonoBehaviour {
 			
 			if (ile > this.customChallengesArray.length()) ile = this.customChallengesArray.length();
 			
-			json singleChallenge = null;
-			singleChallenge = customChallengesArray.getObject(ii);
+			json singleChallenge = customChallengesArray.getObject(ii);
 			if(allToInt.Parse((singleChallenge.getString("start_time"))) < timeStamp.TimestampNow()){
 			if(allToInt.Parse((singleChallenge.getString("end_time"))) > timeStamp.TimestampNow()){
 			
 			if(allToInt.Parse((singleChallenge.getString("level_max"))) > skill){
 			
 			jj++;
-				GameObject customChallenge = null;
-				customChallenge = (GameObject)Instantiate(customChallengeListing, this.transform.position, Quaternion.identity);
+				GameObject customChallenge = (GameObject)Instantiate(customChallengeListing, this.transform.position, Quaternion.identity);
 				customChallenge.transform.parent = customChallengesPanel.transform;
 				customChallenge.transform.localScale = new Vector3(1, 1, 1);
 				customChallenge.transform.localPosition = new Vector3(1, 1, 1);
@@ -1313,11 +1290,10 @@ public class getChallenges : MonoBehaviour {
 				if(jj == ile)
 				if(ii + 1 != this.customChallengesArray.length()){
 					Debug.Log("rezuje guwno do loadowania more");
-					GameObject customChallengeLoadMore = null;
-					customChallengeLoadMore = (GameObject)Instantiate(this.customChallengeLoadMore, this.transform.position, Quaternion.identity);
-					customChallengeLoadMore.transform.parent = customChallengesPanel.transform;
-					customChallengeLoadMore.transform.localScale = new Vector3(32, 32, 1);
-					customChallengeLoadMore.transform.localPosition = new Vector3(1, 1, 1);
+					GameObject loadMore = (GameObject)Instantiate(this.customChallengeLoadMore, this.transform.position, Quaternion.identity);
+					loadMore.transform.parent = customChallengesPanel.transform;
+					loadMore.transform.localScale = new Vector3(32, 32, 1);
+					loadMore.transform.localPosition = new Vector3(1, 1, 1);
 				}
 				
 				
@@ -1351,15 +1327,13 @@ public class getChallenges : MonoBehaviour {
 			 int mathEndTime = end_time-timeminus;
 		
 			 if(PlayerPrefs.GetInt(chid) == 0 && mathEndTime > timeStamp.TimestampNow()){
-				int marker = (int)(mathEndTime-timeStamp.TimestampNow());
-				EtceteraAndroid.scheduleNotification(marker, "Voxel Rush Challenge!", "Current challenge closes in 3 hours. Hurry!", "Current challenge closes in 3 hours. Hurry!", null);
+				int delay = (int)(mathEndTime-timeStamp.TimestampNow());
+				EtceteraAndroid.scheduleNotification(delay, "Voxel Rush Challenge!", "Current challenge closes in 3 hours. Hurry!", "Current challenge closes in 3 hours. Hurry!", null);
 				PlayerPrefs.SetInt(chid, 1);
 			}
 		}
 	}
 	public virtual IEnumerator CheckInternetConnection(string param){
-        bool testResult = true;
-        
 		if( Application.internetReachability == NetworkReachability.NotReachable )
 				{
 					statusLabel.text = "Check internet connection";
@@ -1370,12 +1344,12 @@ public class getChallenges : MonoBehaviour {
 					WWW testPing = new WWW("http://www.google.com");
 					yield return testPing;
 
-					if( string.IsNullOrEmpty(testPing.error) == testResult)
+					if( string.IsNullOrEmpty(testPing.error))
 					{
 						testPing = new WWW("http://www.dataspin.io");
 						yield return testPing;
 						
-						if( string.IsNullOrEmpty(testPing.error) == testResult)
+						if( string.IsNullOrEmpty(testPing.error))
 						{
 							challengesPanel.GetComponent<UIPanel>().alpha = 0;
 							if(param == "norm")StartCoroutine(Get());
