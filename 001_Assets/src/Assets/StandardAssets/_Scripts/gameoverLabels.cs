@@ -52,12 +52,12 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
 
 				this.rdyForShare = false;
 				((UIPanel)this.panel.GetComponent(typeof(UIPanel))).alpha = 0f;
-				((UnityEngine.Behaviour)((UIPanel)this.panel.GetComponent(typeof(UIPanel)))).enabled = false;
+				((UIPanel)this.panel.GetComponent(typeof(UIPanel))).enabled = false;
 				((UIPanel)this.panel.GetComponent(typeof(UIPanel))).alpha = 0f;
 				((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).alpha = 0f;
-				((UnityEngine.Behaviour)((UIPanel)this.shareTools.GetComponent(typeof(UIPanel)))).enabled = false;
+				((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).enabled = false;
 				((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).alpha = 0f;
-				this.controller.transform.localPosition = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
+				this.controller.transform.localPosition = new UnityEngine.Vector3(0, 0, 0);
 				this.near_misses = 0;
 				this.events = 0;
 				this.bonuses = 0;
@@ -85,9 +85,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
 		}
 
 	public System.Collections.IEnumerator FloatIter(float from, float to, float time, float step){
-		float deltaTime;
-		deltaTime = default(float);
-		deltaTime = time / ((to - from) / step);
+		float deltaTime = time / ((to - from) / step);
 		while(from < to) {
 			from += step;
 			this.progressBar.sliderValue = from;
@@ -95,33 +93,28 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
 			yield return new UnityEngine.WaitForSeconds(deltaTime);
 		}
 		this.untilLevelUp.text = this.levelSystem.levelCaps[this.levelSystem.current_level - this.levelUpsCount] - this.experienceUp + " meters until level up";
-		yield break;
 	} //floatiter
 
 	public System.Collections.IEnumerator DodajExp()
         {
-                float to;
-                to = default(float);
-                to = (float)this.experienceUp * 1f / (float)this.levelSystem.levelCaps[this.levelSystem.current_level] * 1f;
+                float to = (float)this.experienceUp / this.levelSystem.levelCaps[this.levelSystem.current_level];
                 UnityEngine.MonoBehaviour.print("bez level upa, az dp: " + to);
-		float step;
-                step = default(float);
-                step = (to - this.progressBar.sliderValue) / 25f;
-                yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.FloatIter(this.progressBar.sliderValue, to, this.moveCzas, step));
+		float step = (to - this.progressBar.sliderValue) / 25f;
+                yield return this.StartCoroutine_Auto(this.FloatIter(this.progressBar.sliderValue, to, this.moveCzas, step));
         }
 
         public System.Collections.IEnumerator Render()
         {
                 ((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).alpha = 0f;
-                ((UnityEngine.Behaviour)((UIPanel)this.shareTools.GetComponent(typeof(UIPanel)))).enabled = false;
+                ((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).enabled = false;
 
-                ((UnityEngine.Behaviour)((UIPanel)this.panel.GetComponent(typeof(UIPanel)))).enabled = true;
+                ((UIPanel)this.panel.GetComponent(typeof(UIPanel))).enabled = true;
 
                 this.nearMissCount.text = "near misses: 0";
 
                 TweenAlpha.Begin(this.panel, this.moveCzas * 2f, 1f);
                 yield return new UnityEngine.WaitForSeconds(this.moveCzas * 3f);
-                this.controller.transform.localPosition = new UnityEngine.Vector3((float)0, (float)-1, (float)0);
+                this.controller.transform.localPosition = new UnityEngine.Vector3(0, -1, 0);
 
                 if(this.near_misses == 0) {
                         this.nearMissCount.text = "near misses: 0";
@@ -129,7 +122,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                        yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.Iteruj(this.near_misses, this.nearMissCount, "Near misses: "));
+                        yield return this.StartCoroutine_Auto(this.Iteruj(this.near_misses, this.nearMissCount, "Near misses: "));
                 }
 
                 yield return new UnityEngine.WaitForSeconds(this.czasOdstepu);
@@ -141,7 +134,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                        yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.Iteruj(this.events, this.eventCount, "Events: "));
+                        yield return this.StartCoroutine_Auto(this.Iteruj(this.events, this.eventCount, "Events: "));
                 }
 
                 yield return new UnityEngine.WaitForSeconds(this.czasOdstepu);
@@ -153,7 +146,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                        yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.Iteruj(this.bonuses, this.bonusesCount, "Bonuses: "));
+                        yield return this.StartCoroutine_Auto(this.Iteruj(this.bonuses, this.bonusesCount, "Bonuses: "));
                 }
 
                 yield return new UnityEngine.WaitForSeconds(this.czasOdstepu);
@@ -165,7 +158,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                        yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.Iteruj(this.agressive, this.agressive / 24, this.agresivenessCount, "Agressive in ", "%"));
+                        yield return this.StartCoroutine_Auto(this.Iteruj(this.agressive, this.agressive / 24, this.agresivenessCount, "Agressive in ", "%"));
                 }
 
 		yield return new UnityEngine.WaitForSeconds(this.czasOdstepu);
@@ -177,15 +170,15 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                        yield return (UnityEngine.Coroutine)this.StartCoroutine_Auto(this.Iteruj(this.highspeedPoints, this.highspeedPoints / 27, this.highspeedCount, "High speed Points: ", null));
+                        yield return this.StartCoroutine_Auto(this.Iteruj(this.highspeedPoints, this.highspeedPoints / 27, this.highspeedCount, "High speed Points: ", null));
                 }
 
 		yield return new UnityEngine.WaitForSeconds(czasOdstepu);
                 TweenAlpha.Begin(this.panel, this.moveCzas * 8, 0);
                 yield return new UnityEngine.WaitForSeconds(this.moveCzas * 8);
 
-                ((UnityEngine.Behaviour)((UIPanel)this.panel.GetComponent(typeof(UIPanel)))).enabled = false;
-                ((UnityEngine.Behaviour)((UIPanel)this.shareTools.GetComponent(typeof(UIPanel)))).enabled = true;
+                ((UIPanel)this.panel.GetComponent(typeof(UIPanel))).enabled = false;
+                ((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).enabled = true;
 
                 TweenAlpha.Begin(this.shareTools, 0.5f, 1);
         }
@@ -194,18 +187,15 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
 		this.rdyForShare = true;
 	}
 
-        public System.Collections.IEnumerator Iteruj(int to, UILabel text, string prefix)
+        public System.Collections.IEnumerator Iteruj(int to, UILabel label, string prefix)
         {
-                float deltaTime;
-                deltaTime = default(float);
-                deltaTime = this.czasPetli * 1f / (to*1f);
-                UnityEngine.MonoBehaviour.print((object)deltaTime);
+                float deltaTime = this.czasPetli / to;
+                UnityEngine.MonoBehaviour.print(deltaTime);
 
-                int i;
-                i = default(int);
+                int i = 0;
                 while(i < to) {
                         i++;
-                        text.text = prefix + i;
+                        label.text = prefix + i;
                         yield return new UnityEngine.WaitForSeconds(deltaTime);
                         if(to > 20) {
                                 if(i % 2 == 0) {
@@ -219,23 +209,19 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 }
         }
 
-        public System.Collections.IEnumerator Iteruj(float to, float step, UILabel text, string prefix, string suffix)
+        public System.Collections.IEnumerator Iteruj(float to, float step, UILabel label, string prefix, string suffix)
         {
-                float deltaTime;
-                deltaTime = default(float);
-                deltaTime = this.czasPetli * 1f / to;
+                float deltaTime = this.czasPetli / to;
 
-                float from;
-                from = default(float);
-                int iterator;
-                iterator = default(int);
+                float from = 0;
+                int iterator = 0;
 
                 while(from < to) {
                         from += step;
                         iterator++;
-                        text.text = prefix + from.ToString("f2");
+                        label.text = prefix + from.ToString("f2");
                         if(suffix != null) {
-                                text.text = text.text + suffix;
+                                label.text = label.text + suffix;
                         }
                         yield return new UnityEngine.WaitForSeconds(step * deltaTime);
                         if(to / step <= 20) {
@@ -256,7 +242,7 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
 
         public void MoveDown(int step)
         {
-                TweenPosition.Begin(this.controller, this.moveCzas, (UnityEngine.Vector3)this.controller.transform.position + new UnityEngine.Vector3((float)0, this.yStep * (float)step, (float)0));
+                TweenPosition.Begin(this.controller, this.moveCzas, this.controller.transform.position + new UnityEngine.Vector3(0, this.yStep * step, 0));
         }
 
         public void Zagraj()
@@ -272,9 +258,9 @@ public class gameoverLabels : UnityEngine.MonoBehaviour
                 this.StopCoroutine("Render");
 
                 ((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).alpha = 0f;
-                ((UnityEngine.Behaviour)((UIPanel)this.shareTools.GetComponent(typeof(UIPanel)))).enabled = false;
+                ((UIPanel)this.shareTools.GetComponent(typeof(UIPanel))).enabled = false;
 
-                ((UnityEngine.Behaviour)((UIPanel)this.panel.GetComponent(typeof(UIPanel)))).enabled = false;
+                ((UIPanel)this.panel.GetComponent(typeof(UIPanel))).enabled = false;
                 ((UIPanel)this.panel.GetComponent(typeof(UIPanel))).alpha = 0f;
 
                 this.ReSetup();
