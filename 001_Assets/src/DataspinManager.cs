@@ -77,9 +77,7 @@ public class DataspinManager : MonoBehaviour
 	}
 	public static string CreateJson(string pref, string value, int type)
 	{
-		string tempstring = null;
-		
-		tempstring = "\"" + pref + "\" : \"" + value + "\"";
+		string tempstring = "\"" + pref + "\" : \"" + value + "\"";
 		
 		if(type == 1)
 		{
@@ -102,8 +100,7 @@ public class DataspinManager : MonoBehaviour
 	{
 		log("getting uid...");
 		
-		string jsonstring = null;
-		jsonstring = "{";
+		string jsonstring = "{";
 		jsonstring += DataspinManager.CreateJson("action", "getuid", 1);
 		jsonstring += DataspinManager.CreateJson("device_id", SystemInfo.deviceUniqueIdentifier, 1);
 		jsonstring += DataspinManager.CreateJson("device_type", SystemInfo.deviceModel, 1);
@@ -176,8 +173,7 @@ public class DataspinManager : MonoBehaviour
 			}
 			else
 			{
-				string jsonstring = null;
-				jsonstring = "{";
+				string jsonstring = "{";
 				jsonstring += DataspinManager.CreateJson("action", "appdata", 1);
 				jsonstring += DataspinManager.CreateJson("uid", PlayerPrefs.GetInt("uid").ToString(), 1);
 				jsonstring += DataspinManager.CreateJson("av", version.ToString(), 0);
@@ -287,9 +283,7 @@ public class DataspinManager : MonoBehaviour
 	
 	public IEnumerator DataSync(bool isManual)
 	{
-		bool y = true;
-		
-		if(isManual == y)
+		if(isManual)
 		{
 			(dataSyncPanel.GetComponent("UIPanel") as UIPanel).enabled =true;
 			TweenAlpha.Begin(dataSyncPanel, 0.5f, 1);
@@ -319,7 +313,7 @@ public class DataspinManager : MonoBehaviour
 		
 				dataSyncInfo.text = "there was a network related problem, please check your internet connection and try again later";
 			
-				if(isManual == y)
+				if(isManual)
 				{
 					dataSyncCircle.Stop();
 					yield return new WaitForSeconds(3);
@@ -342,7 +336,7 @@ public class DataspinManager : MonoBehaviour
 			}
 			else
 			{
-				if(isManual == y)
+				if(isManual)
 				{
 					dataSyncInfo.text = "there was a uncommon problem, please try again later";
 					dataSyncCircle.Stop();
@@ -353,8 +347,7 @@ public class DataspinManager : MonoBehaviour
 				yield break;
 			}
 		
-			int kasa;
-			kasa = Mathf.Abs(CryptoPlayerPrefs.GetInt("cash"));
+			int kasa = Mathf.Abs(CryptoPlayerPrefs.GetInt("cash"));
 			
 			yield return new WaitForSeconds(0.5f);
 			
@@ -394,7 +387,7 @@ public class DataspinManager : MonoBehaviour
 		
 				if (!string.IsNullOrEmpty(ww.error))
 				{
-					if(isManual == y)
+					if(isManual)
 					{
 						dataSyncInfo.text = "there was a network related problem, please check your internet connection and try again later";
 						dataSyncCircle.Stop();
@@ -409,7 +402,7 @@ public class DataspinManager : MonoBehaviour
 		
 				if(parsed.getNumber("error_code")==0)
 				{
-					if(isManual == y)
+					if(isManual)
 					{
 						print("DS addbalance success!: " + ww.text);
 					
@@ -422,7 +415,7 @@ public class DataspinManager : MonoBehaviour
 				}
 				else
 				{
-					if(isManual == y)
+					if(isManual)
 					{
 						dataSyncInfo.text = "there was a uncommon problem, please try again later";
 						dataSyncCircle.Stop();
@@ -431,7 +424,7 @@ public class DataspinManager : MonoBehaviour
 					}
 				}
 			}
-			if(isManual == y && kasa <= total_coins_b)
+			if(isManual && kasa <= total_coins_b)
 			{
 				dataSyncInfo.text = "success!";
 				dataSyncCircle.Stop();
@@ -440,7 +433,7 @@ public class DataspinManager : MonoBehaviour
 		}	
 		else
 		{
-			if(isManual == y)
+			if(isManual)
 			{
 				dataSyncInfo.text = "please check your internet connection";
 				dataSyncCircle.Stop();
@@ -452,14 +445,12 @@ public class DataspinManager : MonoBehaviour
 	
 	public IEnumerator CloudSave(bool isManual)
 	{
-		bool a = true;
-		
 		saveProgress = 0;
 		saveFailed = false;
 	
 		if(Application.internetReachability != NetworkReachability.NotReachable)
 		{
-			if(isManual == a)
+			if(isManual)
 			{
 				(cloudSaveSuccessPanel.GetComponent("UIPanel") as UIPanel).enabled =true;
 				TweenAlpha.Begin(cloudSaveSuccessPanel, 0.5f, 1);
@@ -483,7 +474,7 @@ public class DataspinManager : MonoBehaviour
 			
 			StartCoroutine(SaveCoins(CryptoPlayerPrefs.GetInt("cash"), "GAME", "true"));
 			
-			if(isManual == a)
+			if(isManual)
 			{
 				while(saveProgress <= 1 && !saveFailed)
 				{
@@ -508,7 +499,7 @@ public class DataspinManager : MonoBehaviour
 		}
 		else
 		{
-			if(isManual == a)
+			if(isManual)
 			{
 				cloudSaveInfoLabel.text = "check internet connection";
 				
@@ -766,8 +757,7 @@ public class DataspinManager : MonoBehaviour
 		log("ending sess...");
 		string url = "http://vr2.dataspin.io/entrypoint.php?data=";
 		
-		string jsonstring = null;
-		jsonstring = "{";
+		string jsonstring = "{";
 		jsonstring += DataspinManager.CreateJson("action", "appdata", 1);
 		jsonstring += DataspinManager.AddUidInfo();
 		jsonstring += DataspinManager.CreateJson("sid", PlayerPrefs.GetInt("sessid").ToString(), 1);
@@ -916,16 +906,12 @@ public class DataspinManager : MonoBehaviour
 	
 	public static string AddUidInfo()
 	{
-		string tempstring = null;
-		tempstring = DataspinManager.CreateJson("uid", PlayerPrefs.GetInt("uid").ToString(), 1);
-		return tempstring;
+		return DataspinManager.CreateJson("uid", PlayerPrefs.GetInt("uid").ToString(), 1);
 	}
 	
 	public static string AddUidInfo(int i)
 	{
-		string tempstring = null;
-		tempstring = DataspinManager.CreateJson("uid", PlayerPrefs.GetInt("uid").ToString(), i);
-		return tempstring;
+		return DataspinManager.CreateJson("uid", PlayerPrefs.GetInt("uid").ToString(), i);
 	}
 	
 	public IEnumerator GetBalance()
@@ -965,9 +951,7 @@ public class DataspinManager : MonoBehaviour
 
 		CryptoPlayerPrefs.SetInt("c", total_coins);
 		
-		GameObject invitesGameObject = null;
-		
-		invitesGameObject = GameObject.Find("invitesCount");
+		GameObject invitesGameObject = GameObject.Find("invitesCount");
 				
 		if(invitesGameObject!=null)			
 			(invitesGameObject.GetComponent("UILabel") as UILabel).text = invs.ToString();
@@ -1265,12 +1249,9 @@ public class DataspinManager : MonoBehaviour
 		}
 	}
 	
-	public void Przetworzenie(string w)
+	public void Przetworzenie(string odpowiedz)
 	{
-		int index = 0;
-		index = w.IndexOf("result");
-		
-		json parsed = json.fromString(w);
+		json parsed = json.fromString(odpowiedz);
 		
 		if(parsed.getNumber("error_code")==0) PlayerPrefs.SetInt("sessid", (int)parsed.getNumber("sessid"));
 	}
