@@ -12,10 +12,9 @@ public class nickname : MonoBehaviour
 	
 	public virtual void OnClick()
 	{
-		bool hajs = true;
 		if(Application.internetReachability != NetworkReachability.NotReachable)
 		{
-			if(PlayerPrefs.HasKey("multinickname")==hajs)
+			if(PlayerPrefs.HasKey("multinickname"))
 			{
 				multimenu_panel.GetComponent<UIPanel>().enabled=true;
 				TweenAlpha.Begin(multimenu_panel, 1, 1);
@@ -29,11 +28,9 @@ public class nickname : MonoBehaviour
 		responseLabel.GetComponent<UILabel>().alpha=1;
 		responseLabel.GetComponent<UILabel>().text="connecting...";
 		
-		string nick = null;
-		nick = nicknameLabel.GetComponent<UILabel>().text;
+		string nick = nicknameLabel.GetComponent<UILabel>().text;
 		
-		string j = null;
-		j="{";
+		string j = "{";
 		
 		j+=DataspinManager.CreateJson("action","nicknames",1);
 		j+=DataspinManager.CreateJson("uid",PlayerPrefs.GetInt("uid").ToString(),1);

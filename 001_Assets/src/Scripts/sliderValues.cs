@@ -12,8 +12,7 @@ public class sliderValues : MonoBehaviour {
 	
 	public virtual void Change()
 	{	
-		bool hajs = true;
-		if(enabl==hajs)
+		if(enabl)
 		{
 		if(vsOrCr.current==1) 
 		{

@@ -9,10 +9,7 @@ public class playGamesSignIn : UnityEngine.MonoBehaviour
 
     public void OnClick()
     {
-        bool isSigned;
-        isSigned = true;
-
-        if (PlayGameServices.isSignedIn() == isSigned)
+        if (PlayGameServices.isSignedIn())
             statusLabel.text = "Signed in";
         else
         PlayGameServices.authenticate();
