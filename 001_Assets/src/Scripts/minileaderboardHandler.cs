@@ -20,16 +20,14 @@ public class minileaderboardHandler : MonoBehaviour
 			score_3.text="3. "+getChallenges.WezNick(index,2)+" - "+przecinek.Dodaj(getChallenges.WezRekord(index,2));
 			score_4.text="4. "+getChallenges.WezNick(index,3)+" - "+przecinek.Dodaj(getChallenges.WezRekord(index,3));
 			score_5.text="5. "+getChallenges.WezNick(index,4)+" - "+przecinek.Dodaj(getChallenges.WezRekord(index,4));
-			string str = null;
-			str = getChallenges.WezNagrode(index);
-			Debug.Log(str);
-			int n1 = 0;
-			n1 = UnityScript.Lang.UnityBuiltins.parseInt(str);
-			prize_1.text="prize: "+(n1*0.5f)+" credits!";
-			prize_2.text="prize: "+(n1*0.25f)+" credits!";
-			prize_3.text="prize: "+(n1*0.15f)+" credits!";
-			prize_4.text="prize: "+(n1*0.07f)+" credits!";
-			prize_5.text="prize: "+(n1*0.03f)+" credits!";
+			string nagroda = getChallenges.WezNagrode(index);
+			Debug.Log(nagroda);
+			int pula = UnityScript.Lang.UnityBuiltins.parseInt(nagroda);
+			prize_1.text="prize: "+(pula*0.5f)+" credits!";
+			prize_2.text="prize: "+(pula*0.25f)+" credits!";
+			prize_3.text="prize: "+(pula*0.15f)+" credits!";
+			prize_4.text="prize: "+(pula*0.07f)+" credits!";
+			prize_5.text="prize: "+(pula*0.03f)+" credits!";
 			this.gameObject.GetComponent<UIPanel>().enabled=true;
 			TweenAlpha.Begin(this.gameObject, 1, 1);
 	}
