@@ -20,11 +20,9 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator load()
     {
-        bool b = true;
         bool foundButDidNotStarted = false;
         if (!this.downloaded)
         {
-            int i;
             this.thereIs = false;
             if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable)
             {
@@ -53,10 +51,9 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                 this.loadingCircle.Stop();
                 json par = json.fromString(w.text);
                 this.challengesArray = par.getArray("challenges");
-                for (i = 0; i < this.challengesArray.length(); i++)
+                for (int i = 0; i < this.challengesArray.length(); i++)
                 {
-                    json challenge = null;
-                    challenge = this.challengesArray.getObject(i);
+                    json challenge = this.challengesArray.getObject(i);
                     if (challenge.getString("platform_challenge") == "1")
                     {
                         UnityEngine.Debug.Log("found platform war!");
@@ -67,7 +64,7 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                             NGUITools.SetActive(this.thereIsWarObject, true);
                             float iosSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_ios")) * 1f) / UnityEngine.Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_ios")));
                             float androidSkill = (UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("score_total_android")) * 1f) / UnityEngine.Mathf.Max(1, UnityScript.Lang.UnityBuiltins.parseInt(challenge.getString("players_no_android")));
-                            this.slider.sliderValue = (iosSkill + androidSkill > 0) ? (iosSkill * 1f) / ((iosSkill * 1f) + (androidSkill * 1f)) : 0;
+                            this.slider.sliderValue = (iosSkill + androidSkill > 0) ? iosSkill / (iosSkill + androidSkill) : 0;
                             NGUITools.SetActive(this.loadingObject, false);
                             NGUITools.SetActive(this.noWarObject, false);
                         }
@@ -90,7 +87,7 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                     NGUITools.SetActive(this.thereIsWarObject, false);
                     NGUITools.SetActive(this.loadingObject, false);
                     NGUITools.SetActive(this.noWarObject, true);
-                    if (foundButDidNotStarted != b) this.noPWStatusLabel.text = "temporary armstice";
+                    if (!foundButDidNotStarted) this.noPWStatusLabel.text = "temporary armstice";
                 }
                 this.downloaded = true;
             }
