@@ -17,8 +17,7 @@ public class timeStamp : MonoBehaviour
 		if (System.DateTime.Compare(timestamp2,System.DateTime.UtcNow)<=0) return "closed";
 		else 
 		{
-			string text = null;
-			text="time left: ";
+			string text = "time left: ";
 			if((timestamp2.Subtract(System.DateTime.UtcNow).Days)>0)text+=(timestamp2.Subtract(System.DateTime.UtcNow).Days)+"days ";
 			text+=(timestamp2.Subtract(System.DateTime.UtcNow).Hours)+"h "+(timestamp2.Subtract(System.DateTime.UtcNow).Minutes)+"mins";
 			return text;
@@ -38,8 +37,7 @@ public class timeStamp : MonoBehaviour
 			}
 		else
 			{
-				string text = null;
-				text="Start in: ";
+				string text = "Start in: ";
 				if((timestamp2.Subtract(System.DateTime.UtcNow).Days)>0)text+=(timestamp2.Subtract(System.DateTime.UtcNow).Days)+"days ";
 			    text+=(timestamp2.Subtract(System.DateTime.UtcNow).Hours)+"h "+(timestamp2.Subtract(System.DateTime.UtcNow).Minutes)+"mins";
 				return text;
