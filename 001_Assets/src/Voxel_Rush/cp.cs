@@ -10,7 +10,7 @@ public class cp : UnityEngine.MonoBehaviour
     {
         this.mainSteering = ((mainSteering)UnityEngine.GameObject.Find("vehicle").GetComponent("mainSteering"));
         this.losowana = UnityEngine.Random.Range(10, 30);
-        this.transform.localScale = new UnityEngine.Vector3(((float)this.losowana), ((float)UnityEngine.Random.Range(50, 250)), ((float)this.losowana));
+        this.transform.localScale = new UnityEngine.Vector3(this.losowana, UnityEngine.Random.Range(50, 250), this.losowana);
         iTween.RotateTo(this.gameObject, new Boo.Lang.Hash() { { "z"           , 90 }
                                                              , { "time"        , 10f / this.mainSteering.fwd_speed * 32 }
                                                              , { "easetype"    , "easeInQuart" }});

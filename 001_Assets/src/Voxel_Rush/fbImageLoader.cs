@@ -18,7 +18,7 @@ public class fbImageLoader : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator loadd()
     {
         yield return new UnityEngine.WaitForSeconds(0.2f);
-        Facebook.instance.fetchProfileImageForUserId(((string)this.gameObject.name), new System.Action<UnityEngine.Texture2D>(this.imageLoader));
+        Facebook.instance.fetchProfileImageForUserId(this.gameObject.name, new System.Action<UnityEngine.Texture2D>(this.imageLoader));
     }
     public virtual void Start()
     {

@@ -28,7 +28,7 @@ public class gottaShop : UnityEngine.MonoBehaviour
 		((UnityEngine.AudioSource)this.mainSteering.audio_camera.GetComponent(typeof(UnityEngine.AudioSource))).pitch = 0f;
 		((UnityEngine.AudioSource)this.mainSteering.audio_camera.GetComponent(typeof(UnityEngine.AudioSource))).Stop();
 
-		((UnityEngine.Behaviour)((UIPanel)this.shopMainPanel.GetComponent(typeof(UIPanel)))).enabled = true;
+		((UIPanel)this.shopMainPanel.GetComponent(typeof(UIPanel))).enabled = true;
 		TweenAlpha.Begin(this.shopMainPanel, 1, 1);
 		this.store_handler.GottaShoppin();
 	} //onclick
