@@ -4,8 +4,8 @@ public class notEnoughCredits : MonoBehaviour {
 	
 	public static void Show () 
 	{
-		GameObject tablicaWynikow = GameObject.Find("not_enough_credits");
-		tablicaWynikow.GetComponent<UIPanel>().enabled=true;
-		TweenAlpha.Begin(tablicaWynikow,0.2f,1);
+		GameObject panel = GameObject.Find("not_enough_credits");
+		panel.GetComponent<UIPanel>().enabled=true;
+		TweenAlpha.Begin(panel,0.2f,1);
 	}
 }
