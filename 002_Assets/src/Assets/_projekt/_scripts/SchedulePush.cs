@@ -13,7 +13,6 @@ public class SchedulePush : MonoBehaviour {
 	double GetUnixTime ()
 	{
 	    DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-	    double timeSinceEpoch = (DateTime.UtcNow - epoch).TotalSeconds; 
-	    return timeSinceEpoch;
+	    return (DateTime.UtcNow - epoch).TotalSeconds;
 	} 
 }

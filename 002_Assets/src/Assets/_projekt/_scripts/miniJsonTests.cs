@@ -19,8 +19,7 @@ public class miniJsonTests : MonoBehaviour {
 		dict["action"] = type;
 		dict["number"] = param;
 		string message = Json.Serialize(dict);
-		byte[] sendBytes = Encoding.UTF8.GetBytes(message);
-		return sendBytes;
+		return Encoding.UTF8.GetBytes(message);
 	}
 	void compare(double l) {
 		if(l < mojeLosowanie) Debug.Log("moje");
