@@ -20,15 +20,15 @@ public class artOrDalvikManager : MonoBehaviour {
 	{
 		if(_instance == null || _instance.gameObject == null)
 		{
-			GameObject artOrDalvikManager = new GameObject("_artOrDalvikManager");
-			artOrDalvikManager.AddComponent("artOrDalvikManager");
+			GameObject managerObject = new GameObject("_artOrDalvikManager");
+			managerObject.AddComponent("artOrDalvikManager");
 		}
 	}
 	
 	public int init() {
 		if(Application.platform == RuntimePlatform.Android) {
-			AndroidJavaClass temp = new AndroidJavaClass( "com.bririnia.pl.GooglePlusActivity" );
-     		type = temp.CallStatic<string>("getARTorDalvik").ToLower();
+			AndroidJavaClass activityClass = new AndroidJavaClass( "com.bririnia.pl.GooglePlusActivity" );
+     		type = activityClass.CallStatic<string>("getARTorDalvik").ToLower();
      		Debug.Log("Virtual Machine: " + type);
      		if(type == "dalvik") {
      			return 1;

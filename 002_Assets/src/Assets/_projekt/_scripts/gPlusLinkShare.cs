@@ -36,8 +36,8 @@ public class gPlusLinkShare : MonoBehaviour {
     	}
     	
 	    Debug.Log("Login phase. (1/2) msg: " + message + ", url: " + url);
-	    AndroidJavaClass temp = new AndroidJavaClass( "com.bririnia.pl.GooglePlusActivity" );
-        AndroidJavaObject activity = temp.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+	    AndroidJavaClass activityClass = new AndroidJavaClass( "com.bririnia.pl.GooglePlusActivity" );
+        AndroidJavaObject activity = activityClass.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
         activity.Call("shareOnGooglePlus", new object[] {null, null, message, url, "text/plain"});
     }
     
