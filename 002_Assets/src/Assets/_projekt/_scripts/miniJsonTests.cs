@@ -21,8 +21,8 @@ public class miniJsonTests : MonoBehaviour {
 		string message = Json.Serialize(dict);
 		return Encoding.UTF8.GetBytes(message);
 	}
-	void compare(double l) {
-		if(l < mojeLosowanie) Debug.Log("moje");
+	void compare(double jegoLosowanie) {
+		if(jegoLosowanie < mojeLosowanie) Debug.Log("moje");
 		else Debug.Log("jego");
 	}
 }
