@@ -111,9 +111,8 @@ public class GPlusManager : MonoBehaviour {
 
 	public void publish(string id){
 		// Create Google Plus Activity
-		AndroidJavaObject activity = null;
 		AndroidJavaClass manager = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
-		activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+		AndroidJavaObject activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
 
 		// Message - random
 
@@ -170,17 +169,15 @@ public class GPlusManager : MonoBehaviour {
 	}
 	//opens the Android share dialog allowing the user to send a score to circles
 	public void PublishScore(){
-		AndroidJavaObject activity = null;
 		AndroidJavaClass manager = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
-		activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+		AndroidJavaObject activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
 		message = "Just scored "+score+" points in Voxel Rush. Can you beat me? #voxelrush";
 		url = normLink;
 		activity.Call("shareOnGooglePlus",null, null, message, url,"text/plain");
 	}
 	public void Publikuj(){
-		AndroidJavaObject activity = null;
 		AndroidJavaClass manager = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
-		activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+		AndroidJavaObject activity = manager.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
 		activity.Call("shareOnGooglePlus",null, null, message, url,"image/jpeg");
 	}
 

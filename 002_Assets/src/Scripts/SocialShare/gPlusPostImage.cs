@@ -9,8 +9,7 @@ using UnityEngine;
         {
             Debug.Log("g+ share started...");
             AndroidJavaClass activityClass = new AndroidJavaClass("com.bririnia.pl.GooglePlusActivity");
-            AndroidJavaObject activity = null;
-                activity = activityClass.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
+            AndroidJavaObject activity = activityClass.CallStatic<AndroidJavaObject>("getGooglePlusActivity");
             activity.CallStatic("sharePictureOnGooglePlus", bytes,msg);
             activity.Dispose();
             activityClass.Dispose();
