@@ -187,7 +187,7 @@ public class sharingIntent : MonoBehaviour {
 	IEnumerator takePictureAndShare(){
 		Texture2D screenshot = new Texture2D(Screen.width, Screen.height);
 		yield return new WaitForEndOfFrame();
-		screenshot.ReadPixels(new Rect(0f, 0f, (float) Screen.width, (float) Screen.height), 0, 0);
+		screenshot.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		screenshot.Apply();
 		
 		byte[] bytes = screenshot.EncodeToPNG();
