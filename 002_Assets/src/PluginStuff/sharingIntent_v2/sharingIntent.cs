@@ -101,9 +101,9 @@ public class sharingIntent : MonoBehaviour {
 			}
 			else if (mode == sharingMode.invitation){
 				// generate txt
-				string s = refLink;
-				s+= SystemInfo.deviceUniqueIdentifier;
-				s+="&c=YOUR_CAMPAIGN_ID";
+				string inviteLink = refLink;
+				inviteLink+= SystemInfo.deviceUniqueIdentifier;
+				inviteLink+="&c=YOUR_CAMPAIGN_ID";
 
 				// Intent Class
 				AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
@@ -118,7 +118,7 @@ public class sharingIntent : MonoBehaviour {
 				intentObject.Call<AndroidJavaObject>(
                     "putExtra",
                     intentClass.GetStatic<string>("EXTRA_TEXT")
-                                           ,text+" #voxelrush\n"+s);
+                                           ,text+" #voxelrush\n"+inviteLink);
 				
 				intentObject.Call<AndroidJavaObject>(
 					"putExtra",
@@ -140,9 +140,9 @@ public class sharingIntent : MonoBehaviour {
 			}
 			else if (mode == sharingMode.recruit){
 				// generate txt
-				string s = refLink;
-				s+= SystemInfo.deviceUniqueIdentifier;
-				s+="&c=YOUR_CAMPAIGN_ID&p=a";
+				string inviteLink = refLink;
+				inviteLink+= SystemInfo.deviceUniqueIdentifier;
+				inviteLink+="&c=YOUR_CAMPAIGN_ID&p=a";
 
 				// Intent Class
 				AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
@@ -157,7 +157,7 @@ public class sharingIntent : MonoBehaviour {
 				intentObject.Call<AndroidJavaObject>(
                     "putExtra",
                     intentClass.GetStatic<string>("EXTRA_TEXT")
-                                           ,recruitMsg+" #voxelrush\n"+s);
+                                           ,recruitMsg+" #voxelrush\n"+inviteLink);
 				
 				intentObject.Call<AndroidJavaObject>(
 					"putExtra",
