@@ -77,7 +77,7 @@ public class shieldUIScroll : MonoBehaviour {
 
 			GameObject closest = null;
 			float dist = 0;
-			float largest = 10000;
+			float minDistance = 10000;
 			
 			
 			foreach (GameObject go in buttons) {
@@ -91,8 +91,8 @@ public class shieldUIScroll : MonoBehaviour {
 						if (go.transform.position.y > currentButton.transform.position.y ){
 							dist = Vector2.Distance(new Vector2(currentButton.transform.position.x,currentButton.transform.position.y),
 							                              new Vector2(go.transform.position.x, go.transform.position.y));
-							if (dist < largest){
-								largest = dist;
+							if (dist < minDistance){
+								minDistance = dist;
 								closest = go;
 							}
 						}
@@ -102,8 +102,8 @@ public class shieldUIScroll : MonoBehaviour {
 						if (go.transform.position.y < currentButton.transform.position.y ){
 							dist = Vector2.Distance(new Vector2(currentButton.transform.position.x,currentButton.transform.position.y),
 							                              new Vector2(go.transform.position.x, go.transform.position.y));
-							if (dist < largest){
-								largest = dist;
+							if (dist < minDistance){
+								minDistance = dist;
 								closest = go;
 							}
 						}
@@ -114,8 +114,8 @@ public class shieldUIScroll : MonoBehaviour {
 						if (go.transform.position.x < currentButton.transform.position.x ){
 							dist = Vector2.Distance(new Vector2(currentButton.transform.position.x,currentButton.transform.position.y),
 							                              new Vector2(go.transform.position.x, go.transform.position.y));
-							if (dist < largest){
-								largest = dist;
+							if (dist < minDistance){
+								minDistance = dist;
 								closest = go;
 							}
 						}
@@ -127,8 +127,8 @@ public class shieldUIScroll : MonoBehaviour {
 						if (go.transform.position.x > currentButton.transform.position.x ){
 							dist = Vector2.Distance(new Vector2(currentButton.transform.position.x,currentButton.transform.position.y),
 							                              new Vector2(go.transform.position.x, go.transform.position.y));
-							if (dist < largest){
-								largest = dist;
+							if (dist < minDistance){
+								minDistance = dist;
 								closest = go;
 							}
 						}
