@@ -111,8 +111,8 @@ public class buttonsController : MonoBehaviour {
 	void click() {
 		if(gameObject.GetComponent<UIPanel>().alpha > 0.99f && gameObject.GetComponent<UIPanel>().enabled && !forceDisable && isActive) {
 			Log("Clicking " + currentButton.name + ". Alpha: " + gameObject.GetComponent<UIPanel>().alpha.ToString("f3") + ", isEnabled: " + gameObject.GetComponent<UIPanel>().enabled + ", forceDisable: " + forceDisable + ", isActive: " + isActive);
-			Transform[] t = currentButton.GetComponentsInChildren<Transform>();
-			foreach(Transform tr in t) {
+			Transform[] children = currentButton.GetComponentsInChildren<Transform>();
+			foreach(Transform tr in children) {
 				
 				if(tr.gameObject.name != "?" && tr.gameObject.name != "harvHelp") {
 					tr.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -118,9 +118,9 @@ public class shieldShopController : MonoBehaviour {
 	}
 
 	void click(){
-		Transform[] listers = currentButton.GetComponentsInChildren<Transform>();
+		Transform[] children = currentButton.GetComponentsInChildren<Transform>();
 		
-		foreach(Transform trans in listers){
+		foreach(Transform trans in children){
 			trans.gameObject.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
 			
 			

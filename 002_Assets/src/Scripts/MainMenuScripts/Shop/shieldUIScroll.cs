@@ -172,9 +172,9 @@ public class shieldUIScroll : MonoBehaviour {
 
 	void click(){
 		if (currentButton == null) return;
-		Transform[] listers = currentButton.GetComponentsInChildren<Transform>();
+		Transform[] children = currentButton.GetComponentsInChildren<Transform>();
 
-		foreach(Transform trans in listers){
+		foreach(Transform trans in children){
             if (trans.gameObject.name.Length != 1) //exclude selection panels
 			    trans.gameObject.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
 
