@@ -26,8 +26,8 @@ public class nvidiaVisibilityChecker : MonoBehaviour {
 			if(myRenderer.isVisible) {
 				distance = Vector3.Distance(myTransform.position, playerTransform.position);
 				if(distance < 250) {
-					bool noObstacles = Physics.Raycast(myTransform.position, playerTransform.position - myTransform.position, distance);
-					if(!noObstacles) {
+					bool isObstructed = Physics.Raycast(myTransform.position, playerTransform.position - myTransform.position, distance);
+					if(!isObstructed) {
 
 						playerCam.SendMessage("addTime", refreshRate);
 						if(!isReported) {				
