@@ -39,23 +39,23 @@ public class nvidiaCameraVisibilityTool : MonoBehaviour {
 	IEnumerator FindNearest () {
 		while(true) {
 			isFound = false;
-			Vector3 cPos = Vector3.zero;
+			Vector3 nearestPos = Vector3.zero;
 			nearestDistance = 200;
 			foreach(Transform t in cubes) {
 				if(t != null) {
 					float dist = Vector3.Distance(t.position, myTransform.position);
 					Debug.Log("distance: " + dist);
-					if(Vector3.Distance(t.position, myTransform.position) < nearestDistance) {
+					if(dist < nearestDistance) {
 						if(t.position.z > myTransform.position.z) {
 							isFound = true;
-							cPos = t.position;
+							nearestPos = t.position;
 							nearestDistance = dist;
 							log("found new nearest: " + cachedPos);
 						}
 					}
 				}
 			}
-			cachedPos = cPos;
+			cachedPos = nearestPos;
 			
 			yield return new WaitForSeconds(refreshRate);
 		}
