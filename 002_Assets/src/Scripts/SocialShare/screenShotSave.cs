@@ -7,11 +7,11 @@ public class screenShotSave : MonoBehaviour {
 
 	public UILabel status;
 
-	string namee;
+	string fileName;
 
 	void OnClick () {
-		namee = "VoxelRushScreenshot_" + DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".png";
-		System.IO.File.WriteAllBytes("/mnt/sdcard/dcim/"+namee,take.bytes);
+		fileName = "VoxelRushScreenshot_" + DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".png";
+		System.IO.File.WriteAllBytes("/mnt/sdcard/dcim/"+fileName,take.bytes);
 		Debug.Log ("file saved at: /sdcard/dcim/VoxelRushScreenshot.png");
 		status.text = "Picture saved at dcim folder";
 		status.alpha = 1;
