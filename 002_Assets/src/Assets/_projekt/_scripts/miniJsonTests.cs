@@ -19,11 +19,10 @@ public class miniJsonTests : MonoBehaviour {
 		dict["action"] = type;
 		dict["number"] = param;
 		string message = Json.Serialize(dict);
-		byte[] sendBytes = Encoding.UTF8.GetBytes(message);
-		return sendBytes;
+		return Encoding.UTF8.GetBytes(message);
 	}
-	void compare(double l) {
-		if(l < mojeLosowanie) Debug.Log("moje");
+	void compare(double jegoLosowanie) {
+		if(jegoLosowanie < mojeLosowanie) Debug.Log("moje");
 		else Debug.Log("jego");
 	}
 }
