@@ -3,19 +3,16 @@
 //   axes (Input.SetAxis, -1..1):  LeftStickX  LeftStickY  RightStickX  RightStickY
 //   buttons (Input.Press, for one frame):  B  X  DPadUp  DPadDown  DPadLeft  DPadRight
 //                                          LeftBumper  RightBumper
-// The game uses two naming sets: LeftJoystickX/Y are LeftStickX/Y, and PadUp/PadDown are DPadUp/DPadDown.
 using UnityEngine;
 
 public enum ControllerAnalogs
 {
     LeftStickX, LeftStickY, RightStickX, RightStickY,
-    LeftJoystickX = LeftStickX, LeftJoystickY = LeftStickY,
 }
 
 public enum ControllerButtons
 {
     B, X, DPadUp, DPadDown, DPadLeft, DPadRight, LeftBumper, RightBumper,
-    PadUp = DPadUp, PadDown = DPadDown,
 }
 
 public class PadController : MonoBehaviour

@@ -144,34 +144,34 @@ public class buttonsController : MonoBehaviour {
 				if(Input.GetKeyUp(KeyCode.LeftArrow)) selectButton(Direction.left);
 				if(Input.GetKeyUp(KeyCode.RightArrow)) selectButton(Direction.right);
 				
-				if(padC.getAnalog(ControllerAnalogs.LeftJoystickX) >= 0.5f && !firstReachedX) {
+				if(padC.getAnalog(ControllerAnalogs.LeftStickX) >= 0.5f && !firstReachedX) {
 					//right
 					firstReachedX = true;
 					selectButton(Direction.right);
 				}
-				else if(padC.getAnalog(ControllerAnalogs.LeftJoystickX) <= -0.5f && !firstReachedX) {
+				else if(padC.getAnalog(ControllerAnalogs.LeftStickX) <= -0.5f && !firstReachedX) {
 					//left
 					firstReachedX = true;
 					selectButton(Direction.left);
 				}
-				else if(padC.getAnalog(ControllerAnalogs.LeftJoystickX) > -0.1f && padC.getAnalog(ControllerAnalogs.LeftJoystickX) < 0.1f) {
+				else if(padC.getAnalog(ControllerAnalogs.LeftStickX) > -0.1f && padC.getAnalog(ControllerAnalogs.LeftStickX) < 0.1f) {
 					//wsio¾ka na œrodku, mo¿na siê znowu ruszyæ w bok
 					firstReachedX = false;
 				}
 				if(padC.isPressed(ControllerButtons.DPadRight)) selectButton(Direction.right);
 				if(padC.isPressed(ControllerButtons.DPadLeft)) selectButton(Direction.left);
 							
-				if(padC.getAnalog(ControllerAnalogs.LeftJoystickY) >= 0.5f && !secondReachedY) {
+				if(padC.getAnalog(ControllerAnalogs.LeftStickY) >= 0.5f && !secondReachedY) {
 					//up
 					secondReachedY = true;
 					selectButton(Direction.up);
 				}
-				else if(padC.getAnalog(ControllerAnalogs.LeftJoystickY) <= -0.5f && !secondReachedY) {
+				else if(padC.getAnalog(ControllerAnalogs.LeftStickY) <= -0.5f && !secondReachedY) {
 					//down
 					secondReachedY = true;
 					selectButton(Direction.down);
 				}
-				else if(padC.getAnalog(ControllerAnalogs.LeftJoystickY) > -0.1f && padC.getAnalog(ControllerAnalogs.LeftJoystickY) < 0.1f) {
+				else if(padC.getAnalog(ControllerAnalogs.LeftStickY) > -0.1f && padC.getAnalog(ControllerAnalogs.LeftStickY) < 0.1f) {
 					//wsio¾ka na œrodku, mo¿na siê znowu ruszyæ w bok
 					secondReachedY = false;
 				}

@@ -148,11 +148,11 @@ public class shieldShopController : MonoBehaviour {
 					selectCategory(Direction.down);
 				}
 
-				if (padC.isPressed(ControllerButtons.PadUp)){
+				if (padC.isPressed(ControllerButtons.DPadUp)){
 					selectCategory(Direction.up);
 				}
 
-				else if (padC.isPressed(ControllerButtons.PadDown)){
+				else if (padC.isPressed(ControllerButtons.DPadDown)){
 					selectCategory(Direction.down);
 				}
 				
