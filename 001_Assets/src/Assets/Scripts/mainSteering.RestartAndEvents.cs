@@ -257,32 +257,32 @@ public partial class mainSteering : MonoBehaviour
 		while (i < 1)
 		{
 			i += 0.1f;
-			((UnityEngine.AudioSource)(object)thing.GetComponent(typeof(AudioSource))).volume = i * musicVolume;
+			((UnityEngine.AudioSource)thing.GetComponent(typeof(AudioSource))).volume = i * musicVolume;
 			yield return new WaitForSeconds(0.05f);
 		}
 	}
 	public virtual IEnumerator music_fade()
 	{
-		while (((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch > 0)
+		while (((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch > 0)
 		{
-			((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch = ((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch - 0.01f;
-			((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = ((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).pitch - 0.01f;
+			((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch = ((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch - 0.01f;
+			((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = ((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch - 0.01f;
 			yield return null;
 		}
-		((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).Pause();
-		((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).Pause();
+		((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).Pause();
+		((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).Pause();
 	}
 	public virtual IEnumerator music_start()
 	{
-		((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).Play();
-		((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).Play();
+		((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).Play();
+		((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).Play();
 		CancelInvoke("music_fade");
 		float i = 0;
 		while (i < 1)
 		{
 			i += 0.1f;
-			((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch = i;
-			((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = i;
+			((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch = i;
+			((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = i;
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
@@ -295,7 +295,7 @@ public partial class mainSteering : MonoBehaviour
 		while (i < strLen)
 		{
 			wyraz = wyraz + ciag[i];
-			((UILabel)(object)co.GetComponent(typeof(UILabel))).text = wyraz;
+			((UILabel)co.GetComponent(typeof(UILabel))).text = wyraz;
 			yield return new WaitForSeconds(delta);
 			i++;
 		}
@@ -411,9 +411,9 @@ public partial class mainSteering : MonoBehaviour
 		UnityEngine.Physics.IgnoreLayerCollision(9, 10, true);
 		audio_camera.audio.pitch = -1;
 		FallingBroadcast("RewindCollapse");
-		((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch = -1;
+		((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch = -1;
 		audio_camera_2.audio.pitch = -1;
-		((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = -1;
+		((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = -1;
 		second_chance_panel.GetComponent<UIPanel>().enabled = true;
 		TweenAlpha.Begin(second_chance_panel, 1, 1);
 		TweenPosition.Begin(rewind_stripes, 5, new Vector3(500, -6, 0));
@@ -423,8 +423,8 @@ public partial class mainSteering : MonoBehaviour
 		yield return new WaitForSeconds(2.5f);
 		InvokeRepeating("Rez", rez_freq, rez_freq);
 		RewindManager.StopRewind();
-		((UnityEngine.AudioSource)(object)audio_camera.GetComponent(typeof(AudioSource))).pitch = 1;
-		((UnityEngine.AudioSource)(object)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 1;
+		((UnityEngine.AudioSource)audio_camera.GetComponent(typeof(AudioSource))).pitch = 1;
+		((UnityEngine.AudioSource)audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 1;
 		UnityEngine.Time.timeScale = 1;
 		TweenAlpha.Begin(second_chance_panel, 1, 0);
 		audio_camera.audio.pitch = 1;
