@@ -67,11 +67,11 @@ public partial class mainSteering : MonoBehaviour
 		iTween.CameraFadeAdd();
 		StartCoroutine("GrabPowerup");
 		yield return null;
-		Boo.Lang.Hash m = new Boo.Lang.Hash();
-		((System.Collections.Hashtable)m).Add("amount", 1);
-		((System.Collections.Hashtable)m).Add("time", 0.1f);
-		((System.Collections.Hashtable)m).Add("ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)m);
+		Boo.Lang.Hash fadeOut = new Boo.Lang.Hash();
+		fadeOut.Add("amount", 1);
+		fadeOut.Add("time", 0.1f);
+		fadeOut.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeOut);
 		yield return new WaitForSeconds(0.2f);
 		gameover_panel.enabled = false;
 		this.transform.rotation = Quaternion.Euler(0, 0, 0);
@@ -86,11 +86,11 @@ public partial class mainSteering : MonoBehaviour
 		audio_camera_2.audio.volume = 0 * musicVolume;
 		iTween.CameraFadeAdd();
 		yield return null;
-		Boo.Lang.Hash p = new Boo.Lang.Hash();
-		((System.Collections.Hashtable)p).Add("amount", 0);
-		((System.Collections.Hashtable)p).Add("time", 2);
-		((System.Collections.Hashtable)p).Add("ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)p);
+		Boo.Lang.Hash fadeIn = new Boo.Lang.Hash();
+		fadeIn.Add("amount", 0);
+		fadeIn.Add("time", 2);
+		fadeIn.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeIn);
 		StartCoroutine_Auto(DestroyGUILayer(2));
 		fwd_speed = default_velocity + currentLevel * 2;
 		event_now_panel.GetComponent<UIPanel>().alpha = 0;
@@ -392,11 +392,11 @@ public partial class mainSteering : MonoBehaviour
 		yield return new WaitForSeconds(0.05f);
 		labels.Render();
 		iTween.CameraFadeAdd();
-		Boo.Lang.Hash m = new Boo.Lang.Hash();
-		((System.Collections.Hashtable)m).Add("amount", 1);
-		((System.Collections.Hashtable)m).Add("time", 1);
-		((System.Collections.Hashtable)m).Add("ignoretimescale", true);
-		iTween.CameraFadeTo((System.Collections.Hashtable)m);
+		Boo.Lang.Hash fadeOut = new Boo.Lang.Hash();
+		fadeOut.Add("amount", 1);
+		fadeOut.Add("time", 1);
+		fadeOut.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeOut);
 		yield return new WaitForSeconds(1.5f);
 		shopMainPanel.GetComponent<UIPanel>().enabled = true;
 		TweenAlpha.Begin(shopMainPanel, 1, 1);
@@ -449,16 +449,16 @@ public partial class mainSteering : MonoBehaviour
 	}
 	public virtual IEnumerator Clean()
 	{
-		Boo.Lang.Hash m = new Boo.Lang.Hash();
-		((System.Collections.Hashtable)m).Add("amount", 1);
-		((System.Collections.Hashtable)m).Add("time", 1);
-		iTween.CameraFadeTo((System.Collections.Hashtable)m);
+		Boo.Lang.Hash fadeOut = new Boo.Lang.Hash();
+		fadeOut.Add("amount", 1);
+		fadeOut.Add("time", 1);
+		iTween.CameraFadeTo(fadeOut);
 		yield return new WaitForSeconds(1);
 		dieObstacles();
-		Boo.Lang.Hash p = new Boo.Lang.Hash();
-		((System.Collections.Hashtable)p).Add("amount", 0);
-		((System.Collections.Hashtable)p).Add("time", 1);
-		iTween.CameraFadeTo((System.Collections.Hashtable)p);
+		Boo.Lang.Hash fadeIn = new Boo.Lang.Hash();
+		fadeIn.Add("amount", 0);
+		fadeIn.Add("time", 1);
+		iTween.CameraFadeTo(fadeIn);
 	}
 	public virtual void RezFalling()
 	{
@@ -479,17 +479,16 @@ public partial class mainSteering : MonoBehaviour
 	{
 		if (!isGameover && playing == 1)
 		{
-			int b;
-			b = UnityEngine.Random.Range(0, 7);
-			for (; b == ostatnio_wylosowana; b = UnityEngine.Random.Range(0, 7))
+			int wylosowana = UnityEngine.Random.Range(0, 7);
+			for (; wylosowana == ostatnio_wylosowana; wylosowana = UnityEngine.Random.Range(0, 7))
 			{
 			}
-			for (; !(currentLevel >= 10) && b == 6; b = UnityEngine.Random.Range(0, 6))
+			for (; !(currentLevel >= 10) && wylosowana == 6; wylosowana = UnityEngine.Random.Range(0, 6))
 			{
 			}
-			ostatnio_wylosowana = b;
+			ostatnio_wylosowana = wylosowana;
 			if (PlayerPrefs.GetInt("total_e_srv") == 0) StartCoroutine_Auto(EventAnnounce(3)); else if (PlayerPrefs.GetInt("total_e_srv") == 1) StartCoroutine_Auto(EventAnnounce(1));
-			else StartCoroutine_Auto(EventAnnounce(b));
+			else StartCoroutine_Auto(EventAnnounce(wylosowana));
 			isEventInProgress = true;
 			CancelInvoke("InvokeEvents");
 			InvokeRepeating("InvokeEvents", event_interval, event_interval);
@@ -536,8 +535,7 @@ public partial class mainSteering : MonoBehaviour
 	public virtual IEnumerator TweenujKolor(float from, float to)
 	{
 		Color kolor;
-		float p;
-		p = from;
+		float p = from;
 		if (!(from >= to)) while (p < to)
 			{
 				kolor = new Color(p, p, p, 0);
