@@ -55,10 +55,10 @@ public partial class mainSteering : MonoBehaviour
 		this.ostatnio_wylosowana = 6;
 		this.DezaktywujDzieci();
 		this.StopCoroutine("Twister");
-		((Behaviour)this.disortion).enabled = false;
+		this.disortion.enabled = false;
 		this.isCombo = false;
 		this.HideComponents();
-		((Behaviour)this.gameover_panel).enabled = false;
+		this.gameover_panel.enabled = false;
 		this.CancelInvoke("InvokeEvents");
 		Vector3 jointAngles = this.joint.transform.eulerAngles;
 		jointAngles.z = 0f;
@@ -80,8 +80,8 @@ public partial class mainSteering : MonoBehaviour
 		this.paused = 0;
 		this.isGameover = false;
 		this.vehicle.rigidbody.isKinematic = false;
-		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
-		((Behaviour)this.start_panel).enabled = false;
+		this.transform.position = new Vector3(0f, 0.363188f, 0f);
+		this.start_panel.enabled = false;
 		Physics.IgnoreLayerCollision(9, 10, false);
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
@@ -90,7 +90,7 @@ public partial class mainSteering : MonoBehaviour
 		this.tp_points = (float)0;
 		if (this.calibration == 0f)
 		{
-			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
 		}
 		yield return new WaitForSeconds((float)1);
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
@@ -104,14 +104,14 @@ public partial class mainSteering : MonoBehaviour
 		this.StartCoroutine("Recalibration");
 		NGUITools.SetActive(this.start_panel_go, false);
 		this.slowmotion = 1;
-		((Behaviour)(UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
+		((UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
 		this.is_slowmo_inprogress = 0;
 	}
 	
 	public void trueRealtimeGo()
 	{
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
-		this.skill = ((((float)PlayerPrefs.GetInt("total_score") * 1f) / ((float)((int)PlayerPrefs.GetInt("total_plays")))) * 1f);
+		this.skill = PlayerPrefs.GetInt("total_score") * 1f / PlayerPrefs.GetInt("total_plays");
 		this.pointsToEvolve = (this.skill / 4f);
 		if (!(this.pointsToEvolve >= ((float)2500)))
 		{
@@ -123,7 +123,7 @@ public partial class mainSteering : MonoBehaviour
 		RenderSettings.fogColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
 		this.game_camera.backgroundColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
 		this.ui_panel.SendMessage("Black");
-		TweenAlpha.Begin(((Component)this.ui_panel).gameObject, 0.5f, (float)1f);
+		TweenAlpha.Begin(this.ui_panel.gameObject, 0.5f, 1f);
 		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
 		this.StartCoroutine("RenderGameUI");
 		this.audio_camera.audio.Play();
@@ -135,7 +135,6 @@ public partial class mainSteering : MonoBehaviour
 	
 	public IEnumerator MultiStart(int seed)
 	{
-		bool go = true;
 		this.realtimeManager.SendMessage("singleGameStart");
 		this.score = 0;
 		this.top_speed = 0;
@@ -164,7 +163,7 @@ public partial class mainSteering : MonoBehaviour
 		this.bonusesGained = 0;
 		this.isTutorial = false;
 		this.StartCoroutine("RenderGameUI");
-		if (((Behaviour)(UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled == go)
+		if (((UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled)
 		{
 			TweenAlpha.Begin(this.multiplayerGameOver_panel, 0.2f, (float)0f);
 		}
@@ -175,10 +174,10 @@ public partial class mainSteering : MonoBehaviour
 		this.DezaktywujDzieci();
 		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
 		this.StopCoroutine("Twister");
-		((Behaviour)this.disortion).enabled = false;
+		this.disortion.enabled = false;
 		this.isCombo = false;
 		this.HideComponents();
-		((Behaviour)this.gameover_panel).enabled = false;
+		this.gameover_panel.enabled = false;
 		this.CancelInvoke("InvokeEvents");
 		Vector3 jointAngles = this.joint.transform.eulerAngles;
 		jointAngles.z = 0f;
@@ -189,7 +188,7 @@ public partial class mainSteering : MonoBehaviour
 		this.CancelInvoke("Bonus_Rez");
 		this.CancelInvoke("RezGrowing");
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
-		this.skill = ((((float)PlayerPrefs.GetInt("total_score") * 1f) / ((float)((int)PlayerPrefs.GetInt("total_plays")))) * 1f);
+		this.skill = PlayerPrefs.GetInt("total_score") * 1f / PlayerPrefs.GetInt("total_plays");
 		this.pointsToEvolve = (this.skill / 4f);
 		if (!(this.pointsToEvolve >= ((float)2500)))
 		{
@@ -220,8 +219,8 @@ public partial class mainSteering : MonoBehaviour
 		this.paused = 0;
 		this.isGameover = false;
 		this.vehicle.rigidbody.isKinematic = false;
-		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
-		((Behaviour)this.start_panel).enabled = false;
+		this.transform.position = new Vector3(0f, 0.363188f, 0f);
+		this.start_panel.enabled = false;
 		Physics.IgnoreLayerCollision(9, 10, false);
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
@@ -230,19 +229,19 @@ public partial class mainSteering : MonoBehaviour
 		this.tp_points = (float)0;
 		if (this.calibration == 0f)
 		{
-			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
 		}
 		yield return new WaitForSeconds((float)1);
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
-		TweenAlpha.Begin(((Component)this.ui_panel).gameObject, 0.5f, (float)1f);
+		TweenAlpha.Begin(this.ui_panel.gameObject, 0.5f, 1f);
 		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
 		iTween.CameraFadeAdd();
-		Hash value = new Hash();
-		value.Add("amount", (float)0);
-		value.Add("time", (float)1);
-		value.Add("ignoretimescale", true);
-		iTween.CameraFadeTo(value);
+		Hash fadeIn = new Hash();
+		fadeIn.Add("amount", 0f);
+		fadeIn.Add("time", 1f);
+		fadeIn.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeIn);
 		this.StartCoroutine(this.DestroyGUILayer(1));
 		this.StopCoroutine("Twister");
 		this.StopCoroutine("CamInvert");
@@ -251,7 +250,7 @@ public partial class mainSteering : MonoBehaviour
 		this.StartCoroutine("Recalibration");
 		NGUITools.SetActive(this.start_panel_go, false);
 		this.slowmotion = 1;
-		((Behaviour)(UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
+		((UIPanel)this.slowmo_panel.GetComponent(typeof(UIPanel))).enabled = false;
 		this.is_slowmo_inprogress = 0;
 	}
 	
@@ -310,9 +309,9 @@ public partial class mainSteering : MonoBehaviour
 		this.currentLevel = PlayerPrefs.GetInt("player_level");
 		this.ostatnio_wylosowana = 6;
 		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
-		((Behaviour)this.disortion).enabled = false;
+		this.disortion.enabled = false;
 		this.HideComponents();
-		((Behaviour)this.gameover_panel).enabled = false;
+		this.gameover_panel.enabled = false;
 		this.CancelInvoke("InvokeEvents");
 		this.audio_camera.audio.volume = (1f * this.musicVolume);
 		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
@@ -334,25 +333,25 @@ public partial class mainSteering : MonoBehaviour
 		this.playing = 1;
 		this.paused = 0;
 		this.isGameover = false;
-		((Behaviour)this.start_panel).enabled = false;
-		((Component)this).transform.position = new Vector3((float)0f, (float)0.363188f, (float)0f);
+		this.start_panel.enabled = false;
+		this.transform.position = new Vector3(0f, 0.363188f, 0f);
 		Physics.IgnoreLayerCollision(9, 10, false);
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
 		Time.timeScale = 1f;
 		this.fwd_accel = (float)0.01f;
 		this.tp_points = (float)0;
-		this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * (float)57.29578);
+		this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
 		yield return new WaitForSeconds((float)1);
 		this.ui_panel.alpha = 1f;
 		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", this.data)) + 1));
 		iTween.CameraFadeAdd();
-		Hash adad = new Hash();
-		adad.Add("amount", (float)0);
-		adad.Add("time", (float)2);
-		adad.Add("ignoretimescale", true);
-		iTween.CameraFadeTo(adad);
+		Hash fadeIn = new Hash();
+		fadeIn.Add("amount", 0f);
+		fadeIn.Add("time", 2f);
+		fadeIn.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(fadeIn);
 		this.StartCoroutine(this.DestroyGUILayer(2));
 		this.StartCoroutine("Recalibration");
 		NGUITools.SetActive(this.start_panel_go, false);
@@ -385,7 +384,7 @@ public partial class mainSteering : MonoBehaviour
 		yield return new WaitForSeconds((float)0.5f);
 		foreach (GameObject panel in panele)
 		{
-			((Behaviour)(UIPanel)panel.GetComponent(typeof(UIPanel))).enabled = false;
+			((UIPanel)panel.GetComponent(typeof(UIPanel))).enabled = false;
 		}
 	}
 	
@@ -475,12 +474,12 @@ public partial class mainSteering : MonoBehaviour
 		TweenAlpha.Begin(this.notSoDeadPanel, 0.2f, (float)0f);
 		this.isGameover = true;
 		this.playing = 0;
-		double challengePercentage = default(double);
+		double challengePercentage;
 		PlayerPrefs.SetInt("total_score", (PlayerPrefs.GetInt("total_score") + this.score));
 		this.StopCoroutine("RenderGameUI");
 		this.CancelInvoke("InvokeMultiEvents");
 		NGUITools.SetActive(this.multiplayerGameOver_panel, true);
-		((Behaviour)(UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
+		((UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
 		TweenAlpha.Begin(this.multiplayerGameOver_panel, (float)1, 0.95f);
 		this.StartCoroutine(this.music_fade());
 		this.isGameover = true;
