@@ -12,12 +12,10 @@ public partial class mainSteering : MonoBehaviour
             NGUITools.SetActive(QuickShopPanel, true);
             ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).enabled = true;
             ((UIPanel)QuickShopPanel.GetComponent(typeof(UIPanel))).alpha = 1f;
-            float startTime = default(float);
-            float fill = default(float);
-            startTime = Time.realtimeSinceStartup;
+            float startTime = Time.realtimeSinceStartup;
             while (startTime + 4f > Time.realtimeSinceStartup)
             {
-                fill = 1 - (Time.realtimeSinceStartup - startTime) / 4f;
+                float fill = 1 - (Time.realtimeSinceStartup - startTime) / 4f;
                 quickShopCircle.fillAmount = fill;
                 quickShopTimer.text = (fill * 4f).ToString("f2");
                 yield return null;
@@ -46,7 +44,7 @@ public partial class mainSteering : MonoBehaviour
             StartCoroutine_Auto(global::DataspinManager.PurchaseItem("vs_doubler_1", 1));
             scoreCountLabel.text = "activated!";
             CreateSound(cashSound, 1, 1 * soundVolume, 0);
-            ((UIWidget)scoreCountLabel).color = new Color(1f, 0.7f, 0f);
+            scoreCountLabel.color = new Color(1f, 0.7f, 0f);
         }
         else if (wantedToBuy == "exp")
         {
@@ -56,7 +54,7 @@ public partial class mainSteering : MonoBehaviour
             expUsed = true;
             expCountLabel.text = "activated!";
             CreateSound(cashSound, 1, 1 * soundVolume, 0);
-            ((UIWidget)expCountLabel).color = new Color(1f, 0.7f, 0f);
+            expCountLabel.color = new Color(1f, 0.7f, 0f);
         }
         else
         {
@@ -94,7 +92,7 @@ public partial class mainSteering : MonoBehaviour
             scoreUsed = true;
             scoreCountLabel.text = "activated!";
             CreateSound(cashSound, 1, 1 * soundVolume, 0);
-            ((UIWidget)scoreCountLabel).color = new Color(1f, 0.7f, 0f);
+            scoreCountLabel.color = new Color(1f, 0.7f, 0f);
         }
         else
         {
@@ -112,7 +110,7 @@ public partial class mainSteering : MonoBehaviour
             expUsed = true;
             expCountLabel.text = "activated!";
             CreateSound(cashSound, 1, 1 * soundVolume, 0);
-            ((UIWidget)expCountLabel).color = new Color(1f, 0.7f, 0f);
+            expCountLabel.color = new Color(1f, 0.7f, 0f);
         }
         else
         {
