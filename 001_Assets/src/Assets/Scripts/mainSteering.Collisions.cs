@@ -19,11 +19,6 @@ public partial class mainSteering : MonoBehaviour {
 	}
 	
 	public IEnumerator OnCollisionStay(Collision collision) {
-		bool isAllowed = true;
-		float agrPerc = agressive;
-		float pasPerc = passive;
-		double percent = 0;
-		float percentage = 0;
 		if(collision.gameObject.tag == "Obstacle"){
 			if(playing==1 && paused == 0){
 				if(Mathf.Abs(collision.contacts[0].normal.x) > 0.1f && crooked == 0){
@@ -233,11 +228,10 @@ public partial class mainSteering : MonoBehaviour {
 			Application.Quit();
 	}
 	
-	public IEnumerator near_miss(int multiper) {
+	public IEnumerator near_miss(int combo) {
 		near_miss_panel.GetComponent<UIPanel>().enabled = true;
 		miss_label.GetComponent<UILabel>().color = Color.black;
-		HSBColor kolor = default(HSBColor);
-		kolor = new HSBColor(Random.Range(0f,1f),1,1);
+		HSBColor kolor = new HSBColor(Random.Range(0f,1f),1,1);
 			incrementAchievement("YOUR_ACHIEVEMENT_ID_NEAR_MISS",1);
 		CreateSound(nearSound, 0.6f, 1 * soundVolume, 0);
 		if(isRave != 1 || multiplayerGame ==1){
@@ -257,8 +251,8 @@ public partial class mainSteering : MonoBehaviour {
 			
 		}
 		//Biggest multiplier
-		if(biggestCombo < multiper){
-			biggestCombo = multiper;
+		if(biggestCombo < combo){
+			biggestCombo = combo;
 		}
 		
 			if(isCombo==false){
@@ -318,7 +312,7 @@ public partial class mainSteering : MonoBehaviour {
 			yield return new WaitForSeconds(comboWaitTime);
 			
 		
-		if(multiper == combo_value){
+		if(combo == combo_value){
 			if(isRave != 1)
 				swiatlo.GetComponent<Light>().color = Color.white;
 			combo_value = 0;
