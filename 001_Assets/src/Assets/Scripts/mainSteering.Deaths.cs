@@ -206,12 +206,9 @@ if(platformWarAvgScore_1 > platformWarAvgScore_2) platformWarMotivationSentence.
     }
     
     public virtual void TrueSingleDead() {
-        bool js = true;
         Time.timeScale = 1;
         realtimeManager.SendMessage("singleGameEnd");
         StopCoroutine("GrabPowerup");
-        var justInCase = agressive;
-        var hmmmm = passive;
         TweenAlpha.Begin(notSoDeadPanel, 0.2f,0);
 
         NGUITools.SetActive(gameoverpanel_gameObject, true);
@@ -251,9 +248,9 @@ if(platformWarAvgScore_1 > platformWarAvgScore_2) platformWarMotivationSentence.
         nearMissesLabel.text = "near misses: " + near_miss_count;
         eventsSurvivedLabel.text = "events survived: " + events_survived;
         bonusesGainedLabel.text = "bonuses gained: " + bonusesGained;
-        agresivenessLabel.text = "agressiveness: " + (justInCase * 1.0f/Mathf.Max(1, justInCase + hmmmm) *100) + "%";
+        agresivenessLabel.text = "agressiveness: " + (agressive * 1.0f/Mathf.Max(1, agressive + passive) *100) + "%";
         topSpeedLabel.text = "high speed points: " + total_tp_points;
-        if(PlayGameServices.isSignedIn() == js) {
+        if(PlayGameServices.isSignedIn()) {
             PlayGameServices.submitScore("LEADERBOARD_ID_SCORE",score);
             PlayGameServices.submitScore("LEADERBOARD_ID_DISTANCE",(long)distance);
             PlayGameServices.submitScore("LEADERBOARD_ID_TOP_SPEED",(long)top_speed);
@@ -311,11 +308,9 @@ this.StartCoroutine(levelSystem.AddExp((int)(distance * 2)));
     }
     public virtual IEnumerator CountDown() { 
             Debug.Log("shieldDialogShowing!");
-            var startTime=0.0f;
-            var fill=0.0f;
-            startTime = Time.realtimeSinceStartup;
+            var startTime = Time.realtimeSinceStartup;
 		        while( startTime + 2.0f > Time.realtimeSinceStartup ) {
-		            fill= 1 -( (Time.realtimeSinceStartup-startTime)/2);
+		            var fill= 1 -( (Time.realtimeSinceStartup-startTime)/2);
 		            notSoDeadCircle.GetComponent<UISprite>().fillAmount = fill;
 				   yield return null;
 				   }
@@ -381,21 +376,20 @@ this.StartCoroutine(levelSystem.AddExp((int)(distance * 2)));
         } 
         
     public virtual void rivalLeft() {
-        bool yes = true;
         if(playing != 0) {
-            if(isGameover == yes) { } else //<- just a safety [if statement]
+            if(isGameover) { } else //<- just a safety [if statement]
             { 
                 if(timerFloat < 30) TrueRealTimeLeave("rivalLeave"); else TrueRealTimeLeave("rivalSurrender");
                 
             } 
         }
     }
-       public virtual void rivalDied(long score) {
+       public virtual void rivalDied(long rivalScore) {
         StopCoroutine("rivalLeaveTimer");
 
-        realtimeRivalIntScore = ((int)score);
+        realtimeRivalIntScore = ((int)rivalScore);
         realtimeRivalAlive = false;
-        realtimeRivalScore.text = przecinek.Dodaj((int)score); 
+        realtimeRivalScore.text = przecinek.Dodaj((int)rivalScore); 
         if(isGameover) realtimeWinOrLose(); // still racing: the verdict comes when my run ends
     }
     
