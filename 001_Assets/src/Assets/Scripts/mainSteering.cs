@@ -392,10 +392,10 @@ public virtual void SetSeed(int tseed)
 }
 public virtual void RandomizeSeed()
 {
-  var b = UnityEngine.Random.Range(1234567, 9999999);
-  while(b % 10 == 0)
-    b = UnityEngine.Random.Range(1234567, 9999999);
-  SetSeed(b);
+  var newSeed = UnityEngine.Random.Range(1234567, 9999999);
+  while(newSeed % 10 == 0)
+    newSeed = UnityEngine.Random.Range(1234567, 9999999);
+  SetSeed(newSeed);
 }
 public virtual void glitch()
 {
@@ -457,9 +457,9 @@ public virtual IEnumerator Start()
   ((AudioSource) audio_camera_2.GetComponent(typeof(AudioSource))).pitch = 0;
   yield return new WaitForSeconds(0.25f);
   StartCoroutine(InitCryptoPrefs());
-  double agressive = PlayerPrefs.GetInt("agressiveee");
-  double passive = PlayerPrefs.GetInt("passiveee");
-  character = agressive + passive > 0 ? (float) (agressive*1f/((agressive + passive)*1f)) : 0.5f;
+  double totalAgressive = PlayerPrefs.GetInt("agressiveee");
+  double totalPassive = PlayerPrefs.GetInt("passiveee");
+  character = totalAgressive + totalPassive > 0 ? (float) (totalAgressive*1f/((totalAgressive + totalPassive)*1f)) : 0.5f;
   ((UISlider) agressive_bar.GetComponent(typeof(UISlider))).sliderValue = character;
   agressive_label.text = "agressive "+(character*100f).ToString("f2")+"% / passive "+((1-character)*100f).ToString("f2")+"%";
   StartCoroutine(OnCheckbox());
@@ -605,7 +605,7 @@ public virtual void pic(int i)
 }
 public virtual void Update()
 {
-  angle = (float) (Mathf.Atan2(Input.acceleration.y, Input.acceleration.z)*-1*Mathf.Rad2Deg);
+  angle = Mathf.Atan2(Input.acceleration.y, Input.acceleration.z)*-1*Mathf.Rad2Deg;
   angle = (float) (Mathf.Abs(angle)-calibration);
   angle = Mathf.Clamp(angle, -15, 15);
   if(playing == 1)
