@@ -428,7 +428,6 @@ public partial class mainSteering : MonoBehaviour
 					}
 					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)360f), this.kwaternion);
 					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)410f), this.kwaternion);
-					return;
 				}
 			}
 		}
