@@ -10,7 +10,7 @@ public class tutorialThrottle : MonoBehaviour
 
 	public void Update()
 	{
-		angle = (Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1 * 57.29578f);
+		angle = (Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1 * Mathf.Rad2Deg);
 		angle = (float)(Mathf.Abs(angle) - this.mainSteering.calibration);
 		angle = Mathf.Clamp(angle, -15f, 15f);
 		throttle_value.text = angle.ToString("f2");
