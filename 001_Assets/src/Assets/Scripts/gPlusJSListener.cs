@@ -55,12 +55,12 @@ public class gPlusJSListener : MonoBehaviour
 		
 		ShowItems(50);
 		
-		(this.panel.GetComponent<UIGrid>() as UIGrid).Reposition();
+		this.panel.GetComponent<UIGrid>().Reposition();
 		
 		TweenAlpha.Begin(this.panel,(1),1);
-		(this.panel.GetComponent<UIPanel>() as UIPanel).enabled = true;
+		this.panel.GetComponent<UIPanel>().enabled = true;
 		TweenAlpha.Begin(this.panel_b,(1),1);
-		(this.panel_b.GetComponent<UIPanel>() as UIPanel).enabled = true;
+		this.panel_b.GetComponent<UIPanel>().enabled = true;
 		
 	}
 
@@ -76,13 +76,13 @@ public class gPlusJSListener : MonoBehaviour
 	{
 		WWW www=new WWW(url);
 		yield return www;
-		(obrazek.GetComponent<UITexture>() as UITexture).mainTexture= www.texture;
+		obrazek.GetComponent<UITexture>().mainTexture= www.texture;
 	}
 
 	public virtual IEnumerator  GetPic (Texture2D screenshot)
 	{
-		(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = true;
-		(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 1;
+		this.panel_c.GetComponent<UIPanel>().enabled = true;
+		this.panel_c.GetComponent<UIPanel>().alpha = 1;
 		this.statusLabel.text="Uploading...";
 		Texture2D texture=screenshot;
 		JPGEncoder encoder= new JPGEncoder(texture, 80f);
@@ -102,8 +102,8 @@ public class gPlusJSListener : MonoBehaviour
 			print(w.error);
 			this.statusLabel.text="fail!";
 			yield return StartCoroutine(WaitInTimescaleZero(2));
-			(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = false;
-			(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 0;
+			this.panel_c.GetComponent<UIPanel>().enabled = false;
+			this.panel_c.GetComponent<UIPanel>().alpha = 0;
 		}
 		else{
 			print(w.text);
@@ -113,15 +113,15 @@ public class gPlusJSListener : MonoBehaviour
 				string link=m.getString("link");
 				this.statusLabel.text="Uploaded!";
 				yield return StartCoroutine(WaitInTimescaleZero(2));
-				(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = false;
-				(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 0;
+				this.panel_c.GetComponent<UIPanel>().enabled = false;
+				this.panel_c.GetComponent<UIPanel>().alpha = 0;
 				this.gameObject.SendMessage("recieveLinkToPic",link);
 				this.gameObject.SendMessage("PublishPic");
 			}else{
 				this.statusLabel.text="fail!";
 				yield return StartCoroutine(WaitInTimescaleZero(2));
-				(this.panel_c.GetComponent<UIPanel>() as UIPanel).enabled = false;
-				(this.panel_c.GetComponent<UIPanel>() as UIPanel).alpha = 0;
+				this.panel_c.GetComponent<UIPanel>().enabled = false;
+				this.panel_c.GetComponent<UIPanel>().alpha = 0;
 			}
 			
 		}
@@ -169,9 +169,9 @@ public class gPlusJSListener : MonoBehaviour
 			{
 				if(ui.gameObject.name=="friendName")
 				{
-					(ui.gameObject.GetComponent<UILabel>() as UILabel).text=displayNames[this.i];
-					(ui.gameObject.GetComponent<gPlusClickToShare>() as gPlusClickToShare).id=id[this.i];
-					(ui.gameObject.GetComponent<gPlusClickToShare>() as gPlusClickToShare).displayName=displayNames[this.i];
+					ui.gameObject.GetComponent<UILabel>().text=displayNames[this.i];
+					ui.gameObject.GetComponent<gPlusClickToShare>().id=id[this.i];
+					ui.gameObject.GetComponent<gPlusClickToShare>().displayName=displayNames[this.i];
 					continue;
 				}
 				
