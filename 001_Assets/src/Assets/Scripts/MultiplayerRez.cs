@@ -60,18 +60,18 @@ public class MultiplayerRez : MonoBehaviour
                 this.kwaternion = Quaternion.identity;
             }
 
-            UnityEngine.Object.Instantiate(this.multiPlayerObstacle, this.mainSteering.obecna_pozycja + new Vector3(this.LGC.LGC_rand(this.seed, 13, 7, 817) - 400, (float)0, (float)380), this.kwaternion);
+            UnityEngine.Object.Instantiate(this.multiPlayerObstacle, this.mainSteering.obecna_pozycja + new Vector3(this.LGC.LGC_rand(this.seed, 13, 7, 817) - 400, 0f, 380f), this.kwaternion);
         }
     }
 
     public virtual void BonusRez()
     {
-        UnityEngine.Object.Instantiate(this.slowmo_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, (float)470), Quaternion.identity);
-        UnityEngine.Object.Instantiate(this.immune_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, (float)560), Quaternion.identity);
-        UnityEngine.Object.Instantiate(this.points_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, (float)600), Quaternion.identity);
+        UnityEngine.Object.Instantiate(this.slowmo_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, 470f), Quaternion.identity);
+        UnityEngine.Object.Instantiate(this.immune_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, 560f), Quaternion.identity);
+        UnityEngine.Object.Instantiate(this.points_gameobject, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 511) - 249, 2f, 600f), Quaternion.identity);
         if (this.mainSteering.nvidia_event)
         {
-            UnityEngine.Object.Instantiate(this.nvidia_cube, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 211) - 107, 1.9f, (float)600), Quaternion.identity);
+            UnityEngine.Object.Instantiate(this.nvidia_cube, this.mainSteering.obecna_pozycja + new Vector3(this.BonusLCG.LGC_rand(this.seed, 13, 7, 211) - 107, 1.9f, 600f), Quaternion.identity);
         }
     }
 }

@@ -25,6 +25,6 @@ public class labelzmiana : MonoBehaviour
  {
   TweenAlpha.Begin(base.gameObject, this.freq, 1f);
   yield return new WaitForSeconds(this.freq);
-  TweenAlpha.Begin(base.gameObject, this.freq, (float)0);
+  TweenAlpha.Begin(base.gameObject, this.freq, 0f);
  }
 }
