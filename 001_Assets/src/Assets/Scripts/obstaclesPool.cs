@@ -21,9 +21,9 @@ public class obstaclesPool : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
         while (enumerator.MoveNext())
         {
-            Transform transform = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            this.obstacles.Push(transform);
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            this.obstacles.Push(child);
+            UnityRuntimeServices.Update(enumerator, child);
             this.obstaclesTotal++;
         }
 
@@ -34,17 +34,17 @@ public class obstaclesPool : MonoBehaviour
     {
         if ((this.obstacles.Count > 0))
         {
-            Transform transform = this.obstacles.Pop();
-            transform.position = pos;
-            transform.rotation = rot;
-            transform.gameObject.SendMessage("Create");
+            Transform obstacle = this.obstacles.Pop();
+            obstacle.position = pos;
+            obstacle.rotation = rot;
+            obstacle.gameObject.SendMessage("Create");
         }
         else
         {
             UnityEngine.Debug.Log(RuntimeServices.op_Addition("Not enough obstacles in pool! Adding new one. Total: ", this.obstaclesTotal));
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.refChild, pos, Quaternion.identity);
-            gameObject.transform.parent = this.transform;
-            gameObject.SendMessage("Create");
+            GameObject instance = (GameObject)UnityEngine.Object.Instantiate(this.refChild, pos, Quaternion.identity);
+            instance.transform.parent = this.transform;
+            instance.SendMessage("Create");
             this.obstaclesTotal++;
         }
     }
@@ -58,14 +58,14 @@ public class obstaclesPool : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
         while (enumerator.MoveNext())
         {
-            Transform transform = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            this.obstacles.Push(transform);
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            this.obstacles.Push(child);
+            UnityRuntimeServices.Update(enumerator, child);
             this.obstaclesTotal++;
-            transform.localPosition = Vector3.zero;
-            UnityRuntimeServices.Update(enumerator, transform);
-            transform.gameObject.SendMessage("Die");
-            UnityRuntimeServices.Update(enumerator, transform);
+            child.localPosition = Vector3.zero;
+            UnityRuntimeServices.Update(enumerator, child);
+            child.gameObject.SendMessage("Die");
+            UnityRuntimeServices.Update(enumerator, child);
         }
 
         UnityEngine.Debug.Log(RuntimeServices.op_Addition("reseting pool! total: ", this.obstaclesTotal));
