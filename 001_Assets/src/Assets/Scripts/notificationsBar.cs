@@ -7,29 +7,29 @@ public class notificationsBar : MonoBehaviour
 {
 	public  virtual   IEnumerator  Show (string  msg )
 	{
-		GameObject ga= GameObject.Find ("topNotificationsPanel");
+		GameObject panel= GameObject.Find ("topNotificationsPanel");
 		GameObject label= GameObject.Find ("notificationText");
 		label.GetComponent<UILabel>().text=msg;
-		ga.GetComponent<UIPanel>().enabled=true;
-		TweenAlpha.Begin (ga,0.5f,1f);
+		panel.GetComponent<UIPanel>().enabled=true;
+		TweenAlpha.Begin (panel,0.5f,1f);
 		yield return new WaitForSeconds (3);
-		TweenAlpha.Begin (ga,0.5f,0f);
+		TweenAlpha.Begin (panel,0.5f,0f);
 		yield return new WaitForSeconds (0.5f);
-		ga.GetComponent<UIPanel>().enabled=false;
+		panel.GetComponent<UIPanel>().enabled=false;
 		
 	}
 	
 	public static IEnumerator StaticShow (string  msg )
 	{
-		GameObject ga= GameObject.Find ("topNotificationsPanel");
+		GameObject panel= GameObject.Find ("topNotificationsPanel");
 		GameObject label= GameObject.Find ("notificationText");
 		label.GetComponent<UILabel>().text=msg;
-		ga.GetComponent<UIPanel>().enabled=true;
-		TweenAlpha.Begin (ga,0.5f,1f);
+		panel.GetComponent<UIPanel>().enabled=true;
+		TweenAlpha.Begin (panel,0.5f,1f);
 		yield return new WaitForSeconds (3);
-		TweenAlpha.Begin (ga,0.5f,0f);
+		TweenAlpha.Begin (panel,0.5f,0f);
 		yield return new WaitForSeconds (0.5f);
-		ga.GetComponent<UIPanel>().enabled=false;	
+		panel.GetComponent<UIPanel>().enabled=false;	
 
 		
 		
