@@ -320,9 +320,9 @@ public class getChallenges : MonoBehaviour {
 	
 	public virtual void RenderDifficulty(string opponentNumber, UILabel label)
     {
-       int msgNumber;
-        if(int.TryParse(opponentNumber, out msgNumber)){
-			var difPercent = msgNumber*1f/ skill;
+       int opponentSkill;
+        if(int.TryParse(opponentNumber, out opponentSkill)){
+			var difPercent = opponentSkill*1f/ skill;
 			if(difPercent > 100){
 				label.text = "impossible";
 				label.color = new Color(1,0,0);
@@ -539,11 +539,11 @@ public class getChallenges : MonoBehaviour {
 			
 			iTween.CameraFadeAdd();
 
-			Hashtable tt = new Hashtable();
-			tt.Add("amount", 1);
-			tt.Add("time", 0.5f);
-			tt.Add("ignoretimescale", true);
-			iTween.CameraFadeTo(tt);
+			Hashtable fadeArgs = new Hashtable();
+			fadeArgs.Add("amount", 1);
+			fadeArgs.Add("time", 0.5f);
+			fadeArgs.Add("ignoretimescale", true);
+			iTween.CameraFadeTo(fadeArgs);
 			
 			yield return new WaitForSeconds(0.5f);
 			
