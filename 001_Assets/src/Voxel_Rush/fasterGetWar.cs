@@ -49,8 +49,8 @@ public class fasterGetWar : UnityEngine.MonoBehaviour
                 }
                 this.statusLabel.text = "loading...";
                 this.loadingCircle.Stop();
-                json par = json.fromString(w.text);
-                this.challengesArray = par.getArray("challenges");
+                json parsed = json.fromString(w.text);
+                this.challengesArray = parsed.getArray("challenges");
                 for (int i = 0; i < this.challengesArray.length(); i++)
                 {
                     json challenge = this.challengesArray.getObject(i);
