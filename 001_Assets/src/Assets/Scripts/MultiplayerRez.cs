@@ -38,7 +38,7 @@ public class MultiplayerRez : MonoBehaviour
 
     public virtual void IncrementDifficulty()
     {
-        if ((!(this.rez_freq <= 0.035f)))
+        if (!(this.rez_freq <= 0.035f))
         {
             UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("diff: ", this.rez_freq));
             this.rez_freq -= 0.005f;
@@ -51,7 +51,7 @@ public class MultiplayerRez : MonoBehaviour
     {
         if (!this.warmUpDistance)
         {
-            if ((this.mainSteering.crooked == 1))
+            if (this.mainSteering.crooked == 1)
             {
                 this.kwaternion = Quaternion.Euler(UnityEngine.Random.Range(-15, 15), UnityEngine.Random.Range(-15, 15), UnityEngine.Random.Range(-15, 15));
             }

@@ -32,7 +32,7 @@ public class obstaclesPool : MonoBehaviour
 
     public virtual void Rez(Vector3 pos, Quaternion rot)
     {
-        if ((this.obstacles.Count > 0))
+        if (this.obstacles.Count > 0)
         {
             Transform obstacle = this.obstacles.Pop();
             obstacle.position = pos;
