@@ -30,13 +30,13 @@ public class gPlusJSListener : MonoBehaviour
 	public GameObject[] komorki;
 	public virtual void getGooglePlusUserInf (string msg)
 	{
-		json m=json.fromString(msg);
-		this.myId=m.getString("id");
-		json nm=m.getObject("name");
-		this.familyName=nm.getString("familyName");
-		this.givenName=nm.getString("givenName");
-		this.myDisplayName=m.getString("displayName");
-		this.myImageUrl=m.getObject("image").getString("url");
+		json profile=json.fromString(msg);
+		this.myId=profile.getString("id");
+		json fullName=profile.getObject("name");
+		this.familyName=fullName.getString("familyName");
+		this.givenName=fullName.getString("givenName");
+		this.myDisplayName=profile.getString("displayName");
+		this.myImageUrl=profile.getObject("image").getString("url");
 	}
 	
 
@@ -57,9 +57,9 @@ public class gPlusJSListener : MonoBehaviour
 		
 		this.panel.GetComponent<UIGrid>().Reposition();
 		
-		TweenAlpha.Begin(this.panel,(1),1);
+		TweenAlpha.Begin(this.panel,1,1);
 		this.panel.GetComponent<UIPanel>().enabled = true;
-		TweenAlpha.Begin(this.panel_b,(1),1);
+		TweenAlpha.Begin(this.panel_b,1,1);
 		this.panel_b.GetComponent<UIPanel>().enabled = true;
 		
 	}
@@ -84,8 +84,7 @@ public class gPlusJSListener : MonoBehaviour
 		this.panel_c.GetComponent<UIPanel>().enabled = true;
 		this.panel_c.GetComponent<UIPanel>().alpha = 1;
 		this.statusLabel.text="Uploading...";
-		Texture2D texture=screenshot;
-		JPGEncoder encoder= new JPGEncoder(texture, 80f);
+		JPGEncoder encoder= new JPGEncoder(screenshot, 80f);
 		while (!encoder.isDone) yield return null;
 		byte[] bytes=encoder.GetBytes();
 		string ciong=Convert.ToBase64String(bytes);
@@ -107,10 +106,10 @@ public class gPlusJSListener : MonoBehaviour
 		}
 		else{
 			print(w.text);
-			json m=json.fromString(w.text);
-			if(m.getString("result")=="OK")
+			json reply=json.fromString(w.text);
+			if(reply.getString("result")=="OK")
 			{
-				string link=m.getString("link");
+				string link=reply.getString("link");
 				this.statusLabel.text="Uploaded!";
 				yield return StartCoroutine(WaitInTimescaleZero(2));
 				this.panel_c.GetComponent<UIPanel>().enabled = false;
@@ -178,7 +177,7 @@ public class gPlusJSListener : MonoBehaviour
 				
 				StartCoroutine(WezObrazek(mordki[this.i],ui.gameObject));
 			}
-			this.i=this.i+(1);
+			this.i=this.i+1;
 		}
 		
 		GameObject fetchMore=(GameObject) Instantiate(fetchMoreCell,transform.position,Quaternion.identity);
