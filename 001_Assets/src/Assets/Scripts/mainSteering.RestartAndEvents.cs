@@ -173,49 +173,40 @@ public partial class mainSteering : MonoBehaviour
 	}
 	public virtual void dieObstacles()
 	{
-		GameObject[] b = GameObject.FindGameObjectsWithTag("Obstacle");
-		GameObject[] c;
-		for (int g = 0, i = b.Length; g < i; g++)
+		foreach (GameObject obstacleObject in GameObject.FindGameObjectsWithTag("Obstacle"))
 		{
-			UnityEngine.Object.Destroy(b[g]);
+			UnityEngine.Object.Destroy(obstacleObject);
 		}
-		b = GameObject.FindGameObjectsWithTag("m_obstacle");
-		for (int j = 0, l = b.Length; j < l; j++)
+		foreach (GameObject obstacleObject in GameObject.FindGameObjectsWithTag("m_obstacle"))
 		{
-			UnityEngine.Object.Destroy(b[j]);
+			UnityEngine.Object.Destroy(obstacleObject);
 		}
-		c = GameObject.FindGameObjectsWithTag("immune");
-		for (int m = 0, p = c.Length; m < p; m++)
+		foreach (GameObject pickup in GameObject.FindGameObjectsWithTag("immune"))
 		{
-			UnityEngine.Object.Destroy(c[m]);
+			UnityEngine.Object.Destroy(pickup);
 		}
-		c = GameObject.FindGameObjectsWithTag("points");
-		for (int q = 0, t = c.Length; q < t; q++)
+		foreach (GameObject pickup in GameObject.FindGameObjectsWithTag("points"))
 		{
-			UnityEngine.Object.Destroy(c[q]);
+			UnityEngine.Object.Destroy(pickup);
 		}
-		c = GameObject.FindGameObjectsWithTag("slowmo");
-		for (int u = 0, w = c.Length; u < w; u++)
+		foreach (GameObject pickup in GameObject.FindGameObjectsWithTag("slowmo"))
 		{
-			UnityEngine.Object.Destroy(c[u]);
+			UnityEngine.Object.Destroy(pickup);
 		}
-		c = GameObject.FindGameObjectsWithTag("event_cube");
-		for (int v = 0, y = c.Length; v < y; v++)
+		foreach (GameObject pickup in GameObject.FindGameObjectsWithTag("event_cube"))
 		{
-			UnityEngine.Object.Destroy(c[v]);
+			UnityEngine.Object.Destroy(pickup);
 		}
 	}
 	public virtual void Broadcast(string msg)
 	{
-		GameObject[] b = GameObject.FindGameObjectsWithTag("Obstacle");
-		for (int g = 0, i = b.Length; g < i; g++)
+		foreach (GameObject obstacleObject in GameObject.FindGameObjectsWithTag("Obstacle"))
 		{
-			b[g].SendMessage(msg);
+			obstacleObject.SendMessage(msg);
 		}
-		b = GameObject.FindGameObjectsWithTag("m_obstacle");
-		for (int j = 0, l = b.Length; j < l; j++)
+		foreach (GameObject obstacleObject in GameObject.FindGameObjectsWithTag("m_obstacle"))
 		{
-			b[j].SendMessage(msg);
+			obstacleObject.SendMessage(msg);
 		}
 	}
 	/// <summary>
@@ -224,9 +215,9 @@ public partial class mainSteering : MonoBehaviour
 	public virtual void FallingBroadcast(string msg)
 	{
 		GameObject[] objects = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-		for (int b = 0, c = objects.Length; b < c; b++) if (objects[b].name == "falling_obstacle(Clone)")
+		foreach (GameObject candidate in objects) if (candidate.name == "falling_obstacle(Clone)")
 			{
-				objects[b].SendMessage(msg);
+				candidate.SendMessage(msg);
 			}
 	}
 	public virtual IEnumerator schowaj_sie()
