@@ -14,21 +14,21 @@ public partial class mainSteering : MonoBehaviour {
 		if (ile == 100) StartCoroutine(EndEvent());
 	}
 
-	public IEnumerator EventAnnounce(int l) {
-		Debug.Log("Startingevent: " + l);
-		l = Mathf.Abs(l);
+	public IEnumerator EventAnnounce(int eventId) {
+		Debug.Log("Startingevent: " + eventId);
+		eventId = Mathf.Abs(eventId);
 		float timeLeft = 0;
 		if (event_module == 1) {
 			inc_event_panel.GetComponent<UIPanel>().enabled = true;
 			TweenAlpha.Begin(inc_event_panel, 1, 1);
 			timeLeft = 3f;
-			if (l == 0) event_name_label.text = "Incoming event:\nTunnel of death";
-			else if (l == 1) event_name_label.text = "Incoming event:\nTotal collapse";
-			else if (l == 2) event_name_label.text = "Incoming event:\ncrushers";
-			else if (l == 3) event_name_label.text = "Incoming event:\nEarthQuake";
-			else if (l == 4) event_name_label.text = "Incoming event:\nInversion";
-			else if (l == 5) event_name_label.text = "Incoming event:\nGrowing voxels";
-			else if (l == 6) event_name_label.text = "Incoming event:\nTwister";
+			if (eventId == 0) event_name_label.text = "Incoming event:\nTunnel of death";
+			else if (eventId == 1) event_name_label.text = "Incoming event:\nTotal collapse";
+			else if (eventId == 2) event_name_label.text = "Incoming event:\ncrushers";
+			else if (eventId == 3) event_name_label.text = "Incoming event:\nEarthQuake";
+			else if (eventId == 4) event_name_label.text = "Incoming event:\nInversion";
+			else if (eventId == 5) event_name_label.text = "Incoming event:\nGrowing voxels";
+			else if (eventId == 6) event_name_label.text = "Incoming event:\nTwister";
 			while (timeLeft > 0.019f) {
 				timeLeft -= 0.02f;
 				event_timer.text = timeLeft.ToString("f2");
@@ -39,27 +39,27 @@ public partial class mainSteering : MonoBehaviour {
 		} else {
 			yield return new WaitForSeconds(0.1f);
 		}
-		if (l == 0) {
+		if (eventId == 0) {
 			BigCubesEvent();
 			event_now_label.text = "Tunnel of Death";
-		} else if (l == 1) {
+		} else if (eventId == 1) {
 			StartCoroutine(FallingEvent());
 			event_now_label.text = "Total Collapse";
-		} else if (l == 2) {
+		} else if (eventId == 2) {
 			StartCoroutine(Castling());
 			event_indicator = 3;
 			event_now_label.text = "crushers";
-		} else if (l == 3) {
+		} else if (eventId == 3) {
 			StartCoroutine(EarthQuake(100));
 			event_now_label.text = "Earthquake";
-		} else if (l == 4) {
+		} else if (eventId == 4) {
 			StartCoroutine("CamInvert", play_count);
 			event_now_label.text = "Inversion";
 			StartCoroutine("EarthQuake", 25);
-		} else if (l == 5) {
+		} else if (eventId == 5) {
 			event_now_label.text = "growing voxels";
 			StartCoroutine(GrowingEvent());
-		} else if (l == 6) {
+		} else if (eventId == 6) {
 			StartCoroutine("Twister", play_count);
 			event_now_label.text = "Twister";
 		}
