@@ -240,15 +240,15 @@ public partial class mainSteering : MonoBehaviour
 			InvokeRepeating("Rez", rez_freq, rez_freq);
 		}
 	}
-	public virtual IEnumerator musicCome(int what)
+	public virtual IEnumerator musicCome(int whichCamera)
 	{
-		GameObject thing = null;
-		if (what == 0) thing = audio_camera; else thing = audio_camera_2;
+		GameObject musicCamera = null;
+		if (whichCamera == 0) musicCamera = audio_camera; else musicCamera = audio_camera_2;
 		float i = 0;
 		while (i < 1)
 		{
 			i += 0.1f;
-			((UnityEngine.AudioSource)thing.GetComponent(typeof(AudioSource))).volume = i * musicVolume;
+			((UnityEngine.AudioSource)musicCamera.GetComponent(typeof(AudioSource))).volume = i * musicVolume;
 			yield return new WaitForSeconds(0.05f);
 		}
 	}
