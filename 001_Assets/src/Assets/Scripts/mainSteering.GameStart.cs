@@ -17,8 +17,8 @@ public partial class mainSteering : MonoBehaviour
 		this.glitch();
 		this.audio_camera_2.audio.volume = (0f * this.musicVolume);
 		this.CreateSound(this.boom_2, 1f, (1f * this.soundVolume), 0f);
-		RenderSettings.fogColor = new Color((float)0.988f, (float)0.988f, (float)0.988f);
-		this.game_camera.backgroundColor = new Color((float)0.988f, (float)0.988f, (float)0.988f);
+		RenderSettings.fogColor = new Color(0.988f, 0.988f, 0.988f);
+		this.game_camera.backgroundColor = new Color(0.988f, 0.988f, 0.988f);
 	}
 	
 	public void InvokeMultiEvents()
@@ -75,7 +75,7 @@ public partial class mainSteering : MonoBehaviour
 		this.RenderShieldCount();
 		this.dieObstacles();
 		this.near_miss_count = 0;
-		this.fwd_speed = (this.default_velocity + (float)20f);
+		this.fwd_speed = (this.default_velocity + 20f);
 		this.playing = 1;
 		this.paused = 0;
 		this.isGameover = false;
@@ -86,15 +86,15 @@ public partial class mainSteering : MonoBehaviour
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
 		Time.timeScale = 1f;
-		this.fwd_accel = (float)0.01f;
-		this.tp_points = (float)0;
+		this.fwd_accel = 0.01f;
+		this.tp_points = 0;
 		if (this.calibration == 0f)
 		{
 			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
 		}
-		yield return new WaitForSeconds((float)1);
-		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
-		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		yield return new WaitForSeconds(1);
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
+		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
 		this.StartCoroutine(this.DestroyGUILayer(1));
 		this.StopCoroutine("Twister");
@@ -110,18 +110,18 @@ public partial class mainSteering : MonoBehaviour
 	
 	public void trueRealtimeGo()
 	{
-		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
 		this.skill = PlayerPrefs.GetInt("total_score") * 1f / PlayerPrefs.GetInt("total_plays");
 		this.pointsToEvolve = (this.skill / 4f);
-		if (!(this.pointsToEvolve >= ((float)2500)))
+		if (!(this.pointsToEvolve >= 2500))
 		{
-			this.pointsToEvolve = (float)2500;
+			this.pointsToEvolve = 2500;
 		}
 		this.evolveMinus = ((this.pointsToEvolve * 1f) / 1000f);
-		this.evolvePoints = (float)0;
+		this.evolvePoints = 0;
 		this.crooked = 0;
-		RenderSettings.fogColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
-		this.game_camera.backgroundColor = new Color((float)0.933f, (float)0.933f, (float)0.933f);
+		RenderSettings.fogColor = new Color(0.933f, 0.933f, 0.933f);
+		this.game_camera.backgroundColor = new Color(0.933f, 0.933f, 0.933f);
 		this.ui_panel.SendMessage("Black");
 		TweenAlpha.Begin(this.ui_panel.gameObject, 0.5f, 1f);
 		this.CreateSound(this.startSound, 1f, (1f * this.soundVolume), 0f);
@@ -165,9 +165,9 @@ public partial class mainSteering : MonoBehaviour
 		this.StartCoroutine("RenderGameUI");
 		if (((UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled)
 		{
-			TweenAlpha.Begin(this.multiplayerGameOver_panel, 0.2f, (float)0f);
+			TweenAlpha.Begin(this.multiplayerGameOver_panel, 0.2f, 0f);
 		}
-		this.InvokeRepeating("InvokeMultiEvents", (float)30, (float)30);
+		this.InvokeRepeating("InvokeMultiEvents", 30, 30);
 		this.multiplayerGame = 1;
 		this.currentLevel = PlayerPrefs.GetInt("player_level");
 		this.ostatnio_wylosowana = 6;
@@ -187,22 +187,22 @@ public partial class mainSteering : MonoBehaviour
 		this.CancelInvoke("Rez");
 		this.CancelInvoke("Bonus_Rez");
 		this.CancelInvoke("RezGrowing");
-		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
 		this.skill = PlayerPrefs.GetInt("total_score") * 1f / PlayerPrefs.GetInt("total_plays");
 		this.pointsToEvolve = (this.skill / 4f);
-		if (!(this.pointsToEvolve >= ((float)2500)))
+		if (!(this.pointsToEvolve >= 2500))
 		{
-			this.pointsToEvolve = (float)2500;
+			this.pointsToEvolve = 2500;
 		}
 		this.evolveMinus = ((this.pointsToEvolve * 1f) / 1000f);
-		this.evolvePoints = (float)0;
+		this.evolvePoints = 0;
 		this.crooked = 0;
 		this.ui_panel.SendMessage("Black");
 		this.multiplayerRez.StopRezzing();
 		this.multiplayerRez.ResetFreq();
 		this.multiplayerRez.StartRezzing();
-		((UIPanel)this.customChallengesPanel1.GetComponent(typeof(UIPanel))).alpha = (float)0;
-		((UIPanel)this.customChallengesPanel2.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		((UIPanel)this.customChallengesPanel1.GetComponent(typeof(UIPanel))).alpha = 0;
+		((UIPanel)this.customChallengesPanel2.GetComponent(typeof(UIPanel))).alpha = 0;
 		this.audio_camera.audio.Play();
 		this.audio_camera_2.audio.Play();
 		this.audio_camera.audio.volume = (1f * this.musicVolume);
@@ -214,7 +214,7 @@ public partial class mainSteering : MonoBehaviour
 		this.RenderShieldCount();
 		this.dieObstacles();
 		this.near_miss_count = 0;
-		this.fwd_speed = (this.default_velocity + (float)20f);
+		this.fwd_speed = (this.default_velocity + 20f);
 		this.playing = 1;
 		this.paused = 0;
 		this.isGameover = false;
@@ -225,16 +225,16 @@ public partial class mainSteering : MonoBehaviour
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
 		Time.timeScale = 1f;
-		this.fwd_accel = (float)0.01f;
-		this.tp_points = (float)0;
+		this.fwd_accel = 0.01f;
+		this.tp_points = 0;
 		if (this.calibration == 0f)
 		{
 			this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
 		}
-		yield return new WaitForSeconds((float)1);
-		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		yield return new WaitForSeconds(1);
+		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
 		TweenAlpha.Begin(this.ui_panel.gameObject, 0.5f, 1f);
-		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
 		iTween.CameraFadeAdd();
 		Hash fadeIn = new Hash();
@@ -267,9 +267,9 @@ public partial class mainSteering : MonoBehaviour
 		}
 		cube_to_bamp.particleSystem.startColor = light_colour;
 		cube_to_bamp.particleSystem.Play();
-		yield return new WaitForSeconds((float)0.2);
+		yield return new WaitForSeconds(0.2f);
 		cube_to_bamp.particleSystem.Stop();
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		cube_to_bamp.particleSystem.Clear();
 	}
 	
@@ -286,7 +286,7 @@ public partial class mainSteering : MonoBehaviour
 			GoogleAnalytics.instance.LogScreen("Game Started");
 		}
 		this.klatki = 0;
-		this.fps = (float)0;
+		this.fps = 0;
 		this.czas = 0f;
 		this.shieldDialogShown = 0;
 		this.startedBuying = 0;
@@ -296,7 +296,7 @@ public partial class mainSteering : MonoBehaviour
 		this.rozbiegowka = true;
 		this.StartCoroutine(this.stereoscopicSwicther.Sztarte());
 		this.CancelInvoke("Evolve");
-		this.InvokeRepeating("Evolve", (float)20, (float)20);
+		this.InvokeRepeating("Evolve", 20, 20);
 		this.StartCoroutine("RenderGameUI");
 		this.incrementAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 1);
 		this.StartCoroutine(this.DisableSomePanels());
@@ -339,12 +339,12 @@ public partial class mainSteering : MonoBehaviour
 		Physics.IgnoreLayerCollision(12, 10, false);
 		this.cd = false;
 		Time.timeScale = 1f;
-		this.fwd_accel = (float)0.01f;
-		this.tp_points = (float)0;
+		this.fwd_accel = 0.01f;
+		this.tp_points = 0;
 		this.calibration = Mathf.Abs((Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * -1) * Mathf.Rad2Deg);
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		this.ui_panel.alpha = 1f;
-		this.InvokeRepeating("HighSpeedShakes", (float)0.1, (float)0.1);
+		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", this.data)) + 1));
 		iTween.CameraFadeAdd();
 		Hash fadeIn = new Hash();
@@ -379,9 +379,9 @@ public partial class mainSteering : MonoBehaviour
 		GameObject[] panele = new GameObject[] { this.stats_panel, this.multiplayerGameOver_panel, this.platformWarGameOver, this.customGameOverPanel, this.recruitPanel };
 		foreach (GameObject panel in panele)
 		{
-			TweenAlpha.Begin(panel, 0.5f, (float)0f);
+			TweenAlpha.Begin(panel, 0.5f, 0f);
 		}
-		yield return new WaitForSeconds((float)0.5f);
+		yield return new WaitForSeconds(0.5f);
 		foreach (GameObject panel in panele)
 		{
 			((UIPanel)panel.GetComponent(typeof(UIPanel))).enabled = false;
@@ -426,8 +426,8 @@ public partial class mainSteering : MonoBehaviour
 					{
 						this.kwaternion = Quaternion.identity;
 					}
-					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)360f), this.kwaternion);
-					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), (float)0f, (float)410f), this.kwaternion);
+					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), 0f, 360f), this.kwaternion);
+					UnityEngine.Object.Instantiate(this.obstacle, this.obecna_pozycja + new Vector3((float)(this.LGC_rand(this.seed, 13, 7, 817) - 400), 0f, 410f), this.kwaternion);
 				}
 			}
 		}
@@ -435,7 +435,7 @@ public partial class mainSteering : MonoBehaviour
 	
 	public void FasterDead()
 	{
-		((UIPanel)this.notSoDeadPanel.GetComponent(typeof(UIPanel))).alpha = (float)0;
+		((UIPanel)this.notSoDeadPanel.GetComponent(typeof(UIPanel))).alpha = 0;
 		if (this.multiplayerGame == 0)
 		{
 			this.TrueSingleDead();
@@ -470,7 +470,7 @@ public partial class mainSteering : MonoBehaviour
 	public void TrueMultiDead()
 	{
 		this.realtimeManager.SendMessage("singleGameEnd");
-		TweenAlpha.Begin(this.notSoDeadPanel, 0.2f, (float)0f);
+		TweenAlpha.Begin(this.notSoDeadPanel, 0.2f, 0f);
 		this.isGameover = true;
 		this.playing = 0;
 		double challengePercentage;
@@ -479,12 +479,12 @@ public partial class mainSteering : MonoBehaviour
 		this.CancelInvoke("InvokeMultiEvents");
 		NGUITools.SetActive(this.multiplayerGameOver_panel, true);
 		((UIPanel)this.multiplayerGameOver_panel.GetComponent(typeof(UIPanel))).enabled = true;
-		TweenAlpha.Begin(this.multiplayerGameOver_panel, (float)1, 0.95f);
+		TweenAlpha.Begin(this.multiplayerGameOver_panel, 1, 0.95f);
 		this.StartCoroutine(this.music_fade());
 		this.isGameover = true;
 		this.isCombo = false;
 		this.combo_value = 0;
-		TweenAlpha.Begin(this.near_miss_panel, 0.2f, (float)0f);
+		TweenAlpha.Begin(this.near_miss_panel, 0.2f, 0f);
 		this.multiplayerRez.StopRezzing();
 		this.playing = 0;
 		this.isGameover = true;
