@@ -7,7 +7,7 @@ using Boo.Lang;
 
 public partial class mainSteering : MonoBehaviour {
 
-IEnumerator Collpase()
+IEnumerator Collapse()
 {
 
     Debug.Log("total collpase starts!");
