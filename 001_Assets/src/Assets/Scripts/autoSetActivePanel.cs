@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -27,13 +26,13 @@ public class autoSetActivePanel : MonoBehaviour
             {
                 return;
             }
-            UnityEngine.Debug.Log(RuntimeServices.op_Addition(this.gameObject.name, " disappears..."));
+            UnityEngine.Debug.Log(this.gameObject.name + " disappears...");
             this.announcedHidden = true;
             this.escapeHW.SetActive(this.hiddenNumber);
         }
         else
         {
-            UnityEngine.Debug.Log(RuntimeServices.op_Addition(this.gameObject.name, " is showin\' up!"));
+            UnityEngine.Debug.Log(this.gameObject.name + " is showin\' up!");
             this.announcedShown = true;
             this.escapeHW.SetActive(this.shownNumber);
         }

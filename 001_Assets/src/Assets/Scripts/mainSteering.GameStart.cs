@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using Boo.Lang;
 
 public partial class mainSteering : MonoBehaviour
@@ -95,7 +94,7 @@ public partial class mainSteering : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
 		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
+		PlayerPrefs.SetInt("runsMultiToday" + this.data, (PlayerPrefs.GetInt("runsMultiToday" + this.data) + 1));
 		this.StartCoroutine(this.DestroyGUILayer(1));
 		this.StopCoroutine("Twister");
 		this.StopCoroutine("CamInvert");
@@ -235,7 +234,7 @@ public partial class mainSteering : MonoBehaviour
 		((UIPanel)this.event_now_panel.GetComponent(typeof(UIPanel))).alpha = 0;
 		TweenAlpha.Begin(this.ui_panel.gameObject, 0.5f, 1f);
 		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsMultiToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsMultiToday", this.data)) + 1));
+		PlayerPrefs.SetInt("runsMultiToday" + this.data, (PlayerPrefs.GetInt("runsMultiToday" + this.data) + 1));
 		iTween.CameraFadeAdd();
 		Hash fadeIn = new Hash();
 		fadeIn.Add("amount", 0f);
@@ -345,7 +344,7 @@ public partial class mainSteering : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		this.ui_panel.alpha = 1f;
 		this.InvokeRepeating("HighSpeedShakes", 0.1f, 0.1f);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("runsToday", this.data), (PlayerPrefs.GetInt(RuntimeServices.op_Addition("runsToday", this.data)) + 1));
+		PlayerPrefs.SetInt("runsToday" + this.data, (PlayerPrefs.GetInt("runsToday" + this.data) + 1));
 		iTween.CameraFadeAdd();
 		Hash fadeIn = new Hash();
 		fadeIn.Add("amount", 0f);
@@ -499,12 +498,12 @@ public partial class mainSteering : MonoBehaviour
 			((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
 			if (!(this.multiGoalValue > this.score))
 			{
-				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 				((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
 			}
 			else
 			{
-				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+				((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 			}
 			this.getChallenges.Post(this.multiChid, this.score);
 		}
@@ -513,16 +512,16 @@ public partial class mainSteering : MonoBehaviour
 			if (this.challengeType == 2)
 			{
 				((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you travelled";
-				((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.distance.ToString("f0"), " meters");
+				((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = this.distance.ToString("f0") + " meters";
 				challengePercentage = ((this.distance * 1f) / this.multiGoalValue);
 				((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
 				if (this.multiGoalValue > this.distance)
 				{
-					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 				}
 				else
 				{
-					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+					((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 					((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
 				}
 				this.getChallenges.Post(this.multiChid, ((int)this.distance));
@@ -532,16 +531,16 @@ public partial class mainSteering : MonoBehaviour
 				if (this.challengeType == 3)
 				{
 					((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you made";
-					((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.near_miss_count.ToString(), " near misses");
+					((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = this.near_miss_count.ToString() + " near misses";
 					challengePercentage = ((this.near_miss_count * 1f) / this.multiGoalValue);
 					((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
 					if (this.multiGoalValue > this.near_miss_count)
 					{
-						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 					}
 					else
 					{
-						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+						((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 						((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
 					}
 					this.getChallenges.Post(this.multiChid, this.near_miss_count);
@@ -551,16 +550,16 @@ public partial class mainSteering : MonoBehaviour
 					if (this.challengeType == 4)
 					{
 						((UILabel)this.multiTypeHeader.GetComponent(typeof(UILabel))).text = "you survived for";
-						((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition(this.multiTimer.ToString("f2"), " seconds");
+						((UILabel)this.multiYourScore.GetComponent(typeof(UILabel))).text = this.multiTimer.ToString("f2") + " seconds";
 						challengePercentage = ((this.multiTimer * 1f) / this.multiGoalValue);
 						((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
 						if (this.multiGoalValue > this.multiTimer)
 						{
-							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 						}
 						else
 						{
-							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+							((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 							((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
 						}
 						this.getChallenges.Post(this.multiChid, ((int)this.multiTimer));
@@ -575,11 +574,11 @@ public partial class mainSteering : MonoBehaviour
 							((UISprite)this.multiPercentageSprite.GetComponent(typeof(UISprite))).fillAmount = (float)challengePercentage;
 							if (this.multiGoalValue > this.top_speed)
 							{
-								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 							}
 							else
 							{
-								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition((challengePercentage * 100).ToString("f2"), "% of target");
+								((UILabel)this.multiPercentageGoal.GetComponent(typeof(UILabel))).text = (challengePercentage * 100).ToString("f2") + "% of target";
 								((UILabel)this.multiGoal.GetComponent(typeof(UILabel))).text = "You are dominating!";
 							}
 							this.getChallenges.Post(this.multiChid, ((int)this.top_speed));
